@@ -1,8 +1,6 @@
 using System.Windows;
-using System.Windows.Controls;
 using IS.DaldeNia.Core.Data;
 using IS.DaldeNia.Platform.Core.Data;
-using IS.DaldeNia.Platform.Core.Data.Enum;
 using IS.DaldeNia.UI.Common.ViewModels;
 using IS.DaldeNia.UI.Common.WinForms;
 using IS.DaldeNia.UI.Payment.WinForms;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using IS.DaldeNia.BLL.Payment;
 using IS.DaldeNia.DAL.Payment;
-using IS.DaldeNia.Platform.BLL.Param;
 using IS.DaldeNia.Platform.Core.Data;
 using IS.DaldeNia.Platform.Core.Data.Enum;
 using IS.DaldeNia.Platform.Core.Data.Infrastructure.ParamQuery;

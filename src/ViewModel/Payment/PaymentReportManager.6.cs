@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
-using IS.DaldeNia.BLL.EPGU;
 using IS.DaldeNia.BLL.Payment;
-using IS.DaldeNia.Core.Data.Domain.GISGMP;
 using IS.DaldeNia.Core.Data.Domain.NSI;
-using IS.DaldeNia.Core.Data.Domain.Operation;
 using IS.DaldeNia.Core.Data.Domain.Payment;
 using IS.DaldeNia.Core.Data.Domain.Payment.DTO;
 using IS.DaldeNia.Core.Data.Domain.Payment.Views;
@@ -17,7 +14,6 @@ using IS.DaldeNia.Platform.Core.Data.Domain.Platform;
 using IS.DaldeNia.UI.Common.Helper;
 using IS.DaldeNia.UI.Common.Helper.PaymentReport;
 using IS.DaldeNia.UI.Common.View.Payment;
-using IS.DaldeNia.UI.GISGMP.Helper;
 using IS.DaldeNia.UI.Payment.Views;
 
 namespace IS.DaldeNia.ViewModel.Payment
@@ -759,8 +755,8 @@ namespace IS.DaldeNia.ViewModel.Payment
                                       .ThenBy(p => p.Person.MIDDLE_NAME)
                                       .ToList();
                     // printCount is never empty here because paymentDetails.Any() held, so loop
-                    // always equals the detail count.
-                    loop = printCount.Any() ? printCount.Count() : 0;
+                    // always equals the number of distinct regions.
+                    loop = printCount.Any() ? PaymentReport_FundReportDetail_GetRegion(printCount).Count : 0;
                 }
                 else loop = 0;
                 var FundDetail_Sh =
@@ -771,9 +767,9 @@ namespace IS.DaldeNia.ViewModel.Payment
 
                 var repertory = PaymentReportFontRedactionServer.Repertory_Report_FundReportDetail;
 
-                // The loop count is the number of details, but each pass indexes the distinct
-                // region list, so the region list must be at least as long as the detail count for
-                // every index to exist.
+                // The loop count is the number of distinct regions, and each pass indexes the
+                // distinct region list, so every index exists and one report is printed per
+                // region.
                 for (var i = 0; i < loop; i++)
                 {
                     // The region list is rebuilt from the current details on every pass, after the

@@ -1,5 +1,4 @@
 using IS.DaldeNia.Core.Data;
-using IS.DaldeNia.Core.Data.Common.AbitDrivers;
 using IS.DaldeNia.DAL.NSI;
 using IS.DaldeNia.DAL.Operation;
 using IS.DaldeNia.Platform.DAL.Common;

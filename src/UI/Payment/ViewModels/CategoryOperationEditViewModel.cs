@@ -8,9 +8,7 @@ using IS.DaldeNia.DAL.NSI;
 using IS.DaldeNia.DAL.Operation;
 using IS.DaldeNia.Platform.Core.Data;
 using IS.DaldeNia.Platform.Core.Data.Enum;
-using IS.DaldeNia.Platform.Core.Data.ReferBook;
 using IS.DaldeNia.Platform.DAL.Common;
-using IS.DaldeNia.UI.Common.Utils;
 using IS.DaldeNia.UI.Common.ViewModels;
 
 namespace IS.DaldeNia.UI.Payment.ViewModels

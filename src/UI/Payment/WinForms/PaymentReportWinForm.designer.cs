@@ -155,6 +155,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
                 case ReportType.TaxOrgKind:
                     paymentGroups.Add(new PaymentGroup { Id = 0, Name = "Все" });
                     break;
+                case ReportType.PaymentsComparisonReport:
                 case ReportType.Operations365:
                     {
                         this.seInspectorate.Properties.Buttons[1].Visible = DaldeNia.Platform.DAL.Common.Current.IsMain;

@@ -163,3 +163,34 @@ namespace Microsoft.Office.Interop.Excel {
   #endregion
 
 }
+
+namespace Microsoft.Office.Interop.Excel {
+  #region Class Interfaces (application and chart)
+
+  /// <summary>
+  /// Represents the entire Microsoft Excel application.
+  /// </summary>
+  [ComImport, Guid("000208D5-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
+  public interface Application {
+    /// <summary>
+    /// Returns or sets how Excel displays cell references and row and column headings (A1 or R1C1).
+    /// </summary>
+    XlReferenceStyle ReferenceStyle {
+
+      // No dispatch id is given, so the name is resolved through IDispatch when it is called.
+      [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+      get;
+      [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+      set;
+    }
+  }
+
+  /// <summary>
+  /// Represents a chart in a workbook; ChartObject.Chart returns it.
+  /// </summary>
+  [ComImport, Guid("000208D6-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
+  public interface Chart {
+  }
+  #endregion
+
+}

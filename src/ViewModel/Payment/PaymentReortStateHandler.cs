@@ -1,0 +1,4 @@
+namespace IS.DaldeNia.ViewModel.Payment
+{
+    public delegate void PaymentReortStateHandler(object sender, PaymentReportManager.PaymentReportEventArgs e);
+}
