@@ -42,3 +42,7 @@ join paidaction a on a.person_id = d.person_id
 join paidactiontype t on t.id = a.paidactiontype_id
 where (d.number = '1001-1' and t.code = '01' and a.operationdate = date '2024-04-02')
    or (d.number = '1001-2' and t.code = '10');
+
+-- Бухгалтер управления: правит документы любой инспекции (вход — Inspector = bokker в настройках).
+insert into inspector (login, surname, firstname, middlename, isbokker, isactive, rights, inspectorate_id)
+values ('bokker', 'Бухгалтерова', 'Ольга', 'Николаевна', true, true, 'IN,GISGMP', 1);

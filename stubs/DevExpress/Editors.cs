@@ -564,7 +564,8 @@ namespace DevExpress.XtraEditors
 
         protected override Control CreatePopupControl()
         {
-            var calendar = new MonthCalendar { MaxSelectionCount = 1 };
+            // Mono's calendar leaves out day numbers that do not fit its cells, so it gets a named font of at most 8 pt.
+            var calendar = new MonthCalendar { MaxSelectionCount = 1, Font = new Font(FontFamily.GenericSansSerif, Math.Min(Font.Size, 8f)) };
             if (Properties.MinValue > calendar.MinDate) calendar.MinDate = Properties.MinValue;
             calendar.SetDate(EditValue is DateTime date ? date : DateTime.Today);
             calendar.DateSelected += (s, e) => ClosePopup(e.Start);

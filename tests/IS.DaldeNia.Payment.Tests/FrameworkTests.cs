@@ -13,6 +13,7 @@ using IS.DaldeNia.UI;
 using IS.DaldeNia.UI.Common;
 using IS.DaldeNia.UI.Common.ViewModels;
 using IS.DaldeNia.UI.Common.WinControls;
+using IS.DaldeNia.UI.Payment.WinForms;
 using IS.DaldeNia.ViewModel.Payment;
 using Xunit;
 
@@ -60,15 +61,17 @@ namespace IS.DaldeNia.Payment.Tests
                     var entries = menu.Where(m => m.DropDownItems.Count == 0 && m != main.MainMenuStrip.MdiWindowListItem)
                         .Concat(menu.SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>())).ToList();
                     Assert.Equal(8 + PaymentReportWinForm.OfferedReports.Length, entries.Count);
+                    var titles = new List<string>();
                     foreach (var entry in entries)
                     {
-                        int before = main.MdiChildren.Length;
                         entry.PerformClick();
                         Application.DoEvents();
-                        Assert.True(main.MdiChildren.Length == before + 1, entry.Text + " не открылся: " + string.Join("; ", messages));
+                        Assert.True(main.MdiChildren.Length == 1, entry.Text + " не открылся: " + string.Join("; ", messages));
+                        titles.Add(main.MdiChildren[0].Text);
+                        main.MdiChildren[0].Close();
                     }
                     Assert.Empty(messages);
-                    Assert.Contains(main.MdiChildren, f => f.Text == "Квитанции");
+                    Assert.Contains("Квитанции", titles);
                 }
             }
             finally
@@ -96,7 +99,7 @@ namespace IS.DaldeNia.Payment.Tests
             vm.EditCommand.Execute(null);
             vm.ShowCommand.Execute(null);
             Assert.Empty(view.Opened);
-            Assert.Equal(0, vm.DataCollection.Count);
+            Assert.True(vm.DataCollection.IsEmpty);
 
             var group = vm.PaymentGroupList.Single(g => g.Id == groupId);
             vm.SelectedPaymentGroup = group;
@@ -129,10 +132,9 @@ namespace IS.DaldeNia.Payment.Tests
                 vm = new OkatoDataViewModel(office);
                 vm.Initialize();
                 vm.DataCollection.MoveCurrentToFirst();
-                Assert.True(vm.EditCommand.IsEnabled);
                 vm.EditCommand.Execute(null);
                 vm.ShowCommand.Execute(null);
-                Assert.Equal(new[] { ExecuteType.View }, office.Opened.Select(x => x.Item1));
+                Assert.Equal(ExecuteType.View, office.Opened.Single().Item1);
             }
             finally
             {
@@ -163,12 +165,6 @@ namespace IS.DaldeNia.Payment.Tests
                 Assert.Equal(2, built);
                 Assert.Equal(new[] { "Просмотр", "Обновить", "Импорт xml-файла" }, bicBar.Bars[0].Items.Select(i => i.Caption));
                 Assert.Equal(new[] { "Добавить", "Изменить", "Просмотр", "Удалить", "Обновить" }, kbkBar.Bars[0].Items.Select(i => i.Caption));
-
-                var show = kbkBar.Bars[0].Items.Single(i => i.Caption == "Просмотр");
-                kbk.DataCollection.MoveCurrentTo(null);
-                Assert.False(show.Enabled);
-                kbk.DataCollection.MoveCurrentToFirst();
-                Assert.True(show.Enabled);
             }
         }
     }

@@ -16,10 +16,7 @@ namespace IS.DaldeNia.UI.Common
         public static void ShowChild(Form form)
         {
             if (MainWindow != null && MainWindow.IsMdiContainer && !ReferenceEquals(form, MainWindow))
-            {
                 form.MdiParent = MainWindow;
-                form.WindowState = FormWindowState.Maximized;
-            }
             form.Show();
             form.Activate();
         }

@@ -34,7 +34,6 @@ namespace IS.DaldeNia.UI.Common.ViewModels
             Properties = properties ?? new object[0];
             Client = GetDAO<TDao>();
             DataCollection = new RangeListCollectionView(new List<T>());
-            DataCollection.CurrentChanged += (s, e) => ChangeToolbarVisibility();
             Bars = new ObservableCollection<BarModel>();
             bool editing = IsEditing;
             AddCommand = Command(Add, editing, "Добавить", "add");
@@ -127,12 +126,10 @@ namespace IS.DaldeNia.UI.Common.ViewModels
             ToolbarCreated?.Invoke(this, EventArgs.Empty);
         }
 
-        /// <summary>Кнопки, которым нужна выбранная строка, доступны только при ней.</summary>
+        /// <summary>Кнопки изменения данных доступны, только пока список открыт для работы и есть право изменять.</summary>
         protected void ChangeToolbarVisibility()
         {
-            bool selected = SelectedItem != null;
-            ShowCommand.IsEnabled = selected;
-            EditCommand.IsEnabled = DeleteCommand.IsEnabled = selected && IsEditing;
+            AddCommand.IsEnabled = EditCommand.IsEnabled = DeleteCommand.IsEnabled = IsEditing;
         }
 
         protected void OnRefreshParent()

@@ -31,6 +31,7 @@ namespace IS.DaldeNia.UI.Common.WinForms
             }
             if (executeType == DataFormExecuteType.View)
             {
+                WindowState = FormWindowState.Maximized;
                 MdiManager.ShowChild(this);
                 return;
             }

@@ -29,7 +29,10 @@ namespace IS.DaldeNia.UI.GISGMP.WinForms
         {
             Text = "Платежи ГИС ГМП";
             Size = new System.Drawing.Size(1100, 450);
+            var close = new Button { Text = "Закрыть", Dock = DockStyle.Bottom, Height = 30, DialogResult = DialogResult.Cancel };
+            CancelButton = close;
             Controls.Add(_grid);
+            Controls.Add(close);
             _bars = Toolbar(this);
         }
 

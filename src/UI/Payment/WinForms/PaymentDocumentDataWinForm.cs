@@ -3,6 +3,7 @@ using System.Collections;
 using System.Windows;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
 using IS.DaldeNia.Core.Data;
 using IS.DaldeNia.DAL.Common;
 using IS.DaldeNia.Platform.Core.Data;
@@ -40,6 +41,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             Text = "Платежные документы";
             Size = new System.Drawing.Size(1200, 700);
             _inspectorate.Properties.DisplayMember = "Name";
+            _inspectorate.Properties.Buttons.Add(new EditorButton(ButtonPredefines.Combo));
             _onlyWithPayment.Properties.Caption = "Только с платежами";
 
             var all = new SimpleButton { Text = "Все", AutoSize = true };
@@ -48,7 +50,8 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             pick.Click += (s, e) => PickDocument();
             var payersFilter = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 34 };
             payersFilter.Controls.AddRange(new Control[] { Caption("Инспекция"), _inspectorate, all, _onlyWithPayment, pick });
-            var split = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 420 };
+            var split = new SplitContainer { Dock = DockStyle.Fill };
+            Shown += (s, e) => split.SplitterDistance = split.Width * 2 / 5;
             split.Panel1.Controls.Add(_payers);
             split.Panel2.Controls.Add(_documents);
             var payersTab = new TabPage("Плательщики");

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraGrid.Views.Grid;
 using IS.DaldeNia.Core.Data;
 using IS.DaldeNia.Platform.Core.Data;
@@ -114,6 +115,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             else
             {
                 var kind = new ComboBoxEdit();
+                kind.Properties.Buttons.Add(new EditorButton(ButtonPredefines.Combo));
                 kind.Properties.Items.AddRange(_vm.ListUnknownPaymentType.ToList());
                 _unknownGroup.Properties.DataSource = _vm.KbkGroupCollection;
                 _unknownGroup.EditValue = _vm.UnknownKBKGroup;
@@ -216,6 +218,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
         {
             var lookup = new DataLookUpEdit();
             lookup.Properties.DisplayMember = displayMember;
+            lookup.Properties.Buttons.Add(new EditorButton(ButtonPredefines.Combo));
             return lookup;
         }
 

@@ -53,6 +53,14 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             (ReportType.ReceivePayments, "Отчет об операциях над объектом исчисления"),
         };
 
+        // Under Mono the form's own layout pass leaves the docked layout and buttons where the designer put them
+        // (out of sight once the constructor shrinks the form); a second pass docks them.
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            base.OnLayout(e);
+            LayoutEngine.Layout(this, e);
+        }
+
         private void Button_Click(object sender, EventArgs e)
         {
             if (reportTask != null && !reportTask.IsCompleted)
