@@ -44,6 +44,7 @@ namespace IS.DaldeNia.UI
             MainMenuStrip = menu;
             Controls.Add(menu);
             MdiManager.MainWindow = this;
+            Disposed += (s, e) => { if (MdiManager.MainWindow == this) MdiManager.MainWindow = null; };
         }
 
         private static ToolStripMenuItem Item(string text, Action open)

@@ -54,8 +54,9 @@ namespace IS.DaldeNia.DAL.Common
         {
             get
             {
+                // Left closed between calls (Dapper opens and closes it), so a unit that is never disposed
+                // holds no server connection; SaveChanges keeps it open for its transaction.
                 if (_connection == null) _connection = new NpgsqlConnection(ConnectionString);
-                if (_connection.State != ConnectionState.Open) _connection.Open();
                 return _connection;
             }
         }
@@ -382,6 +383,7 @@ namespace IS.DaldeNia.DAL.Common
             }
             var inserted = new List<DomainObject>();
             var updated = new List<DomainObject>();
+            if (Connection.State != ConnectionState.Open) Connection.Open();
             _transaction = Connection.BeginTransaction();
             try
             {
@@ -423,6 +425,7 @@ namespace IS.DaldeNia.DAL.Common
             {
                 _transaction.Dispose();
                 _transaction = null;
+                _connection.Close();
             }
             foreach (var entity in inserted.Concat(updated))
             {
