@@ -192,6 +192,11 @@ namespace IS.DaldeNia.Payment.Tests
             Assert.Equal(-100m, Num(s[(14, 4)]));
             Assert.Equal("Сальдо по " + D.P1Name + " на " + Y2.ToShortDateString() + " составляет -100.00", s[(15, 1)].Replace(',', '.'));
             Assert.Equal("(В. В. Васильева)", s[(19 + 3, 3)]);
+
+            // From May the April charge and payment make the opening saldo, which the closing one keeps.
+            PaymentReportManager.PrintPaymentsComparisionAct(new DateTime(2031, 5, 1), Y2, a1, person, "1", "В. В. Васильева", a1);
+            s = Saved(1);
+            Assert.Equal(new[] { -100m, -100m }, new[] { Num(s[(11, 4)]), Num(s[(12, 4)]) });
         }
 
         [Fact]

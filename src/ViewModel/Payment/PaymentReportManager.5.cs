@@ -111,8 +111,9 @@ namespace IS.DaldeNia.ViewModel.Payment
                 );
 
             UnitedPayment end = new UnitedPayment { Name = "Сальдо на " + endDate.ToShortDateString() };
-            // Nullable decimal Sum skips entries whose Sum is null.
-            end.Sum = start.Sum + (list.Where(x => !x.IsDebet).Sum(x => x.Sum) - list.Where(x => x.IsDebet).Sum(x => x.Sum));
+            // Nullable decimal Sum skips entries whose Sum is null. The opening balance is in list
+            // as a credit line, so it is counted once among the credits.
+            end.Sum = list.Where(x => !x.IsDebet).Sum(x => x.Sum) - list.Where(x => x.IsDebet).Sum(x => x.Sum);
             end.IsDebet = false;
 
             list.Add(end);
