@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Linq.Expressions;
 using System.Windows;
 using IS.DaldeNia.DAL.Common;
@@ -167,7 +168,7 @@ namespace IS.DaldeNia.UI.Common.ViewModels
         public virtual void DataGridDoubleClick()
         {
             if (_executeType != DataFormExecuteType.View) Select();
-            else if (IsEditing) EditWithCheck();
+            else if (IsEditing && Bars.Any(b => b.Commands.Contains(EditCommand))) EditWithCheck();
             else ShowWithCheck();
         }
 
