@@ -40,9 +40,8 @@ namespace IS.DaldeNia.UI.Payment.WinForms
         }
 
         /// <summary>
-        /// Связывает редактор со свойством модели представления без Binding (модели — DependencyObject, а GetHashCode
-        /// DependencyObject в Mono не реализован): значение свойства показывается и при его смене, ввод пишется в
-        /// свойство сразу или, при onLeave, при уходе из редактора.
+        /// Связывает редактор со свойством модели представления: значение свойства показывается и при его смене,
+        /// ввод пишется в свойство сразу или, при onLeave, при уходе из редактора.
         /// </summary>
         public static T Link<T>(T edit, INotifyPropertyChanged model, string property, bool onLeave = false) where T : BaseEdit
         {
