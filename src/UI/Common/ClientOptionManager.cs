@@ -47,6 +47,15 @@ namespace IS.DaldeNia.UI.Common
         public static string TemplatesFolder => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Get("TemplatesFolder", "Templates"));
         /// <summary>Папка готовых документов; относительный путь — от рабочей папки. Создается при обращении.</summary>
         public static string OutputFolder => Directory.CreateDirectory(Path.GetFullPath(Get("OutputFolder", "output"))).FullName;
+
+        /// <summary>Путь нового файла name+ext в папке вывода; занятое имя получает суффикс _1, _2, ...</summary>
+        public static string FreeOutputPath(string name, string ext)
+        {
+            string folder = OutputFolder;
+            string path = Path.Combine(folder, name + ext);
+            for (int i = 1; File.Exists(path); i++) path = Path.Combine(folder, name + "_" + i + ext);
+            return path;
+        }
         public static string GisGmpFolder => Directory.CreateDirectory(Path.GetFullPath(Get("GisGmpFolder", "gisgmp"))).FullName;
         /// <summary>"1" — Microsoft Office, "2" — OpenOffice (печать квитанций не поддерживается).</summary>
         public static string TemplatesType => GetUser("TemplatesType", "1");

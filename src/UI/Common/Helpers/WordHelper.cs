@@ -73,7 +73,7 @@ namespace IS.DaldeNia.UI.Common.Helpers
                 foreach (object doc in word.Documents) docs.Add(doc);
                 foreach (dynamic doc in docs)
                 {
-                    string path = FreePath(Path.GetFileNameWithoutExtension((string)doc.Name) + DateTime.Now.ToString("_yyyyMMdd_HHmmss"), ".html");
+                    string path = ClientOptionManager.FreeOutputPath(Path.GetFileNameWithoutExtension((string)doc.Name) + DateTime.Now.ToString("_yyyyMMdd_HHmmss"), ".html");
                     doc.SaveAs(path, wdFormatFilteredHTML);
                     saved.Add(path);
                     doc.Close(false);
@@ -88,15 +88,6 @@ namespace IS.DaldeNia.UI.Common.Helpers
                 Trace.WriteLine("Word: документ сохранен в " + path);
                 MdiManager.ShowMessage("Документ сохранен: " + path);
             }
-        }
-
-        static string FreePath(string name, string ext)
-        {
-            string folder = ClientOptionManager.OutputFolder;
-            Directory.CreateDirectory(folder);
-            string path = Path.Combine(folder, name + ext);
-            for (int i = 1; File.Exists(path); i++) path = Path.Combine(folder, name + "_" + i + ext);
-            return path;
         }
 
         static dynamic Field(object doc, string field)

@@ -137,7 +137,7 @@ namespace IS.DaldeNia.UI.Common.ViewModels
                     dynamic book = workbook;
                     string name = book.Name;
                     string extension = string.IsNullOrEmpty(ext) ? Path.GetExtension(name) : ext;
-                    path = FreePath(fileName ?? Path.GetFileNameWithoutExtension(name) + DateTime.Now.ToString("_yyyyMMdd_HHmmss"), extension);
+                    path = ClientOptionManager.FreeOutputPath(fileName ?? Path.GetFileNameWithoutExtension(name) + DateTime.Now.ToString("_yyyyMMdd_HHmmss"), extension);
                     book.SaveAs(path, extension == ".xlsx" ? 51 : extension == ".xls" ? 56 : 46);
                     book.Close(false);
                 }
@@ -149,15 +149,6 @@ namespace IS.DaldeNia.UI.Common.ViewModels
             if (path == null) return;
             Trace.WriteLine("Excel: отчет сохранен в " + path);
             if (!IsService) MdiManager.ShowMessage("Отчет сохранен: " + path);
-        }
-
-        static string FreePath(string name, string ext)
-        {
-            string folder = ClientOptionManager.OutputFolder;
-            Directory.CreateDirectory(folder);
-            string path = Path.Combine(folder, name + ext);
-            for (int i = 1; File.Exists(path); i++) path = Path.Combine(folder, name + "_" + i + ext);
-            return path;
         }
 
         static void Sum(dynamic range, int rowCount)

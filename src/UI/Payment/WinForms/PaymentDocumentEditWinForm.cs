@@ -90,13 +90,13 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             var sum = new CalcEdit();
             Link(sum, _vm, "MoneySum", onLeave: true);
             Link(_residue, _vm, "Residue").Properties.ReadOnly = true;
-            Bind(_number, doc, "Number");
+            _number.Bind(doc, "Number");
             Row(_common, "Плательщик", ReadOnly(Link(new TextEdit(), _vm, "PersonName")), "Адрес", ReadOnly(Link(new TextEdit(), _vm, "PersonAddress")));
-            Row(_common, "Инспектор", ReadOnly(Link(new TextEdit(), _vm, "InspectorName")), "Вид документа", Bind(documentType, doc, "PaymentDocumentType"));
-            Row(_common, "Номер", _number, "Дата оплаты", Bind(new DateEdit(), doc, "PaymentDate"));
-            Row(_common, "Сумма", sum, "Дата предъявления", Bind(new DateEdit(), doc, "PresentationDate"));
+            Row(_common, "Инспектор", ReadOnly(Link(new TextEdit(), _vm, "InspectorName")), "Вид документа", documentType.Bind(doc, "PaymentDocumentType"));
+            Row(_common, "Номер", _number, "Дата оплаты", new DateEdit().Bind(doc, "PaymentDate"));
+            Row(_common, "Сумма", sum, "Дата предъявления", new DateEdit().Bind(doc, "PresentationDate"));
             Row(_common, "Остаток", _residue, "Закрыт", Link(new CheckEdit(), _vm, "IsClosed"));
-            Row(_common, "Назначение", Bind(new TextEdit(), doc, "Purpose"), "Примечание", Bind(new TextEdit(), doc, "Note"));
+            Row(_common, "Назначение", new TextEdit().Bind(doc, "Purpose"), "Примечание", new TextEdit().Bind(doc, "Note"));
             _common.Controls.Add(_numberHint);
             _common.SetColumnSpan(_numberHint, 4);
 
@@ -109,7 +109,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
                 var knownOkato = Lookup("CodeNote");
                 knownOkato.Properties.DataSource = okato;
                 Row(_known, "Группа платежа", _knownGroup, "КБК", Link(_knownKbk, _vm, "KnownKBK"));
-                Row(_known, "ОКТМО", Bind(knownOkato, doc, "OKATO"), null, null);
+                Row(_known, "ОКТМО", knownOkato.Bind(doc, "OKATO"), null, null);
                 FillKbkList(_vm.KnownKBKGroup);
             }
             else
@@ -126,8 +126,8 @@ namespace IS.DaldeNia.UI.Payment.WinForms
                 _adjustmentOkato.Properties.DataSource = okato;
                 _adjustmentOkato.EditValue = _vm.OKATOAdjustmentPayment;
                 _adjustmentOkato.EditValueChanged += (s, e) => _vm.OKATOAdjustmentPayment = _adjustmentOkato.EditValue as OKATO;
-                Row(_unknown, "КБК в документе", Bind(new TextEdit(), doc, "KBK"), "ОКТМО в документе", Link(new TextEdit(), _vm, "UnknownOKATOText"));
-                Row(_unknown, "Выяснение", Link(kind, _vm, "UnknownPaymentTypeSelected"), "Дата выяснения", Bind(_knownDate, doc, "KnownDate"));
+                Row(_unknown, "КБК в документе", new TextEdit().Bind(doc, "KBK"), "ОКТМО в документе", Link(new TextEdit(), _vm, "UnknownOKATOText"));
+                Row(_unknown, "Выяснение", Link(kind, _vm, "UnknownPaymentTypeSelected"), "Дата выяснения", _knownDate.Bind(doc, "KnownDate"));
                 Row(_unknown, "Группа регулировки", _unknownGroup, "КБК регулировки", _unknownKbk);
                 Row(_unknown, "ОКТМО регулировки", _adjustmentOkato, null, null);
                 FillKbkList(_vm.UnknownKBKGroup);

@@ -33,12 +33,6 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             return new DataBarManager { Form = host };
         }
 
-        public static T Bind<T>(T edit, object source, string member) where T : BaseEdit
-        {
-            edit.DataBindings.Add("EditValue", source, member, true, DataSourceUpdateMode.OnPropertyChanged);
-            return edit;
-        }
-
         /// <summary>
         /// Связывает редактор со свойством модели представления: значение свойства показывается и при его смене,
         /// ввод пишется в свойство сразу или, при onLeave, при уходе из редактора.

@@ -98,7 +98,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
         }
 
         /// <summary>Поле пишет значение в запись сразу при изменении.</summary>
-        public static TEdit Bind<TEdit>(this TEdit editor, BindingSource source, string member) where TEdit : BaseEdit
+        public static TEdit Bind<TEdit>(this TEdit editor, object source, string member) where TEdit : BaseEdit
         {
             editor.DataBindings.Add(new Binding("EditValue", source, member, true, DataSourceUpdateMode.OnPropertyChanged));
             return editor;
