@@ -1,6 +1,7 @@
 using System.Windows;
 using IS.DaldeNia.Core.Data;
 using IS.DaldeNia.Platform.Core.Data;
+using IS.DaldeNia.Platform.Core.Data.Enum;
 using IS.DaldeNia.UI.Common.ViewModels;
 using IS.DaldeNia.UI.Common.WinForms;
 using IS.DaldeNia.UI.Payment.WinForms;

@@ -106,7 +106,7 @@ namespace DevExpress.XtraEditors
                 if (!(handler.Target is Binding)) { handler(this, e); continue; }
                 // A value the bound property cannot take (text in a number, null in a DateTime) leaves the source as it was.
                 try { handler(this, e); }
-                catch (Exception ex) when (ex is FormatException || ex is ArgumentException || ex is InvalidCastException || ex is OverflowException) { }
+                catch (Exception ex) when (IsInputError(ex)) { }
             }
         }
 
@@ -117,13 +117,19 @@ namespace DevExpress.XtraEditors
             {
                 // As WinForms does for formatting bindings, a value the source refuses is dropped.
                 try { if (binding.DataSourceUpdateMode == DataSourceUpdateMode.OnValidation) binding.WriteValue(); }
-                catch (Exception) { }
+                catch (Exception ex) when (IsInputError(ex)) { }
             }
             foreach (Binding binding in DataBindings)
             {
                 try { binding.ReadValue(); }
-                catch (Exception) { }
+                catch (Exception ex) when (IsInputError(ex)) { }
             }
+        }
+
+        /// <summary>Text the bound property cannot take (a number, a date, null in a value type); what the property itself throws goes on.</summary>
+        internal static bool IsInputError(Exception ex)
+        {
+            return ex is FormatException || ex is ArgumentException || ex is InvalidCastException || ex is OverflowException;
         }
 
         protected override void OnGotFocus(EventArgs e)
@@ -162,7 +168,7 @@ namespace DevExpress.XtraEditors
                 if (!string.IsNullOrEmpty(name) && name != field) return;
                 // Before the control is shown the binding has no manager yet; it reads the value when it gets one.
                 try { binding.ReadValue(); }
-                catch (Exception) { }
+                catch (Exception ex) when (BaseEdit.IsInputError(ex)) { }
             }
             if (binding.DataSource is IBindingList list)
             {

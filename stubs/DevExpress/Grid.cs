@@ -244,19 +244,6 @@ namespace DevExpress.XtraGrid.Views.Base
         void ISupportInitialize.EndInit() => (GridControl as ISupportInitialize)?.EndInit();
     }
 
-    public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
-
-    public class FocusedRowChangedEventArgs : EventArgs
-    {
-        public FocusedRowChangedEventArgs(int prevFocusedRowHandle, int focusedRowHandle)
-        {
-            PrevFocusedRowHandle = prevFocusedRowHandle;
-            FocusedRowHandle = focusedRowHandle;
-        }
-
-        public int PrevFocusedRowHandle { get; }
-        public int FocusedRowHandle { get; }
-    }
 }
 
 namespace DevExpress.XtraGrid.Views.Grid
@@ -291,8 +278,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     /// <summary>
     /// Row handles are row indexes of the shown list (GridControl.InvalidRowHandle when there is none). Raises
-    /// FocusedRowChanged when the current row changes, DoubleClick on a double-click of a row and RowStyle for each row
-    /// drawn (its Appearance colours the row).
+    /// DoubleClick on a double-click of a row and RowStyle for each row drawn (its Appearance colours the row).
     /// </summary>
     public class GridView : BaseView
     {
@@ -307,7 +293,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             OptionsView.Changed = () => GridControl?.Rebuild();
         }
 
-        public event FocusedRowChangedEventHandler FocusedRowChanged;
         public event EventHandler DoubleClick;
         public event RowStyleEventHandler RowStyle;
 
@@ -337,8 +322,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             return table != null && rowHandle >= 0 && rowHandle < table.RowCount ? table.Rows[rowHandle].DataBoundItem : null;
         }
 
-        public object GetFocusedRow() => GetRow(_focused);
-        public GridColumn ColumnByFieldName(string fieldName) => Columns.FirstOrDefault(c => c.FieldName == fieldName);
 
         /// <summary>Reads the rows again from the data source.</summary>
         public void RefreshData()
@@ -398,7 +381,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             var table = Table;
             int handle = table?.CurrentCell != null ? table.CurrentCell.RowIndex : GridControl.InvalidRowHandle;
             if (handle == _focused) return;
-            int previous = _focused;
             _focused = handle;
             var row = GetRow(handle);
             if (!_syncing && row != null && _collectionView != null && !ReferenceEquals(_collectionView.CurrentItem, row))
@@ -407,7 +389,6 @@ namespace DevExpress.XtraGrid.Views.Grid
                 try { _collectionView.MoveCurrentTo(row); }
                 finally { _syncing = false; }
             }
-            FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(previous, handle));
         }
 
         internal void BuildColumns()

@@ -68,5 +68,6 @@ namespace DevExpress.Data
 
 namespace DevExpress.XtraEditors.DXErrorProvider
 {
+    // PaymentReportManager.cs uses this namespace: without a type in it the using line does not compile.
     public enum ErrorType { None, Default, Information, Warning, Critical }
 }

@@ -12,16 +12,23 @@ using IS.DaldeNia.Core.Data;
 using IS.DaldeNia.Core.Data.Enum;
 using IS.DaldeNia.DAL.GISGMP;
 using IS.DaldeNia.DAL.NSI;
+using IS.DaldeNia.DAL.Operation;
 using IS.DaldeNia.Platform.Core.Data;
 using IS.DaldeNia.Platform.Core.Data.Enum;
 using IS.DaldeNia.Platform.DAL.Common;
 using IS.DaldeNia.DAL.Payment;
+using IS.DaldeNia.UI.Common;
 using IS.DaldeNia.UI.Common.ViewModels;
 using IS.DaldeNia.UI.Common.ViewModels.Controls;
 using IS.DaldeNia.UI.GISGMP.Views;
+using IS.DaldeNia.UI.Payment.GISGMPService;
+using IS.DaldeNia.UI.Payment.Views;
+using IS.DaldeNia.DAL.AdministrativeViolation;
 using PersonPaymentView = IS.DaldeNia.Core.Data.PersonPaymentView;
+using IS.DaldeNia.BLL.Payment;
 using AllInspectorate = IS.DaldeNia.Platform.Core.Data.Inspectorate;
 using IS.DaldeNia.DAL.Common;
+using BarcodeLib;
 
 namespace IS.DaldeNia.ViewModel.Payment
 {

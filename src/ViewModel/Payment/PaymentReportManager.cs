@@ -1,3 +1,4 @@
+using BarcodeLib;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.DXErrorProvider;
 using IS.DaldeNia.BLL.Payment;
@@ -8,6 +9,7 @@ using IS.DaldeNia.DAL.Operation;
 using IS.DaldeNia.DAL.Payment;
 using IS.DaldeNia.Platform.Core.Data;
 using IS.DaldeNia.Platform.DAL.Common;
+using MessagingToolkit.QRCode.Codec;
 using System;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;

@@ -5,6 +5,7 @@ using System.Data.Entity.Validation;
 using System.Linq;
 using System.Windows;
 using System.Windows.Data;
+using DevExpress.Utils;
 using IS.DaldeNia.Core.Data;
 using IS.DaldeNia.Core.Data.Enum;
 using IS.DaldeNia.Core.Data.View;

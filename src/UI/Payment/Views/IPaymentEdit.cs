@@ -1,5 +1,6 @@
 using IS.DaldeNia.Core.Data;
 using IS.DaldeNia.UI.Common.ViewModels;
+using IS.DaldeNia.Platform.Core.Data;
 
 namespace IS.DaldeNia.UI.Payment.Views
 {

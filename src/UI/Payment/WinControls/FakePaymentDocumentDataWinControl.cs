@@ -1,5 +1,7 @@
+using DevExpress.XtraGrid.Columns;
 using IS.DaldeNia.Core.Data;
 using IS.DaldeNia.UI.Common.WinControls;
+using IS.DaldeNia.ViewModel.Payment;
 
 namespace IS.DaldeNia.UI.Payment.WinControls
 {
