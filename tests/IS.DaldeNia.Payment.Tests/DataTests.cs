@@ -131,6 +131,7 @@ namespace IS.DaldeNia.Payment.Tests
                 var dao = new KbkDAO(uow);
                 var kbk = dao.Create();
                 kbk.Note = "Без кода";
+                kbk.PaymentGroup = new PaymentGroupDAO(uow).GetAll().First();
 
                 var result = dao.Validate(kbk);
                 Assert.False(result.IsValid);
@@ -145,6 +146,13 @@ namespace IS.DaldeNia.Payment.Tests
                 dao.SaveChanges();
                 Assert.NotEqual(0, kbk.Id);
             }
+        }
+
+        [Fact]
+        public void RemovingAViewRowIsRefused()
+        {
+            using (var uow = new UnitOfWork())
+                Assert.Throws<InvalidOperationException>(() => uow.Remove(new Core.Data.Domain.Payment.Views.ClaimCheckView { Id = 1 }));
         }
 
         [Fact]

@@ -153,6 +153,11 @@ namespace IS.DaldeNia.Payment.Tests
             {
                 using (var vm = CreateEditViewModel(ExecuteType.Create, null)) return vm.Model.PaymentNumber;
             }
+
+            public long SaveEmpty()
+            {
+                using (var vm = CreateEditViewModel(ExecuteType.Create, null)) { ((IAbstractEditViewModel)vm).SaveAndExit(); return vm.Model.Id; }
+            }
         }
 
         private class RegisterForm : ClaimCheckDataWinForm
@@ -169,6 +174,44 @@ namespace IS.DaldeNia.Payment.Tests
             using (var unitOfWork = new UnitOfWork())
                 unitOfWork.Execute("insert into claimcheck (paymentnumber, operationdate) values (41, now()), (7, now())");
             using (var form = new EditForm()) Assert.Equal(42, form.NewNumber());
+        }
+
+        [Fact]
+        public void EmptyNewReceiptIsRefusedNamingTheEmptyFields()
+        {
+            var messages = new List<string>();
+            var answer = MdiManager.Answer;
+            MdiManager.Answer = (text, caption, button, image) => { messages.Add(text); return MessageBoxResult.OK; };
+            try
+            {
+                using (var form = new EditForm()) Assert.Equal(0, form.SaveEmpty());
+            }
+            finally { MdiManager.Answer = answer; }
+            foreach (var field in new[] { "Номер района", "ПО банка", "ФИО плательщика", "Сумма платежа" })
+                Assert.Contains("Не заполнено поле «" + field + "»", messages.Single());
+        }
+
+        [Fact]
+        public void DeleteRemovesTheSelectedReceipt()
+        {
+            long id;
+            using (var unitOfWork = new UnitOfWork())
+                id = unitOfWork.Scalar<long>("insert into claimcheck (paymentnumber, operationdate, inspector_id) values (600, now(), @inspector) returning id", new { inspector = Current.Inspector_Id });
+            var answer = MdiManager.Answer;
+            MdiManager.Answer = (text, caption, button, image) => MessageBoxResult.Yes;
+            try
+            {
+                using (var form = new RegisterForm())
+                using (var vm = form.Open())
+                {
+                    vm.Initialize();
+                    vm.DataCollection.MoveCurrentTo(vm.DataCollection.Cast<ClaimCheckView>().Single(x => x.Id == id));
+                    vm.Bars.SelectMany(b => b.Commands).Single(c => c.Caption == "Удалить").Execute(null);
+                    Assert.DoesNotContain(vm.DataCollection.Cast<ClaimCheckView>(), x => x.Id == id);
+                }
+            }
+            finally { MdiManager.Answer = answer; }
+            using (var unitOfWork = new UnitOfWork()) Assert.Equal(0L, unitOfWork.Scalar<long>("select count(*) from claimcheck where id = @id", new { id }));
         }
 
         [Theory]

@@ -86,6 +86,11 @@ namespace IS.DaldeNia.Payment.Tests
 <BICDirectoryEntry BIC=""044525225""><ParticipantInfo NameP=""ПАО СБЕРБАНК"" Rgn=""45"" CntrCd=""RU"" Ind=""117997"" Tnp=""г"" Nnp=""Москва"" Adr=""ул. Вавилова, 19"" PtType=""20""/></BICDirectoryEntry>
 </ED807>");
             File.WriteAllText(empty, @"<ED807 xmlns=""urn:cbr-ru:ed:v2.0""><PartInfo PartNo=""1""/></ED807>");
+            var noName = Path.Combine(Path.GetTempPath(), "bic_no_name.xml");
+            File.WriteAllText(noName, @"<ED807 xmlns=""urn:cbr-ru:ed:v2.0"">
+<BICDirectoryEntry BIC=""049999001""><ParticipantInfo NameP=""НОВЫЙ БАНК"" PtType=""0""/></BICDirectoryEntry>
+<BICDirectoryEntry BIC=""049999002""><ParticipantInfo Rgn=""22"" PtType=""0""/></BICDirectoryEntry>
+</ED807>");
             Id("insert into bic (code, name) values ('000000000', 'Старый банк')");
             var messages = new List<string>();
             var answer = MdiManager.Answer;
@@ -108,6 +113,10 @@ namespace IS.DaldeNia.Payment.Tests
                     import.PerformClick();
                     Assert.StartsWith("Импорт был отменен", messages.Last());
                     Assert.Equal(2L, Value<long>("select count(*) from bic"));
+
+                    WhenShown(f => PickFile(f, noName));
+                    Assert.Contains("23502", Record.Exception(() => import.PerformClick()).Message);
+                    Assert.Equal("042202001,044525225", Value<string>("select string_agg(code, ',' order by code) from bic"));
                 }
             }
             finally { MdiManager.Answer = answer; }
@@ -135,6 +144,40 @@ namespace IS.DaldeNia.Payment.Tests
             Assert.True(Value<bool>("select isdefault from kbk where id = @kbk", new { kbk }));
             Assert.False(Value<bool>("select isdefault from kbk where id = @oldDefault", new { oldDefault }));
             Assert.True(Value<bool>("select isdefault from kbk where code = '99911601071010000140'"));
+        }
+
+        [Fact]
+        public void KbkListShowsTheOldDefaultOfTheGroupUnsetAfterEdit()
+        {
+            var group = Id("insert into paymentgroup (name) values ('Группа теста списка КБК')");
+            var oldDefault = Id("insert into kbk (code, isdefault, paymentgroup_id) values ('11100000000000000003', true, @group)", new { group });
+            var kbk = Id("insert into kbk (code, isdefault, paymentgroup_id) values ('11100000000000000004', false, @group)", new { group });
+            using (var form = new KbkDataWinForm())
+            {
+                form.Execute(DataFormExecuteType.View, null);
+                var rows = Grid(form).Rows.Cast<DataGridViewRow>().Select(r => (KBK)r.DataBoundItem);
+                Grid(form).CurrentCell = Grid(form).Rows[rows.ToList().FindIndex(k => k.Id == kbk)].Cells[0];
+                WhenShown(f => { All(f).OfType<CheckEdit>().Single().Checked = true; PressOk(f); return true; });
+                All(form).OfType<ToolStrip>().SelectMany(t => t.Items.Cast<ToolStripItem>()).Single(i => i.Text == "Изменить").PerformClick();
+                Assert.Equal(new[] { kbk }, rows.Where(k => k.IsDefault && k.PaymentGroup_Id == group).Select(k => k.Id));
+            }
+        }
+
+        [Fact]
+        public void KbkWithoutPaymentGroupIsRefused()
+        {
+            var messages = new List<string>();
+            var answer = MdiManager.Answer;
+            MdiManager.Answer = (text, caption, button, image) => { messages.Add(text); return MessageBoxResult.OK; };
+            KBK saved = null;
+            try
+            {
+                WhenShown(f => { All(f).OfType<DataTextEdit>().First().EditValue = "11100000000000000005"; PressOk(f); f.Close(); return true; });
+                new KbkEditWinForm().Execute(ExecuteType.Add, null, x => saved = x);
+            }
+            finally { MdiManager.Answer = answer; }
+            Assert.Null(saved);
+            Assert.Equal("Не заполнено поле «Группа платежей»", messages.Single());
         }
 
         [Fact]

@@ -17,17 +17,23 @@ namespace IS.DaldeNia.Core.Data
         public string AccauntRecipient { get => Get<string>(); set => Set(value); }
         public string INN { get => Get<string>(); set => Set(value); }
         public string KPP { get => Get<string>(); set => Set(value); }
+        [Required, Display(Name = "Номер района")]
         public string RayonNumber { get => Get<string>(); set => Set(value); }
+        [Required, Display(Name = "ПО банка")]
         public string POBank { get => Get<string>(); set => Set(value); }
+        [Required, Display(Name = "ФИО плательщика")]
         public string PersonName { get => Get<string>(); set => Set(value); }
         public string PersonAdres { get => Get<string>(); set => Set(value); }
         public string PersonPassportNumber { get => Get<string>(); set => Set(value); }
         public string PersonUin { get => Get<string>(); set => Set(value); }
         public string ChargeUIN { get => Get<string>(); set => Set(value); }
         public string PersAcc { get => Get<string>(); set => Set(value); }
+        [Required, Display(Name = "КБК")]
         public string KBK { get => Get<string>(); set => Set(value); }
+        [Required, Display(Name = "ОКТМО")]
         public string OKTMO { get => Get<string>(); set => Set(value); }
         public string PaymentGroup { get => Get<string>(); set => Set(value); }
+        [Required, Display(Name = "Сумма платежа")]
         public decimal? Summa { get => Get<decimal?>(); set => Set(value); }
         public DateTime? DateOfPayment { get => Get<DateTime?>(); set => Set(value); }
         public DateTime? ContractDate { get => Get<DateTime?>(); set => Set(value); }

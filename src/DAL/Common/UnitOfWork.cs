@@ -93,6 +93,8 @@ namespace IS.DaldeNia.DAL.Common
 
         public void Remove(DomainObject entity)
         {
+            if (EntityMap.Of(entity.GetType()).Info(Connection).IsView)
+                throw new InvalidOperationException(string.Format("Запись «{0}» — строка представления, ее нельзя удалить.", entity.GetType().Name));
             if (entity.Id == 0) Detach(entity);
             else if (!_removed.Contains(entity)) _removed.Add(entity);
         }
@@ -408,7 +410,7 @@ namespace IS.DaldeNia.DAL.Common
                         updated.Add(entity);
                     }
                 }
-                foreach (var entity in _removed.Where(e => !EntityMap.Of(e.GetType()).Info(Connection).IsView))
+                foreach (var entity in _removed)
                 {
                     var map = EntityMap.Of(entity.GetType());
                     Connection.Execute("delete from " + map.Table + " where id = @id", new { id = entity.Id }, _transaction);

@@ -16,11 +16,10 @@ namespace IS.DaldeNia.DAL.Payment
             return _unitOfWork.Scalar<string>("select name from bic where code = @code order by id limit 1", new { code });
         }
 
-        /// <summary>Удаляет весь справочник сразу (перед загрузкой нового).</summary>
+        /// <summary>Помечает к удалению весь справочник: записи удаляются тем же сохранением, что загружает новые (AddAll).</summary>
         public void ClearAll()
         {
-            _unitOfWork.Execute("delete from bic");
-            Load();
+            foreach (var bic in GetAll()) _unitOfWork.Remove(bic);
         }
 
         /// <summary>Добавляет записи и сохраняет их одной транзакцией.</summary>

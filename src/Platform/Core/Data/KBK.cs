@@ -12,7 +12,7 @@ namespace IS.DaldeNia.Platform.Core.Data
         public string Note { get => Get<string>(); set => Set(value); }
         public bool IsDefault { get => Get<bool>(); set => Set(value); }
         public long? PaymentGroup_Id { get => Get<long?>(); set => Set(value); }
-        [NotMapped]
+        [NotMapped, Required, Display(Name = "Группа платежей")]
         public PaymentGroup PaymentGroup { get => Get<PaymentGroup>(); set => Set(value); }
 
         public string CodeNote => string.IsNullOrWhiteSpace(Note) ? Code : Code + " (" + Note + ")";

@@ -161,6 +161,7 @@ namespace IS.DaldeNia.UI.Common.ViewModels
                 RefreshCollection();
                 return;
             }
+            RefreshCollection();
             CollectionHelper.RefreshItem(DataCollection, Client.GetById(item.Id));
             OnCollectionRefreshed();
         }
@@ -216,7 +217,7 @@ namespace IS.DaldeNia.UI.Common.ViewModels
         {
             try
             {
-                Client.DeleteAndCommit(SelectedItem);
+                DeleteSelected();
                 Client.Load();
                 RefreshCollection(null);
             }
@@ -224,6 +225,12 @@ namespace IS.DaldeNia.UI.Common.ViewModels
             {
                 _view.ShowMessage(ex.Message, MessageBoxButton.OK, MessageBoxImage.Warning);
             }
+        }
+
+        /// <summary>Удаляет из базы выбранную запись.</summary>
+        protected virtual void DeleteSelected()
+        {
+            Client.DeleteAndCommit(SelectedItem);
         }
 
         protected virtual void Add()

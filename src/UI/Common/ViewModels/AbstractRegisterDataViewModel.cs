@@ -80,6 +80,13 @@ namespace IS.DaldeNia.UI.Common.ViewModels
             if (CheckPersonViolations()) base.Edit();
         }
 
+        /// <summary>Строки реестра — строки представления: удаляется запись TEntity с Id выбранной строки.</summary>
+        protected override void DeleteSelected()
+        {
+            _context.Remove(_context.GetLocal(typeof(TEntity), SelectedItem.Id) ?? new TEntity { Id = SelectedItem.Id });
+            _context.SaveChanges();
+        }
+
         protected override void OpenEditForm(ExecuteType executeType, TRow item, Action<DomainObject> afterSave)
         {
             var form = _view.EditForm;
