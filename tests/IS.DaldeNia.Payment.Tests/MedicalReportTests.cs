@@ -86,6 +86,21 @@ namespace IS.DaldeNia.Payment.Tests
         }
 
         [Fact]
+        public void FundReportDetail_APersonWithoutLastNameShiftsNoRegion()
+        {
+            Delete("FundReportDetail_*.txt");
+            var details = Load<PaymentDetail>("paymentdetail");
+            details[1].Person.LAST_NAME = "";
+            details[1].TerritoryCode = "45";
+
+            PaymentReportManager.Process_PaymentReport_FundReportDetail(details, true, 52, 2, false);
+
+            Assert.Equal(new[] { "FundReportDetail_45.txt", "FundReportDetail_52.txt" },
+                Directory.GetFiles(Output, "FundReportDetail_*.txt").Select(Path.GetFileName).OrderBy(f => f));
+            Assert.Contains("1. Иванов Иван Петрович", Report("FundReportDetail_52"));
+        }
+
+        [Fact]
         public void PolyclinicReportDetail_WritesOneFilePerPerson()
         {
             Delete("PolyclinicReportDetail_*.txt");

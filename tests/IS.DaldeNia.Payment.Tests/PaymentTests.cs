@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows;
+using System.Windows.Data;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid.Views.Grid;
 using IS.DaldeNia.Core.Data;
 using IS.DaldeNia.Core.Data.Enum;
 using IS.DaldeNia.DAL.Common;
@@ -12,10 +15,12 @@ using IS.DaldeNia.Platform.Core.Data.Enum;
 using IS.DaldeNia.Platform.DAL.Common;
 using IS.DaldeNia.UI.Common;
 using IS.DaldeNia.UI.Common.ViewModels;
+using IS.DaldeNia.UI.Common.WinControls;
 using IS.DaldeNia.UI.Common.WinForms;
 using IS.DaldeNia.UI.GISGMP.Views;
 using IS.DaldeNia.UI.Payment.ViewModels;
 using IS.DaldeNia.UI.Payment.Views;
+using IS.DaldeNia.UI.Payment.WinControls;
 using IS.DaldeNia.UI.Payment.WinForms;
 using IS.DaldeNia.ViewModel.GISGMP;
 using IS.DaldeNia.ViewModel.Payment;
@@ -119,6 +124,38 @@ namespace IS.DaldeNia.Payment.Tests
         }
 
         [Fact]
+        public void PayersDocumentPicker_RefreshesThePayersDocumentsWhenClosed()
+        {
+            var payer = NewPayer();
+            long added = 0;
+            Func<System.Windows.Forms.Control, DataGridControl> grid = c => RefBookTests.All(c).OfType<DataGridControl>().First();
+            using (var form = new PaymentDocumentDataWinForm())
+            {
+                form.Execute(DataFormExecuteType.View, null);
+                var buttons = RefBookTests.All(form).OfType<SimpleButton>().ToList();
+                buttons.Single(b => b.Text == "Все").PerformClick();
+                var payers = RefBookTests.All(form).OfType<DataGridControl>().Select(g => g.DataSource).OfType<ListCollectionView>().First(l => l.SourceCollection is List<AllPersonView>);
+                payers.MoveCurrentTo(payers.Cast<AllPersonView>().Single(x => x.Id == payer.Id));
+                RefBookTests.WhenShown(f =>
+                {
+                    if (f is PaymentDocumentDataSelectWinForm)
+                    {
+                        added = NewDocument(payer, "F-1", 200); // the document binding a GIS GMP payment in the picker makes
+                        f.Close();
+                        return true;
+                    }
+                    var persons = (ListCollectionView)grid(f).DataSource;
+                    persons.MoveCurrentTo(persons.Cast<PersonView>().Single(x => x.Id == payer.Id));
+                    RefBookTests.PressOk(f);
+                    return false;
+                });
+                buttons.Single(b => b.Text.StartsWith("Подбор")).PerformClick();
+                var documents = (GridView)grid(RefBookTests.All(form).OfType<PaymentDocumentDataWinControl>().Single()).MainView;
+                Assert.Equal(new[] { added }, Enumerable.Range(0, documents.RowCount).Select(i => ((PersonPaymentView)documents.GetRow(i)).Id));
+            }
+        }
+
+        [Fact]
         public void KnownDocument_MissingFieldsAreListed_ThenSavedWithInspectorateDefaults()
         {
             var payer = NewPayer();
@@ -168,6 +205,21 @@ namespace IS.DaldeNia.Payment.Tests
             Assert.NotNull(saved);
             Assert.False(saved.explanationBase);
             Assert.Equal(StateFeeKbk, Sql<string>("select kbkadjustment from adjustmentpayment where paymentdocument_id = @id", new { id = saved.Id }));
+        }
+
+        [Fact]
+        public void UnknownDocumentForRefund_ShowsNoOk()
+        {
+            bool? ok = null;
+            RefBookTests.WhenShown(f =>
+            {
+                RefBookTests.All(f).OfType<ComboBoxEdit>().Single().EditValue = "Возврат";
+                ok = RefBookTests.All(f).OfType<EditFormButtonsControl>().Single().btnOk.Visible;
+                f.Close();
+                return true;
+            });
+            new PaymentDocumentEditWinForm().Execute(ExecuteType.New, null, null, NewPayer(), TypePaymentDocument.UnknownPayment);
+            Assert.False(ok);
         }
 
         [Fact]
@@ -235,12 +287,13 @@ namespace IS.DaldeNia.Payment.Tests
             Assert.Equal(350m, paid(cheap));
             Assert.Equal(650m, paid(dear));
             Assert.Equal(0m, vm.Residue);
+            var line = (Core.Data.View.PaymentView)vm.PaymentCollection.CurrentItem;
+            Assert.True(line.Payment.PaidAction_Id == dear && line.Id != 0 && line.Action != null);
 
-            vm.PaymentCollection.MoveCurrentTo(vm.PaymentCollection.Cast<Core.Data.View.PaymentView>().Single(x => x.Payment.PaidAction_Id == dear));
             click("Удалить операцию");
             Assert.Equal(650m, vm.Residue);
-            Assert.NotNull(SaveAndExit(vm));
             Assert.Null(paid(dear));
+            Assert.NotNull(SaveAndExit(vm));
             Assert.Equal(350m, paid(cheap));
         }
 

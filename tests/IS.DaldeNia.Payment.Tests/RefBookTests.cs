@@ -42,11 +42,11 @@ namespace IS.DaldeNia.Payment.Tests
             using (var u = new UnitOfWork(false)) return u.Scalar<T>(sql, param);
         }
 
-        private static IEnumerable<Control> All(Control parent) =>
+        internal static IEnumerable<Control> All(Control parent) =>
             parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 
         /// <summary>Works the next modal window from a timer of its message loop; closes it if act never succeeds.</summary>
-        private static void WhenShown(Func<Form, bool> act)
+        internal static void WhenShown(Func<Form, bool> act)
         {
             var timer = new Timer { Interval = 200 };
             int ticks = 0;
@@ -72,7 +72,7 @@ namespace IS.DaldeNia.Payment.Tests
             return true;
         }
 
-        private static void PressOk(Form form) => All(form).OfType<EditFormButtonsControl>().Single().btnOk.PerformClick();
+        internal static void PressOk(Form form) => All(form).OfType<EditFormButtonsControl>().Single().btnOk.PerformClick();
 
         private static System.Windows.Forms.DataGridView Grid(Form form) => All(form).OfType<System.Windows.Forms.DataGridView>().Single();
 

@@ -73,6 +73,30 @@ namespace IS.DaldeNia.Payment.Tests
         }
 
         [Fact]
+        public void ConsolidatedReportFormRunsAgainAfterCancel()
+        {
+            using (var form = new PaymentReportWinForm(ReportType.OperationlConsolidated))
+            {
+                form.Show();
+                System.Windows.Forms.Button cancel = Field(form, "editFormButtonsControl1").btnCancel;
+                bool first = true;
+                PaymentReortStateHandler handler = (s, e) => { if (first) { first = false; form.Invoke(new Action(() => cancel.PerformClick())); } };
+                PaymentReportManager.PaymentReportEvent += handler;
+                try
+                {
+                    Run(form);
+                    Assert.Equal("Формирование отчета отменено пользователем", (string)Field(form, "lbStatus").Text);
+                    Run(form);
+                    Assert.Equal("Сводный отчет сформирован", (string)Field(form, "lbStatus").Text);
+                }
+                finally
+                {
+                    PaymentReportManager.PaymentReportEvent -= handler;
+                }
+            }
+        }
+
+        [Fact]
         public void DerFillsTheQuarterSheetsAndTheSummary()
         {
             int offices = Count("select count(*) from inspectorate where code <> 0");
@@ -248,16 +272,22 @@ namespace IS.DaldeNia.Payment.Tests
                 Field(form, "seInspectorate").EditValue = null;
                 Field(form, "edBeginDate").EditValue = Apr;
                 Field(form, "edEndDate").EditValue = Y2;
-                Field(form, "editFormButtonsControl1").btnOk.PerformClick();
-                for (int i = 0; i < 600 && !(Field(form, "reportTask")?.IsCompleted ?? false); i++)
-                {
-                    System.Windows.Forms.Application.DoEvents();
-                    Thread.Sleep(50);
-                }
+                Run(form);
                 // All offices: opening 350 paid - 550 charged, then 400 charged and 300 paid in the period.
                 var s = Saved(1);
                 Assert.Equal(new[] { -200m, 400, 300 }, new[] { s[(11, 4)], s[(12, 3)], s[(13, 4)] }.Select(Num));
                 Assert.Equal("Между Управление государственного технического надзора Образцовской области и " + D.P1Name, s[(3, 1)]);
+            }
+        }
+
+        /// <summary>Presses OK on the report form and pumps its messages until the report's task ends.</summary>
+        private static void Run(PaymentReportWinForm form)
+        {
+            Field(form, "editFormButtonsControl1").btnOk.PerformClick();
+            for (int i = 0; i < 600 && !(Field(form, "reportTask")?.IsCompleted ?? false); i++)
+            {
+                System.Windows.Forms.Application.DoEvents();
+                Thread.Sleep(50);
             }
         }
 

@@ -767,22 +767,21 @@ namespace IS.DaldeNia.ViewModel.Payment
 
                 var repertory = PaymentReportFontRedactionServer.Repertory_Report_FundReportDetail;
 
+                // The region list is taken once, before any pass removes a detail, so the region
+                // at index i stays the one counted for the loop.
+                var regionList = PaymentReportManager.PaymentReport_FundReportDetail_GetRegion(paymentDetails
+                                                                                                   .OrderBy(p => p.Person.LAST_NAME)
+                                                                                                   .ThenBy(p => p.Person
+                                                                                                                 .FIRST_NAME)
+                                                                                                   .ThenBy(p => p.Person
+                                                                                                                 .MIDDLE_NAME)
+                                                                                                   .ToList()
+                    );
                 // The loop count is the number of distinct regions, and each pass indexes the
                 // distinct region list, so every index exists and one report is printed per
                 // region.
                 for (var i = 0; i < loop; i++)
                 {
-                    // The region list is rebuilt from the current details on every pass, after the
-                    // previous pass may have removed one, so the region at index i is taken from
-                    // the list as it stands now.
-                    var regionList = PaymentReportManager.PaymentReport_FundReportDetail_GetRegion(paymentDetails
-                                                                                                       .OrderBy(p => p.Person.LAST_NAME)
-                                                                                                       .ThenBy(p => p.Person
-                                                                                                                     .FIRST_NAME)
-                                                                                                       .ThenBy(p => p.Person
-                                                                                                                     .MIDDLE_NAME)
-                                                                                                       .ToList()
-                        );
                     var curRegion = PaymentReportFontRedactionServer.FundReportDetailGetCurRegion(regionList[i]
                         .ToString(), regionID);
                     // The dictionary lookup is read here before the null check below, so a region

@@ -1238,6 +1238,7 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
                     PaymentDoc.Payment.Add(payment);
                 }
 
+                Save(false);
                 RefreshPaymentCollection(PaymentCollection, PaymentDoc.Payment, payment);
                 _openAddPaymentForm = false;
                 OnPropertyChanged(() => PaymentCollection);
@@ -1250,8 +1251,6 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
                 {
                     IsReadOnlyForPaymentGroup = false;
                 }
-
-                Save(false);
 
                 OnPropertyChanged(() => Residue);
                 OnPropertyChanged(() => MoneySum);

@@ -124,6 +124,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
                             document.Type, document.Number, document.DatePay, person.Name, document.MoneySum, document.Residue),
                             MessageBoxButton.OK, MessageBoxImage.Information),
                         person.Number.Value, unit);
+                _vm.RefreshCommand.Execute(null);
             });
         }
     }

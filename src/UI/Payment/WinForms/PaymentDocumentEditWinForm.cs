@@ -171,6 +171,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             _knownBox.Visible = _vm.VisibilityKnown;
             _unknownBox.Visible = _vm.VisibilityUnknown;
             _paymentsPanel.Visible = _vm.PaymentVisible;
+            _buttons.btnOk.Visible = !_vm.IsReadOnly && _vm.IsVisibleSaveButton;
             Height = Math.Max(Height, _vm.PaymentVisible ? 730 : 470);
             _knownGroup.Properties.ReadOnly = _vm.IsReadOnly || _vm.IsReadOnlyForPaymentGroup;
             _knownDate.Enabled = _vm.UnknownDateEnabled;

@@ -26,8 +26,8 @@ namespace IS.DaldeNia.UI.Payment.WinForms
         /// </summary>
         public Inspectorate SelectedInspectorate;
         /// <summary>
-        /// Created once per form and never replaced, so after Cancel stops a running report the
-        /// source stays cancelled.
+        /// Replaced by a fresh source on each OK, so Cancel stops only the running report and the
+        /// next OK runs again.
         /// </summary>
         System.Threading.CancellationTokenSource cancelTokenSource = new CancellationTokenSource();
         private Task reportTask;
@@ -75,6 +75,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
                 ShowMessage(ex.Message, "Внимание!", MessageBoxButton.OK, MessageBoxImage.Warning);
                 return;
             }
+            cancelTokenSource = new CancellationTokenSource();
             token = cancelTokenSource.Token;
             PaymentReportManager.PaymentReportEvent -= ReportSetStatus;
             PaymentReportManager.PaymentReportEvent += ReportSetStatus;
