@@ -1239,6 +1239,7 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
                     PaymentDoc.Payment.Add(payment);
                 }
 
+                Save(false);
                 RefreshPaymentCollection(PaymentCollection, PaymentDoc.Payment, payment);
                 _openAddPaymentForm = false;
                 OnPropertyChanged(() => PaymentCollection);
@@ -1251,8 +1252,6 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
                 {
                     IsReadOnlyForPaymentGroup = false;
                 }
-
-                Save(false);
 
                 OnPropertyChanged(() => Residue);
                 OnPropertyChanged(() => MoneySum);
