@@ -6,6 +6,7 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Windows;
+using System.Windows.Forms;
 using IS.DaldeNia.Core.Data;
 using IS.DaldeNia.Core.Data.Consts;
 using IS.DaldeNia.Core.Data.Domain.Payment.Views;
@@ -18,6 +19,7 @@ using IS.DaldeNia.UI.Common.ViewModels;
 using IS.DaldeNia.UI.Common.ViewModels.Controls;
 using IS.DaldeNia.UI.Payment.Infrostructure;
 using IS.DaldeNia.UI.Payment.Infrostructure.CSVFolder;
+using IS.DaldeNia.UI.Payment.ViewModels;
 using IS.DaldeNia.UI.Payment.WinForms;
 using Xunit;
 using PaymentEntity = IS.DaldeNia.Platform.Core.Data.Payment;
@@ -147,12 +149,12 @@ namespace IS.DaldeNia.Payment.Tests
     [Collection("db")]
     public class ReceiptDbTests
     {
+        private const string Kbk = "18811630020016000140", Oktmo = "08701000001", Payer = "Кузнецов Петр Сергеевич";
+
         private class EditForm : ClaimCheckEditWinForm
         {
-            public long? NewNumber()
-            {
-                using (var vm = CreateEditViewModel(ExecuteType.Create, null)) return vm.Model.PaymentNumber;
-            }
+            public ClaimCheckEditViewModel Vm => (ClaimCheckEditViewModel)_viewModel;
+            public ClaimCheckEditViewModel Open() => (ClaimCheckEditViewModel)CreateEditViewModel(ExecuteType.Create, null);
         }
 
         private class RegisterForm : ClaimCheckDataWinForm
@@ -160,28 +162,18 @@ namespace IS.DaldeNia.Payment.Tests
             public IAbstractDataViewModel<ClaimCheckView> Open() => CreateDataViewModel(DataFormExecuteType.View);
         }
 
-        [Fact]
-        public void NewReceiptIsNumberedAfterTheGreatestOrOneOnAnEmptyTable()
+        private static long NewReceipt(string poBank)
         {
-            using (var unitOfWork = new UnitOfWork()) unitOfWork.Execute("delete from claimcheck");
-            using (var form = new EditForm()) Assert.Equal(1, form.NewNumber());
-
             using (var unitOfWork = new UnitOfWork())
-                unitOfWork.Execute("insert into claimcheck (paymentnumber, operationdate) values (41, now()), (7, now())");
-            using (var form = new EditForm()) Assert.Equal(42, form.NewNumber());
+                return unitOfWork.Scalar<long>("insert into claimcheck (paymentnumber, uniquenumberkv, operationdate, bankname, correspacc, bik, accauntrecipient, inn, kpp, " +
+                    "rayonnumber, pobank, personname, personadres, personuin, kbk, oktmo, summa, inspector_id) values (123, '052600123', now(), 'ОТДЕЛЕНИЕ ОБРАЗЦОВСК', " +
+                    "'40102810745370000024', '042202001', '03100643000000013200', '5260000000', '526001001', '5', @poBank, @Payer, 'г. Образцовск', '11111111111', " +
+                    "@Kbk, @Oktmo, 150, @inspector) returning id", new { poBank, Payer, Kbk, Oktmo, inspector = Current.Inspector_Id });
         }
 
-        [Theory]
-        [InlineData("2", "7", "Печать квитанции со штрихкодом", PrintTypeConsts.UnsupportedOpenOffice)]
-        [InlineData("2", "7", "Печать квитанции с QR-кодом", PrintTypeConsts.UnsupportedOpenOffice)]
-        [InlineData("1", "", "Печать квитанции со штрихкодом", "Не заполнено значение ПО Банка.")]
-        [InlineData("1", " ", "Печать квитанции с QR-кодом", "Не заполнено значение ПО Банка.")]
-        public void PrintIsRefused(string templatesType, string poBank, string command, string message)
+        /// <summary>Opens the register, makes the receipt current and runs the command (or one of its print group); returns the messages shown.</summary>
+        private static List<string> Run(long id, string command, string templatesType = "1")
         {
-            long id;
-            using (var unitOfWork = new UnitOfWork())
-                id = unitOfWork.Scalar<long>("insert into claimcheck (paymentnumber, uniquenumberkv, operationdate, pobank, rayonnumber, summa, inspector_id) " +
-                                             "values (500, '052600500', now(), @poBank, '5', 100, @inspector) returning id", new { poBank, inspector = Current.Inspector_Id });
             var messages = new List<string>();
             var answer = MdiManager.Answer;
             var options = (Dictionary<string, string>)typeof(ClientOptionManager).GetProperty("User", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
@@ -194,16 +186,150 @@ namespace IS.DaldeNia.Payment.Tests
                 {
                     vm.Initialize();
                     vm.DataCollection.MoveCurrentTo(vm.DataCollection.Cast<ClaimCheckView>().Single(x => x.Id == id));
-                    vm.Bars.SelectMany(b => b.Commands).OfType<MyGroupCommand>().SelectMany(g => g.Commands).Single(c => c.Caption == command).Execute(null);
+                    vm.Bars.SelectMany(b => b.Commands).SelectMany(c => (c as MyGroupCommand)?.Commands ?? (IEnumerable<MyCommand>)new[] { c })
+                        .Single(c => c.Caption == command).Execute(null);
                 }
-                Assert.Equal(new[] { message }, messages);
+                return messages;
             }
             finally
             {
                 options.Remove("TemplatesType");
                 MdiManager.Answer = answer;
-                using (var unitOfWork = new UnitOfWork()) unitOfWork.Execute("delete from claimcheck where id = @id", new { id });
             }
+        }
+
+        /// <summary>The text of a picture field of the document the print reported as saved.</summary>
+        private static string Decode(List<string> messages, string field)
+        {
+            var html = Assert.Single(messages).Substring("Документ сохранен: ".Length);
+            Assert.True(File.Exists(html));
+            var reader = new ZXing.BarcodeReader { Options = { CharacterSet = "UTF-8", TryHarder = true } };
+            using (var image = new System.Drawing.Bitmap(Path.ChangeExtension(html, null) + "_" + field + ".png"))
+                return reader.Decode(image)?.Text;
+        }
+
+        [Fact]
+        public void NewReceiptIsNumberedAfterTheGreatestOrOneOnAnEmptyTable()
+        {
+            using (var unitOfWork = new UnitOfWork()) unitOfWork.Execute("delete from claimcheck");
+            using (var form = new EditForm()) Assert.Equal(1, form.Open().Model.PaymentNumber);
+
+            using (var unitOfWork = new UnitOfWork())
+                unitOfWork.Execute("insert into claimcheck (paymentnumber, operationdate) values (41, now()), (7, now())");
+            using (var form = new EditForm()) Assert.Equal(42, form.Open().Model.PaymentNumber);
+        }
+
+        [Fact]
+        public void NewReceiptTakesTheSettingsRefusesAnEarlyDateAndSavesWhatWasEntered()
+        {
+            long next;
+            using (var unitOfWork = new UnitOfWork())
+            {
+                next = unitOfWork.Scalar<long>("select coalesce(max(paymentnumber), 0) + 1 from claimcheck");
+                unitOfWork.Execute("insert into bic (code, name) values ('049999003', 'БАНК ТЕСТА КВИТАНЦИЙ')");
+            }
+            var messages = new List<string>();
+            var answer = MdiManager.Answer;
+            MdiManager.Answer = (text, caption, button, image) => { messages.Add(text); return MessageBoxResult.Yes; };
+            ClaimCheck Edit(ExecuteType type, ClaimCheck item, Action<ClaimCheckEditViewModel, Form> fill)
+            {
+                var form = new EditForm();
+                ClaimCheck saved = null;
+                RefBookTests.WhenShown(f => { fill(form.Vm, f); RefBookTests.PressOk(f); return true; });
+                form.Execute(type, item, x => saved = x);
+                return saved;
+            }
+            try
+            {
+                var receipt = Edit(ExecuteType.Create, null, (vm, f) =>
+                {
+                    vm.RayonNumber = 5;
+                    vm.Po_Bank = 12;
+                    vm.Model.PersonName = Payer;
+                    vm.Model.Summa = 150m;
+                    vm.Model.KBK = Kbk;
+                    vm.Model.OKTMO = Oktmo;
+                    vm.Model.OperationDate = new DateTime(1999, 12, 31);
+                    RefBookTests.PressOk(f);
+                    vm.Model.OperationDate = DateTime.Now;
+                });
+                Assert.Equal("042202001 ОТДЕЛЕНИЕ ОБРАЗЦОВСК", receipt.BIK + " " + receipt.BankName);
+                // Новая квитанция читает поля банка из настроек при каждом обращении, поэтому банк по БИК ищет открытая для правки.
+                Edit(ExecuteType.Edit, receipt, (vm, f) => vm.Bik = "049999003");
+
+                Assert.Equal(new[] { "Некорректная дата выдачи квитанции.", "Изменить наименование банка на \"БАНК ТЕСТА КВИТАНЦИЙ\"?" }, messages);
+                using (var unitOfWork = new UnitOfWork())
+                    Assert.Equal(string.Join("|", next, BarCodeGenerator.CalculateUnicNumberKV(next, "5"), "5", "12", Payer, "150.00", Kbk, Oktmo, "049999003", "БАНК ТЕСТА КВИТАНЦИЙ",
+                            "40102810745370000024", "40102810745370000024", "5260000000", "526001001", Current.Inspector_Id, DateTime.Today.ToString("yyyy-MM-dd")),
+                        unitOfWork.Scalar<string>("select concat_ws('|', paymentnumber, uniquenumberkv, rayonnumber, pobank, personname, summa, kbk, oktmo, bik, bankname, " +
+                                                  "correspacc, accauntrecipient, inn, kpp, inspector_id, operationdate::date) from claimcheck where id = @Id", receipt));
+            }
+            finally { MdiManager.Answer = answer; }
+        }
+
+        [Fact]
+        public void ChosenPayerGivesNameAddressAndOnlyARussianPassportNumber()
+        {
+            var chosen = new List<string>();
+            using (var form = new EditForm())
+            using (var vm = form.Open())
+                foreach (var number in new long?[] { 1002, 1001 })
+                {
+                    RefBookTests.WhenShown(f =>
+                    {
+                        var grid = RefBookTests.Grid(f);
+                        grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => ((PersonView)r.DataBoundItem).Number == number).Cells[0];
+                        RefBookTests.PressOk(f);
+                        return true;
+                    });
+                    vm.SelectPersona();
+                    chosen.Add(string.Join("|", vm.Model.PersonName, vm.Model.PersonAdres, vm.Model.PersonPassportNumber));
+                }
+            Assert.Equal(new[] { "Орлова Мария Ивановна|Первомайский район, с. Луговое, ул. Полевая, 12|",
+                                 "Кузнецов Петр Сергеевич|г. Образцовск, ул. Садовая, 5|2204123456" }, chosen);
+        }
+
+        [Theory]
+        [InlineData("2", "7", "Печать квитанции со штрихкодом", PrintTypeConsts.UnsupportedOpenOffice)]
+        [InlineData("2", "7", "Печать квитанции с QR-кодом", PrintTypeConsts.UnsupportedOpenOffice)]
+        [InlineData("1", "", "Печать квитанции со штрихкодом", "Не заполнено значение ПО Банка.")]
+        [InlineData("1", " ", "Печать квитанции с QR-кодом", "Не заполнено значение ПО Банка.")]
+        public void PrintIsRefused(string templatesType, string poBank, string command, string message)
+        {
+            Assert.Equal(new[] { message }, Run(NewReceipt(poBank), command, templatesType));
+        }
+
+        [Fact]
+        public void BarcodePrintWritesTheReceiptWithItsNumberAsBarcode()
+        {
+            var number = BarCodeGenerator.GenerateBarKodeNumber(150.0 * 100, 123, Kbk, Oktmo, "5", 12);
+            Assert.Equal(number, Decode(Run(NewReceipt("12"), "Печать квитанции со штрихкодом"), "BAR_COD"));
+        }
+
+        [Fact]
+        public void QrPrintSavesTheReceiptsPayloadAndWritesItsCode()
+        {
+            var payload = "ST00012|Name=ОБРАЗЦОВЫЙ ПОЛУЧАТЕЛЬ ПЛАТЕЖЕЙ|PersonalAcc=03100643000000013200|BankName=ОТДЕЛЕНИЕ ОБРАЗЦОВСК|BIC=042202001|CorrespAcc=0|Sum=15000|" +
+                          "PayeeINN=5260000000|KPP=526001001|CBC=" + Kbk + "|OKTMO=" + Oktmo + "|PersAcc=052600123|lastName=Кузнецов|firstName=Петр|middleName=Сергеевич|UIN=0";
+            Assert.Equal(payload, Decode(Run(NewReceipt("12"), "Печать квитанции с QR-кодом"), "QRCode"));
+            using (var unitOfWork = new UnitOfWork())
+                Assert.Single(unitOfWork.Query<QRCode>("select * from qrcode where code = @payload", new { payload }), x => x.IsPP && x.Inspector_Id == Current.Inspector_Id);
+        }
+
+        [Fact]
+        public void CsvExportFromTheRegisterWritesTheReceiptsOfThePeriod()
+        {
+            using (var unitOfWork = new UnitOfWork()) unitOfWork.Execute("delete from claimcheck");
+            RefBookTests.WhenShown(f =>
+            {
+                RefBookTests.All(f).OfType<Button>().Single(b => b.Text == "Выгрузить").PerformClick();
+                f.Close();
+                return true;
+            });
+            var files = ReceiptTests.WithCulture("ru-RU", () => Run(NewReceipt("12"), "Выгрузка csv файла для Образцовска")).Single().Split('\n');
+            Assert.StartsWith("Выгружено квитанций: 1, платежей: ", files[0]);
+            Assert.Contains("49210;Озерный;" + Payer + ";5260000000;" + DateTime.Today.ToString("dd.MM.yyyy") + ";052600123;" + Kbk + ";150,00;" + Oktmo,
+                File.ReadAllLines(files[1], Encoding.GetEncoding(866)));
         }
     }
 }

@@ -42,11 +42,11 @@ namespace IS.DaldeNia.Payment.Tests
             using (var u = new UnitOfWork(false)) return u.Scalar<T>(sql, param);
         }
 
-        private static IEnumerable<Control> All(Control parent) =>
+        internal static IEnumerable<Control> All(Control parent) =>
             parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 
         /// <summary>Works the next modal window from a timer of its message loop; closes it if act never succeeds.</summary>
-        private static void WhenShown(Func<Form, bool> act)
+        internal static void WhenShown(Func<Form, bool> act)
         {
             var timer = new Timer { Interval = 200 };
             int ticks = 0;
@@ -72,9 +72,9 @@ namespace IS.DaldeNia.Payment.Tests
             return true;
         }
 
-        private static void PressOk(Form form) => All(form).OfType<EditFormButtonsControl>().Single().btnOk.PerformClick();
+        internal static void PressOk(Form form) => All(form).OfType<EditFormButtonsControl>().Single().btnOk.PerformClick();
 
-        private static System.Windows.Forms.DataGridView Grid(Form form) => All(form).OfType<System.Windows.Forms.DataGridView>().Single();
+        internal static System.Windows.Forms.DataGridView Grid(Form form) => All(form).OfType<System.Windows.Forms.DataGridView>().Single();
 
         [Fact]
         public void BicImportReplacesDirectoryAndRefusesFileWithoutEntries()
@@ -206,6 +206,34 @@ namespace IS.DaldeNia.Payment.Tests
                 var codes = Grid(form).Rows.Cast<DataGridViewRow>().Select(r => ((PaidActionType)r.DataBoundItem).Code);
                 Assert.Equal(new[] { "10", "20", "30" }, codes);
             }
+        }
+
+        [Fact]
+        public void PaidActionTypeEditedInItsFormIsSavedWithAKbkOfItsGroup()
+        {
+            Value<int>("delete from kbk where paymentgroup_id is null"); // the form fails on a KBK without a group
+            var group = Id("insert into paymentgroup (name) values ('Группа теста вида')");
+            Id("insert into kbk (code, paymentgroup_id) values ('22200000000000000001', @group)", new { group });
+            var type = Id("insert into paidactiontype (code, name, price, typeprice, paymentgroup_id) values ('77', 'Вид 77', 100, 'Изменяемый', @group)", new { group });
+            string[] kbks = null;
+            WhenShown(f =>
+            {
+                All(f).OfType<DataTextEdit>().Last().EditValue = "Вид 77 правленый";
+                var kbk = All(f).OfType<DataLookUpEdit>().Last();
+                kbks = ((System.Collections.IEnumerable)kbk.Properties.DataSource).Cast<KBK>().Select(k => k.Code).ToArray();
+                kbk.EditValue = kbks[0];
+                All(f).OfType<CalcEdit>().Single().EditValue = 250m;
+                All(f).OfType<ComboBoxEdit>().Single().EditValue = "Фиксированный";
+                PressOk(f);
+                return true;
+            });
+            PaidActionType saved = null;
+            new PaidActionTypeEditWinForm().Execute(ExecuteType.Edit, new PaidActionType { Id = type }, x => saved = x);
+
+            Assert.Equal(new[] { "22200000000000000001" }, kbks);
+            Assert.Equal(type, saved.Id);
+            Assert.Equal("Вид 77 правленый|22200000000000000001|250.00|Фиксированный",
+                Value<string>("select concat_ws('|', name, kbk, price, typeprice) from paidactiontype where id = @type", new { type }));
         }
 
         [Fact]
