@@ -115,7 +115,7 @@ namespace DevExpress.XtraEditors
         {
             foreach (Binding binding in DataBindings)
             {
-                // As WinForms does for formatting bindings, a value the source refuses is dropped.
+                // As WinForms does for formatting bindings, a value the source cannot take is dropped.
                 try { if (binding.DataSourceUpdateMode == DataSourceUpdateMode.OnValidation) binding.WriteValue(); }
                 catch (Exception ex) when (IsInputError(ex)) { }
             }

@@ -192,36 +192,14 @@ namespace IS.DaldeNia.Payment.Tests
                 Assert.Contains("Не заполнено поле «" + field + "»", messages.Single());
         }
 
-        [Fact]
-        public void DeleteRemovesTheSelectedReceipt()
-        {
-            long id;
-            using (var unitOfWork = new UnitOfWork())
-                id = unitOfWork.Scalar<long>("insert into claimcheck (paymentnumber, operationdate, inspector_id) values (600, now(), @inspector) returning id", new { inspector = Current.Inspector_Id });
-            var answer = MdiManager.Answer;
-            MdiManager.Answer = (text, caption, button, image) => MessageBoxResult.Yes;
-            try
-            {
-                using (var form = new RegisterForm())
-                using (var vm = form.Open())
-                {
-                    vm.Initialize();
-                    vm.DataCollection.MoveCurrentTo(vm.DataCollection.Cast<ClaimCheckView>().Single(x => x.Id == id));
-                    vm.Bars.SelectMany(b => b.Commands).Single(c => c.Caption == "Удалить").Execute(null);
-                    Assert.DoesNotContain(vm.DataCollection.Cast<ClaimCheckView>(), x => x.Id == id);
-                }
-            }
-            finally { MdiManager.Answer = answer; }
-            using (var unitOfWork = new UnitOfWork()) Assert.Equal(0L, unitOfWork.Scalar<long>("select count(*) from claimcheck where id = @id", new { id }));
-        }
-
-        /// <summary>Opens the register, makes the receipt current and runs the command (or one of its print group); returns the messages shown.</summary>
-        private static List<string> Run(long id, string command, string templatesType = "1")
+        /// <summary>Opens the register, makes the receipt current and runs the command (or one of its print group), then check on the register;
+        /// returns the messages shown, each answered Yes.</summary>
+        private static List<string> Run(long id, string command, string templatesType = "1", Action<IAbstractDataViewModel<ClaimCheckView>> check = null)
         {
             var messages = new List<string>();
             var answer = MdiManager.Answer;
             var options = (Dictionary<string, string>)typeof(ClientOptionManager).GetProperty("User", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
-            MdiManager.Answer = (text, caption, button, image) => { messages.Add(text); return MessageBoxResult.OK; };
+            MdiManager.Answer = (text, caption, button, image) => { messages.Add(text); return MessageBoxResult.Yes; };
             options["TemplatesType"] = templatesType;
             try
             {
@@ -232,6 +210,7 @@ namespace IS.DaldeNia.Payment.Tests
                     vm.DataCollection.MoveCurrentTo(vm.DataCollection.Cast<ClaimCheckView>().Single(x => x.Id == id));
                     vm.Bars.SelectMany(b => b.Commands).SelectMany(c => (c as MyGroupCommand)?.Commands ?? (IEnumerable<MyCommand>)new[] { c })
                         .Single(c => c.Caption == command).Execute(null);
+                    check?.Invoke(vm);
                 }
                 return messages;
             }
@@ -331,6 +310,15 @@ namespace IS.DaldeNia.Payment.Tests
                 }
             Assert.Equal(new[] { "Орлова Мария Ивановна|Первомайский район, с. Луговое, ул. Полевая, 12|",
                                  "Кузнецов Петр Сергеевич|г. Образцовск, ул. Садовая, 5|2204123456" }, chosen);
+        }
+
+        [Fact]
+        public void DeleteRemovesTheSelectedReceipt()
+        {
+            var id = NewReceipt("12");
+            Assert.Equal(new[] { "Удалить выбранную запись?" },
+                Run(id, "Удалить", check: vm => Assert.DoesNotContain(vm.DataCollection.Cast<ClaimCheckView>(), x => x.Id == id)));
+            using (var unitOfWork = new UnitOfWork()) Assert.Equal(0L, unitOfWork.Scalar<long>("select count(*) from claimcheck where id = @id", new { id }));
         }
 
         [Theory]

@@ -150,7 +150,7 @@ namespace IS.DaldeNia.Payment.Tests
         public void KbkListShowsTheOldDefaultOfTheGroupUnsetAfterEdit()
         {
             var group = Id("insert into paymentgroup (name) values ('Группа теста списка КБК')");
-            var oldDefault = Id("insert into kbk (code, isdefault, paymentgroup_id) values ('11100000000000000003', true, @group)", new { group });
+            Id("insert into kbk (code, isdefault, paymentgroup_id) values ('11100000000000000003', true, @group)", new { group });
             var kbk = Id("insert into kbk (code, isdefault, paymentgroup_id) values ('11100000000000000004', false, @group)", new { group });
             using (var form = new KbkDataWinForm())
             {

@@ -156,12 +156,8 @@ namespace IS.DaldeNia.UI.Common.ViewModels
 
         protected virtual void RefreshCollectionById(DomainObject item)
         {
-            if (item == null)
-            {
-                RefreshCollection();
-                return;
-            }
             RefreshCollection();
+            if (item == null) return;
             CollectionHelper.RefreshItem(DataCollection, Client.GetById(item.Id));
             OnCollectionRefreshed();
         }
