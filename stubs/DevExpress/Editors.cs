@@ -126,9 +126,10 @@ namespace DevExpress.XtraEditors
             }
         }
 
-        /// <summary>Text the bound property cannot take (a number, a date, null in a value type); what the property itself throws goes on.</summary>
+        /// <summary>Text the bound property cannot take (a number, a date, null in a value type), also when its getter or setter parses it; anything else the property throws goes on.</summary>
         internal static bool IsInputError(Exception ex)
         {
+            if (ex is System.Reflection.TargetInvocationException && ex.InnerException != null) ex = ex.InnerException;
             return ex is FormatException || ex is ArgumentException || ex is InvalidCastException || ex is OverflowException;
         }
 

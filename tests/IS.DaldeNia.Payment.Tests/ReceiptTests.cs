@@ -321,6 +321,30 @@ namespace IS.DaldeNia.Payment.Tests
             using (var unitOfWork = new UnitOfWork()) Assert.Equal(0L, unitOfWork.Scalar<long>("select count(*) from claimcheck where id = @id", new { id }));
         }
 
+        [Fact]
+        public void EmptiedDistrictOfASavedReceiptIsShownAgainAndTheReceiptSavesUnchanged()
+        {
+            var id = NewReceipt("12");
+            string Row() { using (var unitOfWork = new UnitOfWork()) return unitOfWork.Scalar<string>("select concat_ws('|', rayonnumber, pobank, uniquenumberkv) from claimcheck where id = @id", new { id }); }
+            var before = Row();
+            string shown = null;
+            RefBookTests.WhenShown(f =>
+            {
+                var district = RefBookTests.All(f).OfType<DevExpress.XtraEditors.TextEdit>().Single(c => c.Name == "teRayonNumber");
+                var box = district.Controls.OfType<TextBox>().Single();
+                box.Focus();
+                box.Text = "";
+                RefBookTests.All(f).OfType<DevExpress.XtraEditors.TextEdit>().Single(c => c.Name == "tePoBank").Focus();
+                shown = box.Text;
+                if (shown == "5") RefBookTests.PressOk(f);
+                else f.DialogResult = DialogResult.Cancel;
+                return true;
+            });
+            Assert.Empty(Run(id, "Изменить"));
+            Assert.Equal("5", shown);
+            Assert.Equal(before, Row());
+        }
+
         [Theory]
         [InlineData("2", "7", "Печать квитанции со штрихкодом", PrintTypeConsts.UnsupportedOpenOffice)]
         [InlineData("2", "7", "Печать квитанции с QR-кодом", PrintTypeConsts.UnsupportedOpenOffice)]

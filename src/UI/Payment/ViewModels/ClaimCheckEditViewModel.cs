@@ -188,12 +188,12 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
             }
             set
             {
-                // A null value becomes an empty string here, and parsing it throws, so clearing
-                // the district is not supported.
-                Model.RayonNumber = value.ToString();
+                // A null value becomes an empty string here, and parsing it throws before the model
+                // changes, so clearing the district is not supported: the old district stays.
                 // Writing back into claimState makes this district the remembered default for the
                 // next receipt once the state is saved.
-                claimState.RayonNumber = int.Parse(Model.RayonNumber);
+                claimState.RayonNumber = int.Parse(value.ToString());
+                Model.RayonNumber = value.ToString();
                 if (claimState.RayonNumber != null)
                 {
                     // Changing the district recomputes the unique number with the current payment
@@ -226,8 +226,8 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
             // remembered as a number in claimState.
             set
             {
+                claimState.PO_Bank = int.Parse(value.ToString());
                 Model.POBank = value.ToString();
-                claimState.PO_Bank = int.Parse(Model.POBank);
             }
         }
 
