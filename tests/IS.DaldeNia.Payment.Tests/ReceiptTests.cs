@@ -279,8 +279,12 @@ namespace IS.DaldeNia.Payment.Tests
                 Assert.Equal("042202001 ОТДЕЛЕНИЕ ОБРАЗЦОВСК", receipt.BIK + " " + receipt.BankName);
                 // Новая квитанция читает поля банка из настроек при каждом обращении, поэтому банк по БИК ищет открытая для правки.
                 Edit(ExecuteType.Edit, receipt, (vm, f) => vm.Bik = "049999003");
+                // Квитанция без БИК: код вводится так же.
+                using (var unitOfWork = new UnitOfWork()) unitOfWork.Execute("update claimcheck set bik = null where id = @Id", receipt);
+                Edit(ExecuteType.Edit, receipt, (vm, f) => vm.Bik = "049999003");
 
-                Assert.Equal(new[] { "Некорректная дата выдачи квитанции.", "Изменить наименование банка на \"БАНК ТЕСТА КВИТАНЦИЙ\"?" }, messages);
+                Assert.Equal(new[] { "Некорректная дата выдачи квитанции.", "Изменить наименование банка на \"БАНК ТЕСТА КВИТАНЦИЙ\"?",
+                                     "Изменить наименование банка на \"БАНК ТЕСТА КВИТАНЦИЙ\"?" }, messages);
                 using (var unitOfWork = new UnitOfWork())
                     Assert.Equal(string.Join("|", next, BarCodeGenerator.CalculateUnicNumberKV(next, "5"), "5", "12", Payer, "150.00", Kbk, Oktmo, "049999003", "БАНК ТЕСТА КВИТАНЦИЙ",
                             "40102810745370000024", "40102810745370000024", "5260000000", "526001001", Current.Inspector_Id, DateTime.Today.ToString("yyyy-MM-dd")),

@@ -82,15 +82,18 @@ namespace IS.DaldeNia.Payment.Tests
                 bool first = true;
                 PaymentReortStateHandler handler = (s, e) => { if (first) { first = false; form.Invoke(new Action(() => cancel.PerformClick())); } };
                 PaymentReportManager.PaymentReportEvent += handler;
+                System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls = true; // the report's events come from its worker thread
                 try
                 {
                     Run(form);
                     Assert.Equal("Формирование отчета отменено пользователем", (string)Field(form, "lbStatus").Text);
                     Run(form);
                     Assert.Equal("Сводный отчет сформирован", (string)Field(form, "lbStatus").Text);
+                    Assert.True(Field(form, "editFormButtonsControl1").btnOk.Enabled);
                 }
                 finally
                 {
+                    System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls = false;
                     PaymentReportManager.PaymentReportEvent -= handler;
                 }
             }

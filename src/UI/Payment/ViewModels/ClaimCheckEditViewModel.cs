@@ -103,7 +103,7 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
             {
                 // Only a changed, non-blank code triggers a bank lookup; the user is asked before
                 // an existing bank name is replaced.
-                if (!string.IsNullOrWhiteSpace(value) && !Model.BIK.Equals(value))
+                if (!string.IsNullOrWhiteSpace(value) && Model.BIK != value)
                 {
                     var bankName = GetDAO<BicDAO>().GetBankByCode(value);
                     if (string.IsNullOrWhiteSpace(BankName))

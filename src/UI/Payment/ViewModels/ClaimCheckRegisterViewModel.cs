@@ -120,6 +120,7 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
                 return;
             }
 
+            dynamic app = null, doc = null;
             try
             {
                 // POBank must be filled and must not be "0" before any Word work starts. Otherwise
@@ -130,10 +131,11 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
                     return;
                 }
 
-                // Word is opened here and released at the end of a successful fill. The template
-                // fields are filled by name, first for part 1 and then for part 2.
-                dynamic app = WordHelper.OpenWorkbook();
-                dynamic doc = null;
+                // Word is opened here and released at the end of a successful fill, or in the
+                // catch below without the unfinished document. The template fields are filled by
+                // name, first for part 1 and then for part 2.
+                app = WordHelper.OpenWorkbook();
+                doc = null;
 
                 // загрузка шаблона
                 doc = WordHelper.GetDoc(PrintTypeConsts.PrintReceiptKVBarCode, ref app);
@@ -277,12 +279,12 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
                     WordHelper.SetTemplate(doc, app, "BAR_COD", BarCodeGenerator.GenerateBarCodeImage(barKoridClear, TYPE.CODE128, 750, 140));
                     WordHelper.SetTemplate(doc, app, "BAR_CODE_LABEL", barKoridClear);
 
-                // Word is released only on this path. An exception goes to the message below
-                // instead.
                 WordHelper.ReleaseWord(app);
             }
             catch (Exception ex)
             {
+                if (doc != null) doc.Close(false);
+                WordHelper.ReleaseWord(app);
                 // The exception text is appended directly to the fixed message, with no separator.
                 MdiManager.ShowMessage("Ошибка печати." + ex.Message);
             }
@@ -306,6 +308,7 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
                 return;
             }
 
+            dynamic app = null, doc = null;
             try
             {
                 if (SelectedItem.POBank == null || SelectedItem.POBank == "0" || string.IsNullOrWhiteSpace(SelectedItem.POBank))
@@ -359,8 +362,8 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
                 }
 
 
-                dynamic app = WordHelper.OpenWorkbook();
-                dynamic doc = null;
+                app = WordHelper.OpenWorkbook();
+                doc = null;
 
                 // загрузка шаблона
                 doc = WordHelper.GetDoc(PrintTypeConsts.PrintReceiptKVQRCode, ref app);
@@ -519,10 +522,13 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
                         // position.
                         string[] mas = !string.IsNullOrWhiteSpace(SelectedItem.PersonName) ? SelectedItem.PersonName.Split(' ') : new string[0];
                         // This only catches a blank name. The template has already been filled by
-                        // this point, so the message appears after Word has been opened.
+                        // this point, so the message appears after Word has been opened, and Word is
+                        // released without the unfinished document.
                         if (mas.Length == 0)
                         {
                             MdiManager.ShowMessage("Не заполнено ФИО плательщика");
+                            doc.Close(false);
+                            WordHelper.ReleaseWord(app);
                             return;
                         }
                         
@@ -594,6 +600,8 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
             }
             catch (Exception ex)
             {
+                if (doc != null) doc.Close(false);
+                WordHelper.ReleaseWord(app);
                 // The exception text is appended directly to the fixed message, with no separator.
                 MdiManager.ShowMessage("Ошибка печати." + ex.Message);
             }

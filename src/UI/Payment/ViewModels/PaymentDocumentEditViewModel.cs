@@ -395,8 +395,8 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
         /// creates an AdjustmentPayment if there is none, and shows the save button. Any other
         /// value hides operations and the save button. If the document has no linked payments, that
         /// value also deletes the adjustment, first in the database and, if that throws, only
-        /// locally. If linked payments exist, the stored kind is forced back to index 0, so the
-        /// adjustment cannot be removed while operations depend on it.
+        /// locally. If linked payments exist, the kind is set back to index 0 with its operations
+        /// and save button, so the adjustment cannot be removed while operations depend on it.
         /// </summary>
         public string UnknownPaymentTypeSelected
         {
@@ -422,12 +422,12 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
                         if (((UnknownPayment)PaymentDoc).AdjustmentPayment == null)
                         {
                             ((UnknownPayment)PaymentDoc).AdjustmentPayment = new AdjustmentPayment();
-                            AdjustmentPayment = ((UnknownPayment)PaymentDoc).AdjustmentPayment;
                             if (AdjustmentPayment != null)
                             {
                                 ((UnknownPayment)PaymentDoc).AdjustmentPayment.KBKAdjustment = AdjustmentPayment.KBKAdjustment;
                                 ((UnknownPayment)PaymentDoc).AdjustmentPayment.OKATOAdjustment = AdjustmentPayment.OKATOAdjustment;
                             }
+                            AdjustmentPayment = ((UnknownPayment)PaymentDoc).AdjustmentPayment;
                         }
                         IsVisibleSaveButton = true;
                         OnPropertyChanged(() => KnownnPaymentEnabled);
@@ -438,7 +438,8 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
                         PaymentVisible = false;
                         if (((UnknownPayment)PaymentDoc).Payment.Count > 0)
                         {
-                            unknownPaymentType = _listUnknownPaymentType[0];
+                            UnknownPaymentTypeSelected = _listUnknownPaymentType[0];
+                            return;
                         }
                         else
                         {
@@ -466,9 +467,7 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
                 }
                 else
                 {
-                    // A null value clears the kind and the date toggle. UnknownDateEnabled and
-                    // UnknownnPaymentEnabled share one backing field, so the two flags always hold
-                    // the same value.
+                    // A null value clears the kind and the date toggle.
                     unknownPaymentType = null;
                     UnknownDateEnabled = false;
                     UnknownnPaymentEnabled = true;
@@ -485,11 +484,11 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
         {
             get
             {
-                return unknownnPaymentEnabled;
+                return unknownDateEnabled;
             }
             set
             {
-                unknownnPaymentEnabled = value;
+                unknownDateEnabled = value;
                 OnPropertyChanged(() => UnknownDateEnabled);
             }
         }
@@ -1204,7 +1203,8 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
             }
             if (!IsValidate())
                 return;
-            Save(false);
+            if (!Save(false))
+                return;
 
             string kbk = null;
             if ((PaymentDoc is KnownPayment) && ((PaymentDoc as KnownPayment).KBK != null))
@@ -1339,8 +1339,8 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
         /// Fills the KBK and validates. Unless the data came from the portal, it asks before saving
         /// a document whose number and amount match another document of the same owner. Grid prices
         /// are copied back onto payments by position, so the grid order must match
-        /// PaymentDoc.Payment. Only an ApplicationException is reported, and the method still
-        /// returns true after that message.
+        /// PaymentDoc.Payment. Only an ApplicationException is reported, and the method then
+        /// returns false.
         /// </summary>
         protected override bool Save(bool exit)
         {
@@ -1407,6 +1407,7 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
                     officeExeption += Environment.NewLine + exc.Message;
                 }
                 _view.ShowMessage("Невозможно сохранить запись: " + officeExeption, MessageBoxButton.OK, MessageBoxImage.Warning);
+                return false;
             }
             return true;
         }
@@ -1431,6 +1432,7 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
         private string _personAddress;
         private int _selectedTab;
         private bool unknownnPaymentEnabled = false;
+        private bool unknownDateEnabled = false;
         private string unknownPaymentType = null;
 
         private string _backgroundColor;

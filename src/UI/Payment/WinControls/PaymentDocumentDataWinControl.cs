@@ -134,7 +134,7 @@ namespace IS.DaldeNia.UI.Payment.WinControls
             }
             // The control owns the view model passed to ViewModel and disposes it along with
             // itself.
-            if (_viewModel != null) _viewModel.Dispose();
+            if (disposing && _viewModel != null) _viewModel.Dispose();
             base.Dispose(disposing);
         }
         #endregion

@@ -170,6 +170,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
         /// </summary>
         private void PrintReport()
         {
+            object objApp = null, objBook = null;
             try
             {
                 if (string.IsNullOrWhiteSpace(this.tbSummaRub.Text))
@@ -190,8 +191,8 @@ namespace IS.DaldeNia.UI.Payment.WinForms
                     return;
                 }
                 
-                object objApp = WordHelper.OpenWorkbook();
-                object objBook = null;
+                objApp = WordHelper.OpenWorkbook();
+                objBook = null;
                 objBook = WordHelper.GetDoc(PrintTypeConsts.PrintReceiptKVBarCode, ref objApp, null, true);
 
                 if (ClientOptionManager.TemplatesType == "2" && objBook == null)
@@ -263,6 +264,9 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             }
             catch (Exception e)
             {
+                // Word is released without the unfinished document.
+                if (objBook != null) ((dynamic)objBook).Close(false);
+                WordHelper.ReleaseWord(objApp);
                 MdiManager.ShowMessage("Ошибка печати." + e.Message);
             }
         }

@@ -295,10 +295,11 @@ namespace IS.DaldeNia.UI.Payment.WinForms
 
             if (ev.IsFinish)
             {
-                this.pictureBox.Image = null;
+                // The report raises its finish event from the worker thread.
+                this.Invoke(new System.Threading.ThreadStart(delegate { this.pictureBox.Image = null; }));
                 this.SetProgressBar(0);
                 if(ev.IsError)
-                    this.ShowMessage(ev.Message, "Ошибка", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
+                    this.Invoke(new System.Threading.ThreadStart(delegate { this.ShowMessage(ev.Message, "Ошибка", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand); }));
                 this.SetDisableForm(false);
             }
         }

@@ -16,6 +16,14 @@ namespace IS.DaldeNia.UI.Payment.Infrostructure.CSVFolder
 
         internal abstract string CreateString();
 
+        /// <summary>
+        /// A text value that holds the separator or a line break goes in quotes, its quotes doubled.
+        /// </summary>
+        protected string Text(string value)
+        {
+            return value != null && (value.Contains(tz) || value.IndexOfAny(new[] { '\r', '\n' }) >= 0) ? "\"" + value.Replace("\"", "\"\"") + "\"" : value;
+        }
+
         public void CreateFile(string filePath)
         {
             WriteToFile(filePath, CreateString());

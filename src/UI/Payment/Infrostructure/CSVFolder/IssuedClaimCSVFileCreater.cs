@@ -40,9 +40,7 @@ namespace IS.DaldeNia.UI.Payment.Infrostructure.CSVFolder
 
                 string str = NowgorodSwitcher.GetRayonExportCodeByRayonNumber(rayonNumber).ToString() + tz;
                 str += NowgorodSwitcher.GetRayonNameByRayonNumber(rayonNumber) + tz;
-                // Field values are not quoted or escaped, so a semicolon in a name or INN shifts
-                // the columns.
-                str += claim.PersonName+ tz;
+                str += Text(claim.PersonName)+ tz;
                 str += claim.INN + tz;
                 str += DateHelper.GetDate(claim.OperationDate) + tz;
                 str += claim.UniqueNumberKV + tz;

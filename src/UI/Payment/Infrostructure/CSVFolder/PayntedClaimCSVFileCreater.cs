@@ -33,7 +33,7 @@ namespace IS.DaldeNia.UI.Payment.Infrostructure.CSVFolder
             {
                 // The service column is code:date:1::price, leaving the fourth part empty; the
                 // column order must match the header.
-                string s = pay.RayonExportCode.ToString() + tz + pay.RayonName + tz + pay.PaymentType + tz + pay.DocumentNumber + tz + DateHelper.GetDate(pay.PayntedDate) + tz + pay.BankName + tz + pay.PersonName + tz + pay.INN + tz + pay.Summa.ToString()+tz+ pay.CodService + TT + DateHelper.GetDate(pay.OperationDate)+ TT + "1" +TT +TT+pay.Price.ToString() + tz + DateHelper.GetDate(pay.InsertPayntedDate) + Environment.NewLine;
+                string s = pay.RayonExportCode.ToString() + tz + pay.RayonName + tz + pay.PaymentType + tz + pay.DocumentNumber + tz + DateHelper.GetDate(pay.PayntedDate) + tz + Text(pay.BankName) + tz + Text(pay.PersonName) + tz + pay.INN + tz + pay.Summa.ToString()+tz+ pay.CodService + TT + DateHelper.GetDate(pay.OperationDate)+ TT + "1" +TT +TT+pay.Price.ToString() + tz + DateHelper.GetDate(pay.InsertPayntedDate) + Environment.NewLine;
                 str += s;
             }
             return str;
