@@ -60,6 +60,11 @@ namespace IS.DaldeNia.Payment.Tests
             Delete("ConsolidatedReport_CheckupDiagram.txt");
             PaymentReportManager.PaymentReport_ConsolidatedReport_ChekupDiagram_Excel(summary);
             Assert.Equal(text, Report("ConsolidatedReport_CheckupDiagram"));
+
+            // A district code missing from the dictionary is printed alone.
+            summary.District_Code = "99";
+            PaymentReportManager.PaymentReport_ConsolidatedReport_ChekupDiagram(true, summary);
+            Assert.Contains("Район:  99\n", Report("ConsolidatedReport_CheckupDiagram"));
         }
 
         [Fact]
@@ -83,6 +88,11 @@ namespace IS.DaldeNia.Payment.Tests
             Assert.Contains("1. Сидоров Олег Ильич; случай № С-0003", region45);
             Assert.DoesNotContain("Иванов", region45);
             Assert.True(File.Exists(Path.Combine(Output, "Scan", "FundReportDetail_45.txt")));
+
+            // A territory code missing from TF_OKATO gets the fallback name.
+            details[2].TerritoryCode = "77";
+            PaymentReportManager.Process_PaymentReport_FundReportDetail(details, true, 52, 2, false);
+            Assert.Contains("Неизвестный район 77 (код территории 77)", Report("FundReportDetail_77"));
         }
 
         [Fact]
@@ -118,6 +128,12 @@ namespace IS.DaldeNia.Payment.Tests
                 Assert.Contains("Адрес: 603000, г. Образцовск, ул. Ленина, д. 1.Россия, Образцовская область", text);
                 Assert.Contains("Период: с 01.03.2024 по 31.03.2024", text);
             }
+
+            // A detail without a Person is skipped.
+            Delete("PolyclinicReportDetail_*.txt");
+            details[0].Person = null;
+            PaymentReportManager.Process_PaymentReport_PolyclinicReportDetail(details, true, 1, new DateTime(2024, 3, 1), new DateTime(2024, 3, 31));
+            Assert.Equal(2, Directory.GetFiles(Output, "PolyclinicReportDetail_*.txt").Length);
         }
 
         [Theory]
@@ -234,6 +250,14 @@ namespace IS.DaldeNia.Payment.Tests
             Assert.Equal("по догов.123/24", PaymentReportManager.Get_Agreement(details[0].PaymentInform));
             Assert.Null(PaymentReportManager.Get_Agreement(details[1].PaymentInform));
             Assert.Equal(new List<int> { 52, 45 }, PaymentReportManager.PaymentReport_FundReportDetail_GetRegion(details));
+
+            // A case without an end date, a birth certificate without serdoc, a document type missing from the dictionary.
+            details[0].PaymentMedCase.DateEnd = null;
+            Assert.Equal(" Медкарта: МК-1001   Дата ввода реестра в базу: ", PaymentReportManager.Get_doctor_report_date_status(details[0]));
+            details[1].PersonSerdoc = null;
+            Assert.StartsWith("   ДУЛ:  Св.о рождении IV-МЮ 654321 \n", PaymentReportManager.Get_Payee_string(details[1], details[1].Person));
+            details[2].Person.DOCUMENT_TYPE_ID = 99;
+            Assert.StartsWith("   ДУЛ:  75 1234567 \n", PaymentReportManager.Get_Payee_string(details[2], details[2].Person));
         }
     }
 }

@@ -101,8 +101,9 @@ namespace IS.DaldeNia.ViewModel.Payment
                         // written, so later quarters stay as the template has them. Quarter
                         // columns are 3, 6, 9 and 12, the same three-column step as the detail
                         // sheets. Each value is the quarter's sum divided by the number of
-                        // organisations, formatted with two decimals.
-                        switch (quartal)
+                        // organisations, formatted with two decimals. With no organisations there
+                        // is no average, so no case matches and the row stays as the template has it.
+                        switch (zal20_3Report.Count > 0 ? quartal : 0)
                         {
                             case 1:
                                 ExcelHelper.SetCell(objSheetWeb, 8, 3, String.Format("{0:0.00}", zal20_3Report.Sum(x => x.NI) / zal20_3Report.Count));
@@ -205,7 +206,7 @@ namespace IS.DaldeNia.ViewModel.Payment
 
                         // Summary row 6 is fed by sheet 35 and follows the same quarter and column
                         // rules as row 8.
-                        switch (quartal)
+                        switch (zal20_1Report.Count > 0 ? quartal : 0)
                         {
                             case 1:
                                 ExcelHelper.SetCell(objSheetWeb, 6, 3, String.Format("{0:0.00}", zal20_1Report.Sum(x => x.NI) / zal20_1Report.Count));
@@ -263,7 +264,7 @@ namespace IS.DaldeNia.ViewModel.Payment
                             zal20_2Report.Count + 6 - 1, 17, false, true);
 
                         // Summary row 7 is fed by sheet 36, with the same rules as row 8.
-                        switch (quartal)
+                        switch (zal20_2Report.Count > 0 ? quartal : 0)
                         {
                             case 1:
                                 ExcelHelper.SetCell(objSheetWeb, 7, 3, String.Format("{0:0.00}", zal20_2Report.Sum(x => x.NI) / zal20_2Report.Count));
@@ -290,7 +291,7 @@ namespace IS.DaldeNia.ViewModel.Payment
                         // Summary row 9 comes from the sheet-38 data loaded earlier. It is written
                         // here, after rows 6 and 7, because rows are addressed by number and the
                         // order of writes does not matter to the result.
-                        switch (quartal)
+                        switch (zal20_4Report.Count > 0 ? quartal : 0)
                         {
                             case 1:
                                 ExcelHelper.SetCell(objSheetWeb, 9, 3, String.Format("{0:0.00}", zal20_4Report.Sum(x => x.IQuarter) / zal20_4Report.Count));

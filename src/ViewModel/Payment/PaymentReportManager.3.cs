@@ -336,8 +336,7 @@ namespace IS.DaldeNia.ViewModel.Payment
         }
 
         /// <summary>
-        /// This method has no try/finally. Excel is released only when it runs to the end, so an
-        /// exception or the early return leaves the instance unreleased.
+        /// Excel is released in the finally block, so also after an exception or the early return.
         /// </summary>
         public static void PrintReportPaymentPayer(long? inspectorate_Id, DateTime beginDate, DateTime endDate, PaymentGroup paymentGroup, string templatesType, List<ReportPaymentPayerView> dataCollection, bool withKBK = false, string inspectorateShortName = null)
         {
@@ -348,96 +347,100 @@ namespace IS.DaldeNia.ViewModel.Payment
 
             object ExcelApp = null;
             object Xlc = null;
-
-            object Sheet = null;
-            object style = null;
-
-            ExcelApp = ExcelHelper.OpenWorkbook();
-            if (ExcelApp != null)
+            try
             {
-                style = ((Application)ExcelApp).ReferenceStyle;
-            }
+                object Sheet = null;
+                object style = null;
 
-            Xlc = ExcelHelper.GetXlc(Consts.ReportTemplateConsts.ReportPaymentPayer, ref ExcelApp, true);
-            if (templatesType == "2" && Xlc == null)
-            {
-                if (ExcelHelper.IsService)
+                ExcelApp = ExcelHelper.OpenWorkbook();
+                if (ExcelApp != null)
                 {
-                    throw new Exception("Включена печать в Open Office. Не удалось загрузить шаблон!");
+                    style = ((Application)ExcelApp).ReferenceStyle;
                 }
 
-                return;
-            }
+                Xlc = ExcelHelper.GetXlc(Consts.ReportTemplateConsts.ReportPaymentPayer, ref ExcelApp, true);
+                if (templatesType == "2" && Xlc == null)
+                {
+                    if (ExcelHelper.IsService)
+                    {
+                        throw new Exception("Включена печать в Open Office. Не удалось загрузить шаблон!");
+                    }
 
-            Sheet = ExcelHelper.GetSheet(Xlc, 1);
+                    return;
+                }
 
-            ExcelHelper.SetCell(Sheet, 3, 1, string.Format("Отчет о поступлении {0} по плательщикам", paymentGroup.NameForReport));
-            ExcelHelper.SetCell(Sheet, 4, 1, string.Format("с {0:dd.MM.yyyy} по {1:dd.MM.yyyy} и нарастающим итогом с начала года", beginDate, endDate));
-            // An office report uses the passed short name and falls back to the current
-            // inspectorate's name when null. Without an office id the report is titled for the
-            // whole authority.
-            ExcelHelper.SetCell(Sheet, 5, 1, inspectorate_Id.HasValue
-                ? string.Format("по территориальному отделу {0}", inspectorateShortName ?? Platform.DAL.Common.Current.Inspectorate.ShortInspectorateName)
-                : "по Управлению государственного технического надзора");
-            ExcelHelper.SetCell(Sheet, 6, 1, string.Format("КБК {0}", GetKbk(paymentGroup.Id)));
-            // The OKTMO line is written only for a single office. The whole authority has no one
-            // code for row 7.
-            if (inspectorate_Id.HasValue)
-            {
-                ExcelHelper.SetCell(Sheet, 7, 1, string.Format("ОКТМО {0}", GetOkato(inspectorate_Id.Value)));
-            }
+                Sheet = ExcelHelper.GetSheet(Xlc, 1);
 
-            // The template is laid out for seven columns, so the KBK header in column 8 is added
-            // here and given the same alignment and borders as the header row 10.
-            if (withKBK)
-            {
-                colCount = 8;
-                ExcelHelper.SetCell(Sheet, 10, 8, "КБК");
-                ExcelHelper.SetCellsAlignmentCenter(Sheet, 10, 10, 8, 8);
-                ExcelHelper.SetCellsVerticalAlignmentCenter(Sheet, 10, 10, 8, 8);
+                ExcelHelper.SetCell(Sheet, 3, 1, string.Format("Отчет о поступлении {0} по плательщикам", paymentGroup.NameForReport));
+                ExcelHelper.SetCell(Sheet, 4, 1, string.Format("с {0:dd.MM.yyyy} по {1:dd.MM.yyyy} и нарастающим итогом с начала года", beginDate, endDate));
+                // An office report uses the passed short name and falls back to the current
+                // inspectorate's name when null. Without an office id the report is titled for the
+                // whole authority.
+                ExcelHelper.SetCell(Sheet, 5, 1, inspectorate_Id.HasValue
+                    ? string.Format("по территориальному отделу {0}", inspectorateShortName ?? Platform.DAL.Common.Current.Inspectorate.ShortInspectorateName)
+                    : "по Управлению государственного технического надзора");
+                ExcelHelper.SetCell(Sheet, 6, 1, string.Format("КБК {0}", GetKbk(paymentGroup.Id)));
+                // The OKTMO line is written only for a single office. The whole authority has no one
+                // code for row 7.
+                if (inspectorate_Id.HasValue)
+                {
+                    ExcelHelper.SetCell(Sheet, 7, 1, string.Format("ОКТМО {0}", GetOkato(inspectorate_Id.Value)));
+                }
 
-                ExcelHelper.SetRangeBorder(Sheet, 10, 1, 10, colCount, 1, 1, 1, 1);
-                ExcelHelper.SetRangeBorder(Sheet, 10, colCount, 10, colCount, 1, 1, 1, 1);
-            }
-
-            // Rows follow dataCollection order as given, with no sorting here. An empty collection
-            // gives a zero-row array and a table range that ends above startRow.
-            object[,] datas = new object[dataCollection.Count, colCount];
-            for (int i = 0; i < dataCollection.Count; i++)
-            {
-                ReportPaymentPayerView row = dataCollection[i];
-                // Код ТО
-                datas[i, 0] = row.InspectorateCode;
-                // Наименование плательщика
-                datas[i, 1] = row.PersonName;
-                // ИНН плательщика
-                datas[i, 2] = row.Inn;
-                // Начислить на начало периода
-                datas[i, 3] = row.BeforePaymentSum;
-                // Начислено за период
-                datas[i, 4] = row.PeriodPaymentSum;
-                // Уплачено за период
-                datas[i, 5] = row.PeriodActionSum;
-                // Начислить на конец периода
-                datas[i, 6] = row.AfterPaymentSum;
+                // The template is laid out for seven columns, so the KBK header in column 8 is added
+                // here and given the same alignment and borders as the header row 10.
                 if (withKBK)
                 {
-                    datas[i, 7] = row.KBK;
+                    colCount = 8;
+                    ExcelHelper.SetCell(Sheet, 10, 8, "КБК");
+                    ExcelHelper.SetCellsAlignmentCenter(Sheet, 10, 10, 8, 8);
+                    ExcelHelper.SetCellsVerticalAlignmentCenter(Sheet, 10, 10, 8, 8);
+
+                    ExcelHelper.SetRangeBorder(Sheet, 10, 1, 10, colCount, 1, 1, 1, 1);
+                    ExcelHelper.SetRangeBorder(Sheet, 10, colCount, 10, colCount, 1, 1, 1, 1);
+                }
+
+                // Rows follow dataCollection order as given, with no sorting here. An empty collection
+                // gives a zero-row array and a table range that ends above startRow.
+                object[,] datas = new object[dataCollection.Count, colCount];
+                for (int i = 0; i < dataCollection.Count; i++)
+                {
+                    ReportPaymentPayerView row = dataCollection[i];
+                    // Код ТО
+                    datas[i, 0] = row.InspectorateCode;
+                    // Наименование плательщика
+                    datas[i, 1] = row.PersonName;
+                    // ИНН плательщика
+                    datas[i, 2] = row.Inn;
+                    // Начислить на начало периода
+                    datas[i, 3] = row.BeforePaymentSum;
+                    // Начислено за период
+                    datas[i, 4] = row.PeriodPaymentSum;
+                    // Уплачено за период
+                    datas[i, 5] = row.PeriodActionSum;
+                    // Начислить на конец периода
+                    datas[i, 6] = row.AfterPaymentSum;
+                    if (withKBK)
+                    {
+                        datas[i, 7] = row.KBK;
+                    }
+                }
+
+                // Данные
+                ExcelHelper.SetCellValues(Sheet, startRow, 1, dataCollection.Count + startRow - 1, colCount, datas);
+
+                // Оформление таблицы
+                ExcelHelper.MakeTableAtRange(Sheet, startRow, 1, dataCollection.Count + startRow - 1, colCount, false, true);
+
+                if (style != null)
+                {
+                    ((Application)ExcelApp).ReferenceStyle = (XlReferenceStyle)style;
                 }
             }
-
-            // Данные
-            ExcelHelper.SetCellValues(Sheet, startRow, 1, dataCollection.Count + startRow - 1, colCount, datas);
-
-            // Оформление таблицы
-            ExcelHelper.MakeTableAtRange(Sheet, startRow, 1, dataCollection.Count + startRow - 1, colCount, false, true);
-
-            if (style != null)
+            finally
             {
-                ((Application)ExcelApp).ReferenceStyle = (XlReferenceStyle)style;
+                ExcelHelper.ReleaseExcel(ExcelApp, Xlc, null, null);
             }
-
-            ExcelHelper.ReleaseExcel(ExcelApp, Xlc, null, null);
         }
 
     }

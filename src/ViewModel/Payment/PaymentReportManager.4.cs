@@ -308,7 +308,7 @@ namespace IS.DaldeNia.ViewModel.Payment
                      sheet = ExcelHelper.GetSheet(workbook, 1);//лист
                      ExcelHelper.SetCell(sheet, 1, 1, string.Format("Отчет об оказании услуг с {0:dd.MM.yyyy} по {1:dd.MM.yyyy}",
                                                                    beginDate, endDate));
-                     ExcelHelper.SetCell(sheet, 2, 1, string.Format("по территориальному отделу {0}", inspectorateShortName ?? Current.Inspectorate.ShortInspectorateName));
+                     ExcelHelper.SetCell(sheet, 2, 1, inspectorate_Id.HasValue ? string.Format("по территориальному отделу {0}", inspectorateShortName ?? Current.Inspectorate.ShortInspectorateName) : "по Управлению государственного технического надзора");
 
                      // One row more than the data: the final row is the totals line filled after
                      // the loop.

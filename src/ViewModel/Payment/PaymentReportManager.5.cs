@@ -68,12 +68,15 @@ namespace IS.DaldeNia.ViewModel.Payment
                 ReferenceStyle = ((Excel.Application)objExcel).ReferenceStyle;
             objTemplate = ExcelHelper.GetXlc(ReportTemplateConsts.PaymentsComparisonAct, ref objExcel);
             // A templatesType of "2" means Open Office printing. A missing template throws only
-            // when running as a service; otherwise the act is silently skipped.
+            // when running as a service; otherwise Excel is released and the act is silently skipped.
             if (templatesType == "2" && objTemplate == null)
                 if (ExcelHelper.IsService)
                     throw new Exception("Включена печать в Open Office. Не удалось загрузить шаблон!");
                 else
+                {
+                    ExcelHelper.ReleaseExcel(objExcel, null);
                     return;
+                }
             objList = ExcelHelper.GetSheet(objTemplate, 1);
 
             // The opening balance row counts as a payment, so its sum goes in the credit column.
@@ -185,10 +188,12 @@ namespace IS.DaldeNia.ViewModel.Payment
             if (templatesType == "2")
                 throw new Exception("Печать документа не поддерживается в OpenOffice.");
 
-            // The UnitOfWork created here is passed straight to the DAO and is not wrapped in a
-            // using block.
-            PaymentReportDAO dao = new PaymentReportDAO(new UnitOfWork(false));
-            List<ReportOperationOkopfView> data = dao.ReportOperationRegionOkopf(inspectorate_Id, beginDate, endDate);
+            List<ReportOperationOkopfView> data;
+            using (UnitOfWork unitOfWork = new UnitOfWork(false))
+            {
+                PaymentReportDAO dao = new PaymentReportDAO(unitOfWork);
+                data = dao.ReportOperationRegionOkopf(inspectorate_Id, beginDate, endDate);
+            }
 
             object objExcel = null;
             object objTemplate = null;
@@ -240,8 +245,12 @@ namespace IS.DaldeNia.ViewModel.Payment
             if (templatesType == "2")
                 throw new Exception("Печать документа не поддерживается в OpenOffice.");
 
-            PaymentReportDAO dao = new PaymentReportDAO(new UnitOfWork(false));
-            List<ReportAccrualOkopfView> data = dao.ReportAccrualRegionOkopf(inspectorate_Id, beginDate, endDate);
+            List<ReportAccrualOkopfView> data;
+            using (UnitOfWork unitOfWork = new UnitOfWork(false))
+            {
+                PaymentReportDAO dao = new PaymentReportDAO(unitOfWork);
+                data = dao.ReportAccrualRegionOkopf(inspectorate_Id, beginDate, endDate);
+            }
 
             object objExcel = null;
             object objTemplate = null;

@@ -30,10 +30,10 @@ namespace IS.DaldeNia.ViewModel.Payment
             parameters.Year = year;
 
             parameters.ParameterRepeat = parameterRepeat;
-            // A null district code is looked up as an empty code. The dictionary item's NAME is
-            // then read without a null check.
+            // A null district code is looked up as an empty code. A code missing from the
+            // dictionary leaves only the code itself.
             var districtCode = summaryResult.District_Code ?? "";
-            parameters.DistrictName = DictionaryManager.GetDictionaryItem(NsiTables.District, districtCode).NAME + " " +
+            parameters.DistrictName = DictionaryManager.GetDictionaryItem(NsiTables.District, districtCode)?.NAME + " " +
                                       districtCode;
 
             parameters.X2013_1 = summaryResult.X2013_1;
@@ -302,29 +302,28 @@ namespace IS.DaldeNia.ViewModel.Payment
         {
             string result = "", ss = "";
             ss = pd.Statement1;
-            // Only empty statements are skipped. A null statement fails this test, so it is
-            // appended with a line break.
-            if (ss != "")
+            // Empty and null statements are skipped.
+            if (!string.IsNullOrEmpty(ss))
             {
                 result = ss + "\n";
             }
             ss = pd.Statement2;
-            if (ss != "")
+            if (!string.IsNullOrEmpty(ss))
             {
                 result = result + ss + "\n";
             }
             ss = pd.Statement3;
-            if (ss != "")
+            if (!string.IsNullOrEmpty(ss))
             {
                 result = result + ss + "\n";
             }
             ss = pd.Statement4;
-            if (ss != "")
+            if (!string.IsNullOrEmpty(ss))
             {
                 result = result + ss + "\n";
             }
             ss = pd.Statement5;
-            if (ss != "")
+            if (!string.IsNullOrEmpty(ss))
             {
                 result = result + ss + "\n";
             }
@@ -567,8 +566,8 @@ namespace IS.DaldeNia.ViewModel.Payment
             }
 
 
-            // DateEnd is read with .Value, so a med case without an end date throws.
-            if (paymentDetail.PaymentMedCase != null)
+            // A med case without an end date prints no end date.
+            if (paymentDetail.PaymentMedCase != null && paymentDetail.PaymentMedCase.DateEnd.HasValue)
             {
                 result +=
                     "    Дата окончания: " + paymentDetail.PaymentMedCase.DateEnd.Value.ToString("dd.MM.yyyy") + " " +
@@ -649,17 +648,16 @@ namespace IS.DaldeNia.ViewModel.Payment
                             }
                             else
                             {
-                                // This branch is reached only when PersonSerdoc is null, and it
-                                // calls Trim on that null value.
-                                result += " Св.о рождении " + paymentDetail.PersonSerdoc.Trim() + " " + person.DOCUMENT_NUMBER.Trim() + " \n";
+                                // Without a serdoc the person's own document number is printed.
+                                result += " Св.о рождении " + person.DOCUMENT_NUMBER.Trim() + " \n";
                             }
                             break;
                         }
                     default:
                         {
-                            // Other type ids print the dictionary name of the document type,
-                            // followed by the serdoc.
-                            result += DictionaryManager.GetDictionaryItem(NsiTables.DocumentType, person.DOCUMENT_TYPE_ID).GetPrintString() + " " + paymentDetail.PersonSerdoc.Trim() + " \n";
+                            // Other type ids print the dictionary name of the document type (none
+                            // for a type missing from the dictionary), followed by the serdoc.
+                            result += DictionaryManager.GetDictionaryItem(NsiTables.DocumentType, person.DOCUMENT_TYPE_ID)?.GetPrintString() + " " + paymentDetail.PersonSerdoc.Trim() + " \n";
                             break;
                         }
                 }
@@ -784,11 +782,9 @@ namespace IS.DaldeNia.ViewModel.Payment
                 {
                     var curRegion = PaymentReportFontRedactionServer.FundReportDetailGetCurRegion(regionList[i]
                         .ToString(), regionID);
-                    // The dictionary lookup is read here before the null check below, so a region
-                    // missing from TF_OKATO is dereferenced at this point.
                     var regionName = "ГУ-РООУ ТФОМС " +
                                      DictionaryManager.GetDictionaryItem(NsiTables.TF_OKATO, regionList[i].ToString())
-                                         .SHORTNAME;
+                                         ?.SHORTNAME;
                     // When the region has no OKATO entry, its name falls back to "Неизвестный
                     // район " plus the numeric code. For example, code 45 gives "Неизвестный район
                     // 45".
@@ -832,9 +828,9 @@ namespace IS.DaldeNia.ViewModel.Payment
 
             if (parameterRepeat)
             {
-                // Details are sorted by the person's name before the null Person check, so a null
-                // Person throws during sorting instead of being skipped.
-                foreach (var paymentDetail in paymentDetailList.OrderBy(p => p.Person.LAST_NAME).ThenBy(p => p.Person.FIRST_NAME).ThenBy(p => p.Person.MIDDLE_NAME).ToList())
+                // Details are sorted by the person's name; those without a Person sort first and
+                // are skipped.
+                foreach (var paymentDetail in paymentDetailList.OrderBy(p => p.Person?.LAST_NAME).ThenBy(p => p.Person?.FIRST_NAME).ThenBy(p => p.Person?.MIDDLE_NAME).ToList())
                 {
                     if (paymentDetail.Person != null)
                     {

@@ -21,10 +21,12 @@ namespace IS.DaldeNia.ViewModel.Payment
     {
         private static string GetKbk(long paymentGroupId)
         {
-            // The UnitOfWork here is not wrapped in using, unlike GetOkato; codes are joined with
-            // ", ", so no codes give an empty string.
-            var kbks = new KbkDAO(new UnitOfWork(false)).GetAllByGroup(paymentGroupId);
-            return string.Join(", ", kbks.Select(x => x.Code).ToArray());
+            // Codes are joined with ", ", so no codes give an empty string.
+            using (var unitOfWork = new UnitOfWork(false))
+            {
+                var kbks = new KbkDAO(unitOfWork).GetAllByGroup(paymentGroupId);
+                return string.Join(", ", kbks.Select(x => x.Code).ToArray());
+            }
         }
 
         /// <summary>
