@@ -135,6 +135,10 @@ namespace IS.DaldeNia.Payment.Tests
                 var buttons = RefBookTests.All(form).OfType<SimpleButton>().ToList();
                 buttons.Single(b => b.Text == "Все").PerformClick();
                 var payers = RefBookTests.All(form).OfType<DataGridControl>().Select(g => g.DataSource).OfType<ListCollectionView>().First(l => l.SourceCollection is List<AllPersonView>);
+                var onlyWithPayment = RefBookTests.All(form).OfType<CheckEdit>().Single(c => c.Properties.Caption == "Только с платежами");
+                onlyWithPayment.Checked = true;
+                Assert.DoesNotContain(payers.Cast<AllPersonView>(), x => x.Id == payer.Id);
+                onlyWithPayment.Checked = false;
                 payers.MoveCurrentTo(payers.Cast<AllPersonView>().Single(x => x.Id == payer.Id));
                 RefBookTests.WhenShown(f =>
                 {
@@ -289,6 +293,7 @@ namespace IS.DaldeNia.Payment.Tests
             Assert.Equal(0m, vm.Residue);
             var line = (Core.Data.View.PaymentView)vm.PaymentCollection.CurrentItem;
             Assert.True(line.Payment.PaidAction_Id == dear && line.Id != 0 && line.Action != null);
+            Assert.True(new PaymentForTable(line.Payment, true).IsEdit);
 
             click("Удалить операцию");
             Assert.Equal(650m, vm.Residue);
@@ -349,6 +354,14 @@ namespace IS.DaldeNia.Payment.Tests
             Assert.Equal(payer.Id, Sql<long>("select person_id from gisgmppayment where paymenttypepaymentidentificationdatatypesystemidentifier = @id", new { id = "A" + _number }));
             Assert.Equal(150.50m, Sql<decimal>("select moneysum from paymentdocument where gisgmppaymentid = @id and person_id = @person and kbk = @kbk",
                 new { id = "A" + _number, person = payer.Id, kbk = StateFeeKbk }));
+            // On the payments tab the payer of the selected document is the one whose GIS GMP payments are picked.
+            using (var vm = Screen(view, payer))
+            {
+                vm.SelectedTab = 1;
+                vm.DataCollectionOnPayment.MoveCurrentTo(vm.DataCollectionOnPayment.Cast<PersonPaymentView>().First(x => x.Person_Id == payer.Id));
+                vm.SelectGISGMPPayment();
+            }
+            Assert.Equal(payer.Id, ((PersonView)view.Selecting[0]).Id);
             foreach (var file in new[] { "A", "B", "C", "D" }) File.Delete(Path.Combine(folder, file + _number + ".xml"));
         }
 
@@ -359,11 +372,13 @@ namespace IS.DaldeNia.Payment.Tests
             public MessageBoxResult ShowMessage(string text, string caption, MessageBoxButton button, MessageBoxImage image) => ShowMessage(text, button, image);
         }
 
-        private class FakeScreen : FakeView, IDataView<PersonPaymentView>, IPaymentDataView, IExecutableForm<PersonPaymentView>
+        private class FakeScreen : FakeView, IDataView<PersonPaymentView>, IPaymentDataView, IExecutableForm<PersonPaymentView>, IExecutableDataForm<GISGMPChargeView>
         {
             public readonly List<ExecuteType> Opened = new List<ExecuteType>();
+            public object[] Selecting;
             public IExecutableForm<PersonPaymentView> EditForm => this;
-            public IExecutableDataForm<GISGMPChargeView> GISGMPPaymentSelectForm => null;
+            public IExecutableDataForm<GISGMPChargeView> GISGMPPaymentSelectForm => this;
+            public void Execute(DataFormExecuteType executeType, AfterExecuteAction<GISGMPChargeView> afterSelect, params object[] properties) => Selecting = properties;
             public AbstractWinForm GetPaymentsComparisonReportPrintForm(PersonView person) => null;
             public void Execute(ExecuteType executeType, PersonPaymentView item, Action<PersonPaymentView> afterSave, params object[] properties) => Opened.Add(executeType);
         }

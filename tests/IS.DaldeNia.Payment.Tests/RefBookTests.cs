@@ -81,8 +81,9 @@ namespace IS.DaldeNia.Payment.Tests
         {
             var good = Path.Combine(Path.GetTempPath(), "bic_ed807.xml");
             var empty = Path.Combine(Path.GetTempPath(), "bic_empty.xml");
-            File.WriteAllText(good, @"<ED807 xmlns=""urn:cbr-ru:ed:v2.0"">
+            File.WriteAllText(good, @"<ED807 xmlns=""urn:cbr-ru:ed:v2.0""><PartInfo PartNo=""1""/>
 <BICDirectoryEntry BIC=""042202001""><ParticipantInfo NameP=""ОТДЕЛЕНИЕ ОБРАЗЦОВСК"" Rgn=""22"" CntrCd=""RU"" Ind=""603000"" Tnp=""г."" Nnp=""Образцовск,"" Adr=""ул. Большая, 1"" PtType=""0""/></BICDirectoryEntry>
+<BICDirectoryEntry BIC=""049999000""><Accounts Account=""30101810000000000001""/></BICDirectoryEntry>
 <BICDirectoryEntry BIC=""044525225""><ParticipantInfo NameP=""ПАО СБЕРБАНК"" Rgn=""45"" CntrCd=""RU"" Ind=""117997"" Tnp=""г"" Nnp=""Москва"" Adr=""ул. Вавилова, 19"" PtType=""20""/></BICDirectoryEntry>
 </ED807>");
             File.WriteAllText(empty, @"<ED807 xmlns=""urn:cbr-ru:ed:v2.0""><PartInfo PartNo=""1""/></ED807>");
@@ -144,6 +145,14 @@ namespace IS.DaldeNia.Payment.Tests
             Assert.True(Value<bool>("select isdefault from kbk where id = @kbk", new { kbk }));
             Assert.False(Value<bool>("select isdefault from kbk where id = @oldDefault", new { oldDefault }));
             Assert.True(Value<bool>("select isdefault from kbk where code = '99911601071010000140'"));
+
+            // A new KBK marked default before its group is chosen unsets the group's default once the group is chosen.
+            using (var vm = new KbkEditViewModel(ExecuteType.Add, null, new View<KBK>()))
+            {
+                vm.Model.IsDefault = true;
+                vm.Model.PaymentGroup = vm.PaymentGroupList.Single(g => g.Id == group);
+            }
+            Assert.False(Value<bool>("select isdefault from kbk where id = @kbk", new { kbk }));
         }
 
         [Fact]

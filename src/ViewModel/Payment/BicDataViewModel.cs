@@ -80,12 +80,12 @@ namespace IS.DaldeNia.ViewModel.Payment
                     xmlDocument.XmlResolver = null;
                     xmlDocument.Load(fileName);
 
-                    // Walking stops at the first root child not named BICDirectoryEntry, so every
-                    // entry after it is dropped.
+                    // Root children not named BICDirectoryEntry (comments, header elements) are
+                    // skipped, and walking goes on.
                     foreach (XmlNode xmlNode in xmlDocument.DocumentElement)
                     {
                         if (xmlNode.Name != "BICDirectoryEntry")
-                            break;
+                            continue;
 
                         // Entries without a BIC attribute are skipped, but walking goes on.
                         if (xmlNode.Attributes.Count > 0 && xmlNode.Attributes.GetNamedItem("BIC") != null)
@@ -93,11 +93,11 @@ namespace IS.DaldeNia.ViewModel.Payment
                             var bic = new BIC();
                             bic.Code = xmlNode.Attributes.GetNamedItem("BIC").Value;
 
-                            // Only the first child is read; if it is not ParticipantInfo, the
-                            // whole import loop stops.
+                            // Only the first child is read; if it is not ParticipantInfo, this
+                            // entry is skipped.
                             XmlNode xmlNodeInfo = xmlNode.ChildNodes.Item(0);
-                            if (xmlNodeInfo.Name != "ParticipantInfo")
-                                break;
+                            if (xmlNodeInfo == null || xmlNodeInfo.Name != "ParticipantInfo")
+                                continue;
 
                             // Address parts in order: Tnp, Nnp, Adr. Missing parts stay null and
                             // join as empty strings.

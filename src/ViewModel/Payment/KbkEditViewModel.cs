@@ -19,13 +19,13 @@ namespace IS.DaldeNia.ViewModel.Payment
 
         /// <summary>
         /// When a KBK is marked default, the others in its payment group are unset immediately,
-        /// before saving; PaymentGroup must be non-null here.
+        /// before saving; if no group is chosen yet, this happens once it is chosen.
         /// </summary>
         void Model_PropertyChanged(object o, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == GetPropertyName<bool>(x => x.IsDefault))
+            if (e.PropertyName == GetPropertyName<bool>(x => x.IsDefault) || e.PropertyName == GetPropertyName<PaymentGroup>(x => x.PaymentGroup))
             {
-                if (Model.IsDefault)
+                if (Model.IsDefault && Model.PaymentGroup != null)
                     Client.SetNotDefaultAllKBKOnGroup(Model.PaymentGroup.Id, Model.Id);
                 
             }

@@ -51,10 +51,8 @@ namespace IS.DaldeNia.ViewModel.Payment
             _clientUnknownPayment = GetDAO<UnknownPaymentDAO>();
 
             var now1 = DateTime.Now;
-            // Start of the current month: subtracts Day-1 days, then the hours and minutes.
-            // Seconds and milliseconds are kept, so the 15th at 14:37:22 gives the 1st at
-            // 00:00:22.
-            DatePaymentFrom = (now1.AddDays(-(DateTime.Now.Day - 1)).AddHours(-(DateTime.Now.Hour)).AddMinutes(-(DateTime.Now.Minute)));
+            // Start of the current month at midnight: the 15th at 14:37:22 gives the 1st at 00:00:00.
+            DatePaymentFrom = now1.Date.AddDays(-(now1.Day - 1));
             DatePaymentTo = DateTime.Now;
             PayerCollection = new RangeListCollectionView(new List<AllPersonView>());
             PayerCollection.CurrentChanged += SelectPerson;
@@ -175,8 +173,8 @@ namespace IS.DaldeNia.ViewModel.Payment
                     return _selectedPerson;
                 }
                 // On the payments tab there is no payer list selection. A payer is built from the
-                // selected payment so the act and the filter still receive an AllPersonView. Its
-                // Id is the payment Id, and Number keeps its default value.
+                // selected payment so the act and the filter still receive an AllPersonView: the
+                // payment's payer Id and number.
                 if (SelectedPayment != null)
                 {
                     //вынужден добавить это, так как в акте сверки расчетов и в фильтре вывод данных основывается на AllPersonView
@@ -185,7 +183,8 @@ namespace IS.DaldeNia.ViewModel.Payment
                         FullName = SelectedPayment.PersonFullName,
                         Address = SelectedPayment.Address,
                     };
-                    person.Id = SelectedPayment.Id;
+                    person.Id = SelectedPayment.Person_Id;
+                    person.Number = SelectedPayment.PersonNumber;
                     return person;
                 }
 
@@ -309,14 +308,14 @@ namespace IS.DaldeNia.ViewModel.Payment
             RefreshPaymentCollection(null);
 
             // On the operation form the payer list holds only the fixed payer; otherwise it is
-            // filled from the filtered query.
+            // refilled from the filtered query.
             if (_isOperationForm)
             {
-                PayerCollection.AddNewItem(_person);
+                CollectionHelper.Refresh(PayerCollection, new[] { _person }, _person);
             }
             else
             {
-                PayerCollection.AddRange(Client.GetAllPerson(OnlyWithPayment, SelectedInspectorate == null ? (long?)null : SelectedInspectorate.Id, "2.0.1"));
+                CollectionHelper.Refresh(PayerCollection, Client.GetAllPerson(OnlyWithPayment, SelectedInspectorate == null ? (long?)null : SelectedInspectorate.Id, "2.0.1"));
             }
 
             if (entity != null)
@@ -368,8 +367,8 @@ namespace IS.DaldeNia.ViewModel.Payment
                 item.Number = SelectedPerson.Number;
 
                 //сформировать акт
-                var frm = view.GetPaymentsComparisonReportPrintForm(item);
-                ((Form)frm).ShowDialog();
+                using (var frm = view.GetPaymentsComparisonReportPrintForm(item))
+                    ((Form)frm).ShowDialog();
             }
             else
             {

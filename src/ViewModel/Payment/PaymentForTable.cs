@@ -10,7 +10,7 @@ namespace IS.DaldeNia.ViewModel.Payment
         public PaymentForTable(Platform.Core.Data.Payment item, bool isEdit)
         {
             Model = item;
-            IsEdit = !isEdit;
+            IsEdit = isEdit;
         }
         public Platform.Core.Data.Payment Model { get; set; }
         public bool IsReadOnly { get; set; }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Windows;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
@@ -85,29 +84,16 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             _inspectorate.EditValueChanged += (s, e) =>
             {
                 if (Equals(_inspectorate.EditValue, _vm.SelectedInspectorate)) return;
-                ResetPayers();
                 _vm.SelectedInspectorate = _inspectorate.EditValue as Inspectorate;
             };
-            _onlyWithPayment.EditValueChanged += (s, e) =>
-            {
-                ResetPayers();
-                _vm.OnlyWithPayment = _onlyWithPayment.Checked;
-            };
+            _onlyWithPayment.EditValueChanged += (s, e) => _vm.OnlyWithPayment = _onlyWithPayment.Checked;
             string[] dates = { "DatePaymentFrom", "DatePaymentTo", "DatePresentationFrom", "DatePresentationTo" };
             for (int i = 0; i < dates.Length; i++) Link(_dates[i], _vm, dates[i]);
             return _vm;
         }
 
-        // Модель дописывает плательщиков к списку при каждой смене фильтра, поэтому список очищается заранее.
-        private void ResetPayers()
-        {
-            ((IList)_vm.PayerCollection.SourceCollection).Clear();
-            _vm.PayerCollection.Refresh();
-        }
-
         private void ShowAllInspectorates()
         {
-            ResetPayers();
             _vm.AllInspectorateCommand.Execute(null);
             _inspectorate.EditValue = null;
         }
