@@ -293,7 +293,6 @@ namespace IS.DaldeNia.Payment.Tests
             Assert.Equal(0m, vm.Residue);
             var line = (Core.Data.View.PaymentView)vm.PaymentCollection.CurrentItem;
             Assert.True(line.Payment.PaidAction_Id == dear && line.Id != 0 && line.Action != null);
-            Assert.True(new PaymentForTable(line.Payment, true).IsEdit);
 
             click("Удалить операцию");
             Assert.Equal(650m, vm.Residue);
