@@ -61,8 +61,9 @@ namespace IS.DaldeNia.UI.Common.Helpers
             shape.Height = QRCodeSize;
         }
 
-        // Документы в папку вывода (имя шаблона с датой и временем), Word закрывается, путь сообщается.
-        public static void ReleaseWord(object app)
+        // Документы в папку вывода (имя шаблона с датой и временем), Word закрывается, путь сообщается;
+        // save = false — документы закрываются без сохранения (печать не удалась).
+        public static void ReleaseWord(object app, bool save = true)
         {
             if (app == null) return;
             dynamic word = app;
@@ -73,9 +74,12 @@ namespace IS.DaldeNia.UI.Common.Helpers
                 foreach (object doc in word.Documents) docs.Add(doc);
                 foreach (dynamic doc in docs)
                 {
-                    string path = ClientOptionManager.FreeOutputPath(Path.GetFileNameWithoutExtension((string)doc.Name) + DateTime.Now.ToString("_yyyyMMdd_HHmmss"), ".html");
-                    doc.SaveAs(path, wdFormatFilteredHTML);
-                    saved.Add(path);
+                    if (save)
+                    {
+                        string path = ClientOptionManager.FreeOutputPath(Path.GetFileNameWithoutExtension((string)doc.Name) + DateTime.Now.ToString("_yyyyMMdd_HHmmss"), ".html");
+                        doc.SaveAs(path, wdFormatFilteredHTML);
+                        saved.Add(path);
+                    }
                     doc.Close(false);
                 }
             }

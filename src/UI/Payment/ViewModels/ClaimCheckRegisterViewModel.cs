@@ -120,7 +120,7 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
                 return;
             }
 
-            dynamic app = null, doc = null;
+            dynamic app = null;
             try
             {
                 // POBank must be filled and must not be "0" before any Word work starts. Otherwise
@@ -135,7 +135,7 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
                 // catch below without the unfinished document. The template fields are filled by
                 // name, first for part 1 and then for part 2.
                 app = WordHelper.OpenWorkbook();
-                doc = null;
+                dynamic doc = null;
 
                 // загрузка шаблона
                 doc = WordHelper.GetDoc(PrintTypeConsts.PrintReceiptKVBarCode, ref app);
@@ -283,8 +283,7 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
             }
             catch (Exception ex)
             {
-                if (doc != null) doc.Close(false);
-                WordHelper.ReleaseWord(app);
+                WordHelper.ReleaseWord(app, false);
                 // The exception text is appended directly to the fixed message, with no separator.
                 MdiManager.ShowMessage("Ошибка печати." + ex.Message);
             }
@@ -308,7 +307,7 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
                 return;
             }
 
-            dynamic app = null, doc = null;
+            dynamic app = null;
             try
             {
                 if (SelectedItem.POBank == null || SelectedItem.POBank == "0" || string.IsNullOrWhiteSpace(SelectedItem.POBank))
@@ -363,7 +362,7 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
 
 
                 app = WordHelper.OpenWorkbook();
-                doc = null;
+                dynamic doc = null;
 
                 // загрузка шаблона
                 doc = WordHelper.GetDoc(PrintTypeConsts.PrintReceiptKVQRCode, ref app);
@@ -527,8 +526,7 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
                         if (mas.Length == 0)
                         {
                             MdiManager.ShowMessage("Не заполнено ФИО плательщика");
-                            doc.Close(false);
-                            WordHelper.ReleaseWord(app);
+                            WordHelper.ReleaseWord(app, false);
                             return;
                         }
                         
@@ -600,8 +598,7 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
             }
             catch (Exception ex)
             {
-                if (doc != null) doc.Close(false);
-                WordHelper.ReleaseWord(app);
+                WordHelper.ReleaseWord(app, false);
                 // The exception text is appended directly to the fixed message, with no separator.
                 MdiManager.ShowMessage("Ошибка печати." + ex.Message);
             }

@@ -170,7 +170,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
         /// </summary>
         private void PrintReport()
         {
-            object objApp = null, objBook = null;
+            object objApp = null;
             try
             {
                 if (string.IsNullOrWhiteSpace(this.tbSummaRub.Text))
@@ -192,7 +192,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
                 }
                 
                 objApp = WordHelper.OpenWorkbook();
-                objBook = null;
+                object objBook = null;
                 objBook = WordHelper.GetDoc(PrintTypeConsts.PrintReceiptKVBarCode, ref objApp, null, true);
 
                 if (ClientOptionManager.TemplatesType == "2" && objBook == null)
@@ -265,8 +265,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             catch (Exception e)
             {
                 // Word is released without the unfinished document.
-                if (objBook != null) ((dynamic)objBook).Close(false);
-                WordHelper.ReleaseWord(objApp);
+                WordHelper.ReleaseWord(objApp, false);
                 MdiManager.ShowMessage("Ошибка печати." + e.Message);
             }
         }
