@@ -33,7 +33,7 @@ namespace IS.DaldeNia.DAL.Common
                 var value = property.GetValue(entity);
                 var text = value as string;
                 if (value != null && (text == null || required.AllowEmptyStrings || text.Trim().Length > 0)) continue;
-                if (value == null && value is DomainObject == false && typeof(DomainObject).IsAssignableFrom(property.PropertyType))
+                if (value == null && typeof(DomainObject).IsAssignableFrom(property.PropertyType))
                 {
                     var fk = entity.GetType().GetProperty(property.Name + "_Id");
                     var id = fk == null ? null : fk.GetValue(entity);
