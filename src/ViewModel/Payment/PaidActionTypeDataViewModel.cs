@@ -85,7 +85,7 @@ namespace IS.DaldeNia.ViewModel.Payment
         {
             // With no group selected there is nothing to reload, so the collection is left as is.
             if (_selectedPaymentGroup != null)
-                CollectionHelper.Refresh(DataCollection, (System.Collections.IList)Client.GetAllByPaymentGroup(_selectedPaymentGroup.Id), item);
+                CollectionHelper.Refresh(DataCollection, Client.GetAllByPaymentGroup(_selectedPaymentGroup.Id), item);
         }
 
         // Реализация удаления для классификаторов

@@ -58,7 +58,7 @@ namespace IS.DaldeNia.ViewModel.Payment
             PayerCollection.CurrentChanged += SelectPerson;
 
             //для фильтра инспекций
-            InspectorateList = new ListCollectionView(((InspectorateDAO)GetDAO<InspectorateDAO>()).GetAll().OrderBy(x => x.Name).ToList());
+            InspectorateList = new ListCollectionView(GetDAO<InspectorateDAO>().GetAll().OrderBy(x => x.Name).ToList());
             // Preselects the user's own inspectorate. This gives null when it is not in the list,
             // and SingleOrDefault throws if two entries share the Id.
             SelectedInspectorate = InspectorateList.SourceCollection.OfType<Inspectorate>().Where(x => x.Id == Current.Inspectorate_Id).SingleOrDefault();
@@ -110,7 +110,7 @@ namespace IS.DaldeNia.ViewModel.Payment
             //для фильтра инспекций
             if (!_isOperationForm)
             {
-                InspectorateList = new ListCollectionView(((InspectorateDAO)GetDAO<InspectorateDAO>()).GetAll().OrderBy(x => x.Name).ToList());
+                InspectorateList = new ListCollectionView(GetDAO<InspectorateDAO>().GetAll().OrderBy(x => x.Name).ToList());
                 SelectedInspectorate = InspectorateList.SourceCollection.OfType<Inspectorate>().Where(x => x.Id == Current.Inspectorate_Id).SingleOrDefault();
             }
             else
@@ -368,7 +368,7 @@ namespace IS.DaldeNia.ViewModel.Payment
 
                 //сформировать акт
                 using (var frm = view.GetPaymentsComparisonReportPrintForm(item))
-                    ((Form)frm).ShowDialog();
+                    frm.ShowDialog();
             }
             else
             {
@@ -487,7 +487,7 @@ namespace IS.DaldeNia.ViewModel.Payment
                     return true;
                 else if (permissionAndInspectorate.Inspectorate_Id != Current.Inspectorate_Id)
                 {
-                    (_view as IView).ShowMessage("Редактирование, удаление записей и открытие операций других инспекций запрещено.", MessageBoxButton.OK, MessageBoxImage.Warning);
+                    _view.ShowMessage("Редактирование, удаление записей и открытие операций других инспекций запрещено.", MessageBoxButton.OK, MessageBoxImage.Warning);
                     return false;
                 }
             }
