@@ -50,9 +50,9 @@ namespace IS.DaldeNia.ViewModel.Payment
             _clientKnownPayment = GetDAO<KnownPaymentDAO>();
             _clientUnknownPayment = GetDAO<UnknownPaymentDAO>();
 
-            var now1 = DateTime.Now;
+            var now = DateTime.Now;
             // Start of the current month at midnight: the 15th at 14:37:22 gives the 1st at 00:00:00.
-            DatePaymentFrom = now1.Date.AddDays(-(now1.Day - 1));
+            DatePaymentFrom = now.Date.AddDays(-(now.Day - 1));
             DatePaymentTo = DateTime.Now;
             PayerCollection = new RangeListCollectionView(new List<AllPersonView>());
             PayerCollection.CurrentChanged += SelectPerson;
@@ -101,10 +101,10 @@ namespace IS.DaldeNia.ViewModel.Payment
             SelectedPerson.FullName = _person.FullName;
             SelectedPerson.Address = _person.Address;
             SelectedPerson.Number = _person.Number;
-            var now2 = DateTime.Now;
+            var now = DateTime.Now;
             // This form starts the range one full month-day earlier: the 15th at 14:37 gives the
             // last day of the previous month at 14:37, with the time of day kept.
-            DatePaymentFrom = now2.AddDays(-DateTime.Now.Day);
+            DatePaymentFrom = now.AddDays(-DateTime.Now.Day);
             DatePaymentTo = DateTime.Now;
 
             //для фильтра инспекций
@@ -410,14 +410,14 @@ namespace IS.DaldeNia.ViewModel.Payment
         {
             if (SelectedPerson != null)
             {
-                var buff = new object[] { SelectedPerson, TypePaymentDocument.KnownPayment };
+                var properties = new object[] { SelectedPerson, TypePaymentDocument.KnownPayment };
                 // The edit form receives the payer and the document kind. On save, both lists are
                 // refreshed and the new item is selected.
                 _view.EditForm.Execute(ExecuteType.New, null, item =>
                 {
                     this.RefreshCollection(item);
                     RefreshPaymentCollection(item);
-                }, buff);
+                }, properties);
             }
         }
 
@@ -425,12 +425,12 @@ namespace IS.DaldeNia.ViewModel.Payment
         {
             if (SelectedPerson != null)
             {
-                var buff = new object[] { SelectedPerson, TypePaymentDocument.UnknownPayment };
+                var properties = new object[] { SelectedPerson, TypePaymentDocument.UnknownPayment };
                 _view.EditForm.Execute(ExecuteType.New, null, item =>
                 {
                     this.RefreshCollection(item);
                     RefreshPaymentCollection(item);
-                }, buff);
+                }, properties);
             }
         }
 
@@ -721,7 +721,7 @@ namespace IS.DaldeNia.ViewModel.Payment
                 using (var unit = new UnitOfWork(false))
                 {
                     GISGMPPayment gisPayment = null;
-                    Boolean flag = false;
+                    Boolean isDeleted = false;
                     try
                     {
                         // After the delete has been committed, reading the document again should
@@ -731,10 +731,10 @@ namespace IS.DaldeNia.ViewModel.Payment
                     }
                     catch
                     {
-                        flag = true;
+                        isDeleted = true;
                     }
 
-                    if (flag == true)
+                    if (isDeleted == true)
                     {
                         // Looks up the state-system payment that this document was built from. The
                         // identifier comes from paymentDocument, which was read before the delete
