@@ -51,8 +51,7 @@ namespace IS.DaldeNia.ViewModel.Payment
         {
             if (item != null)
             {
-                PersonPaymentView value = Client.GetById(item.Id);
-                CollectionHelper.RefreshItem(DataCollection, value);
+                CollectionHelper.RefreshItem(DataCollection, Client.GetById(item.Id));
                 OnRefreshParent();
                 OnCollectionRefreshed();
             }

@@ -290,8 +290,7 @@ namespace IS.DaldeNia.ViewModel.Payment
             {
                 // The payments-tab list is filtered by inspectorate (null for all) and by both
                 // date ranges. On the operation form this list is never filled.
-                var collection = Client.GetAllPayment(SelectedInspectorate == null ? (long?)null : SelectedInspectorate.Id, DatePaymentFrom, DatePaymentTo, DatePresentationFrom, DatePresentationTo);
-                CollectionHelper.Refresh(DataCollectionOnPayment, collection);
+                CollectionHelper.Refresh(DataCollectionOnPayment, Client.GetAllPayment(SelectedInspectorate == null ? (long?)null : SelectedInspectorate.Id, DatePaymentFrom, DatePaymentTo, DatePresentationFrom, DatePresentationTo));
 
                 if (entity != null)
                 {
