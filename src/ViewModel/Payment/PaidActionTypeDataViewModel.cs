@@ -72,11 +72,11 @@ namespace IS.DaldeNia.ViewModel.Payment
         {
             // Clearing first keeps a repeated call from stacking a second toolbar.
             Bars.Clear();
-            BarModel commands = new BarModel();
-            Bars.Add(commands);
-            commands.Commands.Add(EditCommand);
-            commands.Commands.Add(ShowCommand);
-            commands.Commands.Add(RefreshCommand);
+            BarModel bar = new BarModel();
+            Bars.Add(bar);
+            bar.Commands.Add(EditCommand);
+            bar.Commands.Add(ShowCommand);
+            bar.Commands.Add(RefreshCommand);
             ChangeToolbarVisibility();
             OnToolbarCreated();
         }

@@ -85,9 +85,9 @@ namespace IS.DaldeNia.ViewModel.Payment
 
         protected override void CreateToolBar()
         {
-            BarModel commands = new BarModel();
-            Bars.Add(commands);
-            commands.Commands.Add(SelectGISGMPPaymentCommand);
+            BarModel bar = new BarModel();
+            Bars.Add(bar);
+            bar.Commands.Add(SelectGISGMPPaymentCommand);
         }
 
         public MyCommand SelectGISGMPPaymentCommand

@@ -479,12 +479,12 @@ namespace IS.DaldeNia.ViewModel.Payment
         {
             // Objects without an inspectorate are always editable. A bookkeeper may edit any
             // inspectorate's records; other users only their own.
-            var permissionAndInspectorate = operation as IInspectorateDomainObject;
-            if (permissionAndInspectorate != null)
+            var inspectorateObject = operation as IInspectorateDomainObject;
+            if (inspectorateObject != null)
             {
                 if (Current.IsBokker)
                     return true;
-                else if (permissionAndInspectorate.Inspectorate_Id != Current.Inspectorate_Id)
+                else if (inspectorateObject.Inspectorate_Id != Current.Inspectorate_Id)
                 {
                     _view.ShowMessage("Редактирование, удаление записей и открытие операций других инспекций запрещено.", MessageBoxButton.OK, MessageBoxImage.Warning);
                     return false;
