@@ -51,8 +51,7 @@ namespace IS.DaldeNia.ViewModel.Payment
         {
             if (item != null)
             {
-                PersonPaymentView value = Client.GetById(item.Id);
-                CollectionHelper.RefreshItem(DataCollection, value);
+                CollectionHelper.RefreshItem(DataCollection, Client.GetById(item.Id));
                 OnRefreshParent();
                 OnCollectionRefreshed();
             }
@@ -86,9 +85,9 @@ namespace IS.DaldeNia.ViewModel.Payment
 
         protected override void CreateToolBar()
         {
-            BarModel commands = new BarModel();
-            Bars.Add(commands);
-            commands.Commands.Add(SelectGISGMPPaymentCommand);
+            BarModel bar = new BarModel();
+            Bars.Add(bar);
+            bar.Commands.Add(SelectGISGMPPaymentCommand);
         }
 
         public MyCommand SelectGISGMPPaymentCommand

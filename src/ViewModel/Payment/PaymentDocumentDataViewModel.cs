@@ -50,15 +50,15 @@ namespace IS.DaldeNia.ViewModel.Payment
             _clientKnownPayment = GetDAO<KnownPaymentDAO>();
             _clientUnknownPayment = GetDAO<UnknownPaymentDAO>();
 
-            var now1 = DateTime.Now;
+            var now = DateTime.Now;
             // Start of the current month at midnight: the 15th at 14:37:22 gives the 1st at 00:00:00.
-            DatePaymentFrom = now1.Date.AddDays(-(now1.Day - 1));
+            DatePaymentFrom = now.Date.AddDays(-(now.Day - 1));
             DatePaymentTo = DateTime.Now;
             PayerCollection = new RangeListCollectionView(new List<AllPersonView>());
             PayerCollection.CurrentChanged += SelectPerson;
 
             //для фильтра инспекций
-            InspectorateList = new ListCollectionView(((InspectorateDAO)GetDAO<InspectorateDAO>()).GetAll().OrderBy(x => x.Name).ToList());
+            InspectorateList = new ListCollectionView(GetDAO<InspectorateDAO>().GetAll().OrderBy(x => x.Name).ToList());
             // Preselects the user's own inspectorate. This gives null when it is not in the list,
             // and SingleOrDefault throws if two entries share the Id.
             SelectedInspectorate = InspectorateList.SourceCollection.OfType<Inspectorate>().Where(x => x.Id == Current.Inspectorate_Id).SingleOrDefault();
@@ -101,16 +101,16 @@ namespace IS.DaldeNia.ViewModel.Payment
             SelectedPerson.FullName = _person.FullName;
             SelectedPerson.Address = _person.Address;
             SelectedPerson.Number = _person.Number;
-            var now2 = DateTime.Now;
+            var now = DateTime.Now;
             // This form starts the range one full month-day earlier: the 15th at 14:37 gives the
             // last day of the previous month at 14:37, with the time of day kept.
-            DatePaymentFrom = now2.AddDays(-DateTime.Now.Day);
+            DatePaymentFrom = now.AddDays(-DateTime.Now.Day);
             DatePaymentTo = DateTime.Now;
 
             //для фильтра инспекций
             if (!_isOperationForm)
             {
-                InspectorateList = new ListCollectionView(((InspectorateDAO)GetDAO<InspectorateDAO>()).GetAll().OrderBy(x => x.Name).ToList());
+                InspectorateList = new ListCollectionView(GetDAO<InspectorateDAO>().GetAll().OrderBy(x => x.Name).ToList());
                 SelectedInspectorate = InspectorateList.SourceCollection.OfType<Inspectorate>().Where(x => x.Id == Current.Inspectorate_Id).SingleOrDefault();
             }
             else
@@ -290,8 +290,7 @@ namespace IS.DaldeNia.ViewModel.Payment
             {
                 // The payments-tab list is filtered by inspectorate (null for all) and by both
                 // date ranges. On the operation form this list is never filled.
-                var collection = Client.GetAllPayment(SelectedInspectorate == null ? (long?)null : SelectedInspectorate.Id, DatePaymentFrom, DatePaymentTo, DatePresentationFrom, DatePresentationTo);
-                CollectionHelper.Refresh(DataCollectionOnPayment, collection);
+                CollectionHelper.Refresh(DataCollectionOnPayment, Client.GetAllPayment(SelectedInspectorate == null ? (long?)null : SelectedInspectorate.Id, DatePaymentFrom, DatePaymentTo, DatePresentationFrom, DatePresentationTo));
 
                 if (entity != null)
                 {
@@ -368,7 +367,7 @@ namespace IS.DaldeNia.ViewModel.Payment
 
                 //сформировать акт
                 using (var frm = view.GetPaymentsComparisonReportPrintForm(item))
-                    ((Form)frm).ShowDialog();
+                    frm.ShowDialog();
             }
             else
             {
@@ -410,14 +409,14 @@ namespace IS.DaldeNia.ViewModel.Payment
         {
             if (SelectedPerson != null)
             {
-                var buff = new object[] { SelectedPerson, TypePaymentDocument.KnownPayment };
+                var properties = new object[] { SelectedPerson, TypePaymentDocument.KnownPayment };
                 // The edit form receives the payer and the document kind. On save, both lists are
                 // refreshed and the new item is selected.
                 _view.EditForm.Execute(ExecuteType.New, null, item =>
                 {
                     this.RefreshCollection(item);
                     RefreshPaymentCollection(item);
-                }, buff);
+                }, properties);
             }
         }
 
@@ -425,12 +424,12 @@ namespace IS.DaldeNia.ViewModel.Payment
         {
             if (SelectedPerson != null)
             {
-                var buff = new object[] { SelectedPerson, TypePaymentDocument.UnknownPayment };
+                var properties = new object[] { SelectedPerson, TypePaymentDocument.UnknownPayment };
                 _view.EditForm.Execute(ExecuteType.New, null, item =>
                 {
                     this.RefreshCollection(item);
                     RefreshPaymentCollection(item);
-                }, buff);
+                }, properties);
             }
         }
 
@@ -480,14 +479,14 @@ namespace IS.DaldeNia.ViewModel.Payment
         {
             // Objects without an inspectorate are always editable. A bookkeeper may edit any
             // inspectorate's records; other users only their own.
-            var permissionAndInspectorate = operation as IInspectorateDomainObject;
-            if (permissionAndInspectorate != null)
+            var inspectorateObject = operation as IInspectorateDomainObject;
+            if (inspectorateObject != null)
             {
                 if (Current.IsBokker)
                     return true;
-                else if (permissionAndInspectorate.Inspectorate_Id != Current.Inspectorate_Id)
+                else if (inspectorateObject.Inspectorate_Id != Current.Inspectorate_Id)
                 {
-                    (_view as IView).ShowMessage("Редактирование, удаление записей и открытие операций других инспекций запрещено.", MessageBoxButton.OK, MessageBoxImage.Warning);
+                    _view.ShowMessage("Редактирование, удаление записей и открытие операций других инспекций запрещено.", MessageBoxButton.OK, MessageBoxImage.Warning);
                     return false;
                 }
             }
@@ -721,7 +720,7 @@ namespace IS.DaldeNia.ViewModel.Payment
                 using (var unit = new UnitOfWork(false))
                 {
                     GISGMPPayment gisPayment = null;
-                    Boolean flag = false;
+                    Boolean isDeleted = false;
                     try
                     {
                         // After the delete has been committed, reading the document again should
@@ -731,10 +730,10 @@ namespace IS.DaldeNia.ViewModel.Payment
                     }
                     catch
                     {
-                        flag = true;
+                        isDeleted = true;
                     }
 
-                    if (flag == true)
+                    if (isDeleted == true)
                     {
                         // Looks up the state-system payment that this document was built from. The
                         // identifier comes from paymentDocument, which was read before the delete
