@@ -72,7 +72,7 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
             // first stops the print entries from being added twice.
             PrintGroupCommand.Commands.Clear();
             bar.Commands.Add(PrintGroupCommand);
-            PrintGroupCommand.Commands.Add(PrintBarkodeKV);
+            PrintGroupCommand.Commands.Add(PrintBarKodeKVCommand);
             PrintGroupCommand.Commands.Add(PrintQRCodeKVCommand);
             
             // Выгрузка данных о квитанциях в формат csv только для инспекции с кодом 0.
@@ -88,7 +88,7 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
         /// <summary>
         /// Each read returns a new command instance.
         /// </summary>
-        private MyCommand PrintBarkodeKV
+        private MyCommand PrintBarKodeKVCommand
         {
             get { return new MyCommand(PrintBarKodeKV) { Caption = "Печать квитанции со штрихкодом" }; }
         }
@@ -266,7 +266,7 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
                     WordHelper.SetTemplate(doc, app, "DATETIME_NOW2", DateTime.Now.ToShortDateString());
 
                     //  барккод
-                    string barKoridClear = BarCodeGenerator.GenerateBarKodeNumber(
+                    string barCodeNumber = BarCodeGenerator.GenerateBarKodeNumber(
                         Convert.ToDouble(SelectedItem.Summa) * 100
                           , Convert.ToInt64(SelectedItem.PaymentNumber)
                           , SelectedItem.KBK.Trim().PadLeft(20, '0')
@@ -276,8 +276,8 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
 
                     // The Code128 image is 750 x 140, and the line below prints the same digits as
                     // a readable label.
-                    WordHelper.SetTemplate(doc, app, "BAR_COD", BarCodeGenerator.GenerateBarCodeImage(barKoridClear, TYPE.CODE128, 750, 140));
-                    WordHelper.SetTemplate(doc, app, "BAR_CODE_LABEL", barKoridClear);
+                    WordHelper.SetTemplate(doc, app, "BAR_COD", BarCodeGenerator.GenerateBarCodeImage(barCodeNumber, TYPE.CODE128, 750, 140));
+                    WordHelper.SetTemplate(doc, app, "BAR_CODE_LABEL", barCodeNumber);
 
                 WordHelper.ReleaseWord(app);
             }
@@ -292,7 +292,7 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
         private void PrintQRCodeKV()
         {
             // Multiplier that turns the ruble amount into kopecks for the QR Sum field.
-            int scaleMonitor = 100;
+            int kopecksPerRuble = 100;
 
             // Same template-type guard as in the barcode print.
             if (ClientOptionManager.TemplatesType == "2")
@@ -519,22 +519,22 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
                         // used, in the order last, first, middle; any further parts are ignored. A
                         // double space yields an empty part, and the following parts then shift
                         // position.
-                        string[] mas = !string.IsNullOrWhiteSpace(SelectedItem.PersonName) ? SelectedItem.PersonName.Split(' ') : new string[0];
+                        string[] nameParts = !string.IsNullOrWhiteSpace(SelectedItem.PersonName) ? SelectedItem.PersonName.Split(' ') : new string[0];
                         // This only catches a blank name. The template has already been filled by
                         // this point, so the message appears after Word has been opened, and Word is
                         // released without the unfinished document.
-                        if (mas.Length == 0)
+                        if (nameParts.Length == 0)
                         {
                             MdiManager.ShowMessage("Не заполнено ФИО плательщика");
                             WordHelper.ReleaseWord(app, false);
                             return;
                         }
                         
-                        lastName = mas[0];
+                        lastName = nameParts[0];
 
-                        firstName = mas.Length > 1 ? mas[1] : "";
+                        firstName = nameParts.Length > 1 ? nameParts[1] : "";
 
-                        middleName = mas.Length > 2 ? mas[2] : "";
+                        middleName = nameParts.Length > 2 ? nameParts[2] : "";
 
                         string FIO = "";
                         // Each non-blank part adds its own key. For example, "A B" gives
@@ -559,7 +559,7 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
                                             + (!string.IsNullOrWhiteSpace(SelectedItem.BankName) ? "|BankName=" + SelectedItem.BankName : "|BankName=0")
                                             + (!string.IsNullOrWhiteSpace(SelectedItem.BIK) ? "|BIC=" + SelectedItem.BIK : string.Empty)
                                             + "|CorrespAcc=0"
-                                            + (SelectedItem.Summa != null ? ("|Sum=" + (int)(SelectedItem.Summa * scaleMonitor)) : string.Empty)
+                                            + (SelectedItem.Summa != null ? ("|Sum=" + (int)(SelectedItem.Summa * kopecksPerRuble)) : string.Empty)
                                             + (!string.IsNullOrWhiteSpace(SelectedItem.INN) ? "|PayeeINN=" + SelectedItem.INN : string.Empty)
                                             + (!string.IsNullOrWhiteSpace(SelectedItem.KPP) ? "|KPP=" + SelectedItem.KPP : string.Empty)
                                             + (!string.IsNullOrWhiteSpace(SelectedItem.KBK) ? "|CBC=" + SelectedItem.KBK : string.Empty)
@@ -575,7 +575,7 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
                                             + (!string.IsNullOrWhiteSpace(SelectedItem.BankName) ? "|BankName=" + SelectedItem.BankName : "|BankName=0")
                                             + (!string.IsNullOrWhiteSpace(SelectedItem.BIK) ? "|BIC=" + SelectedItem.BIK : string.Empty)
                                             + (!string.IsNullOrWhiteSpace(SelectedItem.CorrespAcc) ? "|CorrespAcc=" + SelectedItem.CorrespAcc : "|CorrespAcc=0")
-                                            + (SelectedItem.Summa != null ? ("|Sum=" + (int)(SelectedItem.Summa * scaleMonitor)) : string.Empty)
+                                            + (SelectedItem.Summa != null ? ("|Sum=" + (int)(SelectedItem.Summa * kopecksPerRuble)) : string.Empty)
                                             + (!string.IsNullOrWhiteSpace(SelectedItem.INN) ? "|PayeeINN=" + SelectedItem.INN : string.Empty)
                                             + (!string.IsNullOrWhiteSpace(SelectedItem.KPP) ? "|KPP=" + SelectedItem.KPP : string.Empty)
                                             + (!string.IsNullOrWhiteSpace(SelectedItem.KBK) ? "|CBC=" + SelectedItem.KBK : string.Empty)
