@@ -543,9 +543,6 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
                                    (!string.IsNullOrWhiteSpace(firstName) ? "|firstName=" + firstName.Trim() : string.Empty) +
                                    (!string.IsNullOrWhiteSpace(middleName) ? "|middleName=" + middleName.Trim() : string.Empty);
 
-                        string strQRCode = "";
-                        Bitmap imageB;
-
                         string messageQR;
                         // Both branches build a payment string in the "ST00012" key=value format,
                         // with fields joined by "|". This region's branch uses a fixed Name and
@@ -586,12 +583,10 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
 
                         // The stored Code and the encoded image come from the same string, so they
                         // always match.
-                        qrCode.Code = strQRCode = messageQR;
+                        qrCode.Code = messageQR;
                         
 
-                        imageB = qrEncoder.Encode(messageQR);
-
-                        WordHelper.SetTemplateQRCode(doc, app, "QRCode", imageB);
+                        WordHelper.SetTemplateQRCode(doc, app, "QRCode", qrEncoder.Encode(messageQR));
                     }
 
                 WordHelper.ReleaseWord(app);
