@@ -112,7 +112,7 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
                     }
                     else
                     {
-                        if (((IView)_view).ShowMessage(string.Format("Изменить наименование банка на \"{0}\"?", bankName), "Внимание",
+                        if (_view.ShowMessage(string.Format("Изменить наименование банка на \"{0}\"?", bankName), "Внимание",
                                                 System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question) == System.Windows.MessageBoxResult.Yes)
                             BankName = bankName;
                     }
