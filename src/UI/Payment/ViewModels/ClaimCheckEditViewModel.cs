@@ -294,18 +294,18 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
         {
             // The maximum is read across all stored receipts, so the new number is only
             // provisional until save; two editors opened at once can receive the same value.
-            long? maxId = Client._unitOfWork.DbSet<ClaimCheck>().Max(e => e.PaymentNumber);
+            long? maxPaymentNumber = Client._unitOfWork.DbSet<ClaimCheck>().Max(e => e.PaymentNumber);
             if (_executeType == ExecuteType.Create)
             {
                 // Max over an empty table gives null here, so the first receipt is numbered 1;
                 // otherwise the next number is max plus one, e.g. 41 becomes 42.
-                if (maxId == null)
+                if (maxPaymentNumber == null)
                 {
                     Model.PaymentNumber = 1;
                 }
                 else
                 {
-                    Model.PaymentNumber = maxId + 1;
+                    Model.PaymentNumber = maxPaymentNumber + 1;
                 }
             }
         }
