@@ -347,10 +347,10 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
                 var sum = list.Sum(x => x.MoneySum);
                 var sumResidue = list.Sum(x => x.Residue);
                 var count = list.Count;
-                var textT = string.Empty;
+                var tooltipText = string.Empty;
                 if (count > 0)
-                    textT = string.Format("Платёжный документ с этим номером использовался {0} раз. Остаток: {1}р. из {2}р.", count, sumResidue, sum);
-                (_view as WinForms.PaymentDocumentEditWinForm).ShowNumberTooltip(textT);
+                    tooltipText = string.Format("Платёжный документ с этим номером использовался {0} раз. Остаток: {1}р. из {2}р.", count, sumResidue, sum);
+                (_view as WinForms.PaymentDocumentEditWinForm).ShowNumberTooltip(tooltipText);
             }
         }
 
@@ -1401,12 +1401,12 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
             }
             catch (ApplicationException e)
             {
-                var officeExeption = e.Message;
+                var errorMessage = e.Message;
                 for (var exc = e.InnerException; exc != null; exc = exc.InnerException)
                 {
-                    officeExeption += Environment.NewLine + exc.Message;
+                    errorMessage += Environment.NewLine + exc.Message;
                 }
-                _view.ShowMessage("Невозможно сохранить запись: " + officeExeption, MessageBoxButton.OK, MessageBoxImage.Warning);
+                _view.ShowMessage("Невозможно сохранить запись: " + errorMessage, MessageBoxButton.OK, MessageBoxImage.Warning);
                 return false;
             }
             return true;
