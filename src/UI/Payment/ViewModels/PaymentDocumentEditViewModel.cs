@@ -673,7 +673,7 @@ namespace IS.DaldeNia.UI.Payment.ViewModels
                     if (type == TypePaymentDocument.KNOWN)
                     {
                         VisibilityUnknown = false;
-                        PaymentDoc = (KnownPayment)GetDAO<KnownPaymentDAO>().Create();
+                        PaymentDoc = GetDAO<KnownPaymentDAO>().Create();
 
                         //Выставление значений по умолчанию
                         KnownKBKGroup = _listPaymentGroup.SingleOrDefault(x => x.Id == 3);
