@@ -165,10 +165,10 @@ namespace IS.DaldeNia.UI.Payment.Infrostructure.CSVFolder
             if (pay.PaymentDocument.Person is PhysicalPerson)
             {
                // The order is surname, first name, middle name, joined with single spaces.
-               string lastname = ((PhysicalPerson)pay.PaymentDocument.Person).Surname;               ;
-               string surname = ((PhysicalPerson)pay.PaymentDocument.Person).Firstname;
+               string lastname = ((PhysicalPerson)pay.PaymentDocument.Person).Surname;
+               string firstname = ((PhysicalPerson)pay.PaymentDocument.Person).Firstname;
                string patronymic = ((PhysicalPerson)pay.PaymentDocument.Person).Middlename;
-               return lastname +" " + surname + " " + patronymic;                
+               return lastname +" " + firstname + " " + patronymic;                
             }
 
             if (pay.PaymentDocument.Person is IS.DaldeNia.Core.Data.JuridicalPerson)
