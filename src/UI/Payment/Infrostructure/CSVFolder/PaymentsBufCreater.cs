@@ -42,29 +42,29 @@ namespace IS.DaldeNia.UI.Payment.Infrostructure.CSVFolder
             {
                 var p = payments[i];
 
-                PaymentViewBuf stP = new PaymentViewBuf();
+                PaymentViewBuf paymentBuf = new PaymentViewBuf();
                 // The export's entry date is taken from the document's presentation date.
-                stP.InsertPayntedDate = p.PaymentDocument.PresentationDate;
-                stP.InspectorateCode = p.PaymentDocument.Inspectorate.Code;
-                stP.PaymentType = p.PaidAction.PaidActionType.PaymentGroup.Name;
-                stP.PayntedDate = p.PaymentDocument.PaymentDate;
-                stP.PersonName = GetPersonsName(p);
-                stP.INN = GetPersonINN(p);
-                stP.Summa = GetPaymentsSumma(p);
-                stP.CodService = GetPaymentsCode(p);
-                stP.BankName = p.PaymentDocument.BankPayment;
+                paymentBuf.InsertPayntedDate = p.PaymentDocument.PresentationDate;
+                paymentBuf.InspectorateCode = p.PaymentDocument.Inspectorate.Code;
+                paymentBuf.PaymentType = p.PaidAction.PaidActionType.PaymentGroup.Name;
+                paymentBuf.PayntedDate = p.PaymentDocument.PaymentDate;
+                paymentBuf.PersonName = GetPersonsName(p);
+                paymentBuf.INN = GetPersonINN(p);
+                paymentBuf.Summa = GetPaymentsSumma(p);
+                paymentBuf.CodService = GetPaymentsCode(p);
+                paymentBuf.BankName = p.PaymentDocument.BankPayment;
 
                 // Yields null when the paid action has no operation, which leaves the service date
                 // empty.
                 OperationView operat = GetOperationView(p);
 
-                stP.OperationDate = GetServicesDate(operat);
+                paymentBuf.OperationDate = GetServicesDate(operat);
 
-                stP.Price = GetServicesPrice(p);
+                paymentBuf.Price = GetServicesPrice(p);
 
-                stP.DocumentNumber = p.PaymentDocument.Number;
+                paymentBuf.DocumentNumber = p.PaymentDocument.Number;
 
-                payBufList.Add(stP);
+                payBufList.Add(paymentBuf);
                 if (_progressDelegate != null)
                 {
                     // Called after each row with the zero-based index, so the last call receives
