@@ -62,9 +62,7 @@ namespace IS.DaldeNia.UI.Payment.Infrostructure
 
             // The key is appended as a number of unfixed width, and the trailing 0 ends the
             // string.
-            string result = codPoluchatel + codePayment + summa + key + 0;    
-
-            return result;
+            return codPoluchatel + codePayment + summa + key + 0;
 
         }
         /// <summary>
@@ -95,7 +93,7 @@ namespace IS.DaldeNia.UI.Payment.Infrostructure
         public static string CalculateUnicNumberKV(long paymentNumber,string rayonNumber)
         {
             rayonNumber = rayonNumber.Trim();
-            string rayonNumberString = rayonNumber.ToString();
+            string rayonNumberString = rayonNumber;
 
             // Only a 1-character district is padded; a longer one shrinks the space left for the
             // receipt number.
