@@ -17,7 +17,7 @@ namespace IS.DaldeNia.UI.Payment.Infrostructure.CSVFolder
             issuedCreater.CreateFile(filePathClaim);
 
             PayntedClaimCSVFileCreater paynedCreater = new PayntedClaimCSVFileCreater();
-            paynedCreater.LoadPayntedViewStub(paymentList);
+            paynedCreater.LoadPaymentList(paymentList);
             paynedCreater.CreateFile(filePathPayment);
         }
     }

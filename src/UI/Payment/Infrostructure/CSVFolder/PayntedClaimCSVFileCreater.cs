@@ -14,7 +14,7 @@ namespace IS.DaldeNia.UI.Payment.Infrostructure.CSVFolder
         List<PaymentViewBuf> paymentList;
        
 
-        public void LoadPayntedViewStub(List<PaymentViewBuf> paymentList)
+        public void LoadPaymentList(List<PaymentViewBuf> paymentList)
         {
             this.paymentList = paymentList;
         }
