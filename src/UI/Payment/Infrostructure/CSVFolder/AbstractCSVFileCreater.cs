@@ -12,7 +12,7 @@ namespace IS.DaldeNia.UI.Payment.Infrostructure.CSVFolder
         /// <summary>
         /// Field separator for every row.
         /// </summary>
-        protected string tz = ";";
+        protected string separator = ";";
 
         internal abstract string CreateString();
 
@@ -21,7 +21,7 @@ namespace IS.DaldeNia.UI.Payment.Infrostructure.CSVFolder
         /// </summary>
         protected string Text(string value)
         {
-            return value != null && (value.Contains(tz) || value.IndexOfAny(new[] { '\r', '\n' }) >= 0) ? "\"" + value.Replace("\"", "\"\"") + "\"" : value;
+            return value != null && (value.Contains(separator) || value.IndexOfAny(new[] { '\r', '\n' }) >= 0) ? "\"" + value.Replace("\"", "\"\"") + "\"" : value;
         }
 
         public void CreateFile(string filePath)

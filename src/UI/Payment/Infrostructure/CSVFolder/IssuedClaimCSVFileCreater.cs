@@ -38,14 +38,14 @@ namespace IS.DaldeNia.UI.Payment.Infrostructure.CSVFolder
                     throw new Exception("Неверно указан номер района " + claim.RayonNumber + " номер района должен быть положительным числом.");
                 }
 
-                string str = NowgorodSwitcher.GetRayonExportCodeByRayonNumber(rayonNumber).ToString() + tz;
-                str += NowgorodSwitcher.GetRayonNameByRayonNumber(rayonNumber) + tz;
-                str += Text(claim.PersonName)+ tz;
-                str += claim.INN + tz;
-                str += DateHelper.GetDate(claim.OperationDate) + tz;
-                str += claim.UniqueNumberKV + tz;
-                str += claim.KBK + tz;
-                str += claim.Summa.ToString() + tz;
+                string str = NowgorodSwitcher.GetRayonExportCodeByRayonNumber(rayonNumber).ToString() + separator;
+                str += NowgorodSwitcher.GetRayonNameByRayonNumber(rayonNumber) + separator;
+                str += Text(claim.PersonName)+ separator;
+                str += claim.INN + separator;
+                str += DateHelper.GetDate(claim.OperationDate) + separator;
+                str += claim.UniqueNumberKV + separator;
+                str += claim.KBK + separator;
+                str += claim.Summa.ToString() + separator;
                 str += claim.OKTMO;
                 resString += str + Environment.NewLine;
             }

@@ -33,7 +33,7 @@ namespace IS.DaldeNia.UI.Payment.Infrostructure.CSVFolder
             {
                 // The service column is code:date:1::price, leaving the fourth part empty; the
                 // column order must match the header.
-                string s = pay.RayonExportCode.ToString() + tz + pay.RayonName + tz + pay.PaymentType + tz + pay.DocumentNumber + tz + DateHelper.GetDate(pay.PayntedDate) + tz + Text(pay.BankName) + tz + Text(pay.PersonName) + tz + pay.INN + tz + pay.Summa.ToString()+tz+ pay.CodService + TT + DateHelper.GetDate(pay.OperationDate)+ TT + "1" +TT +TT+pay.Price.ToString() + tz + DateHelper.GetDate(pay.InsertPayntedDate) + Environment.NewLine;
+                string s = pay.RayonExportCode.ToString() + separator + pay.RayonName + separator + pay.PaymentType + separator + pay.DocumentNumber + separator + DateHelper.GetDate(pay.PayntedDate) + separator + Text(pay.BankName) + separator + Text(pay.PersonName) + separator + pay.INN + separator + pay.Summa.ToString()+separator+ pay.CodService + serviceSeparator + DateHelper.GetDate(pay.OperationDate)+ serviceSeparator + "1" +serviceSeparator +serviceSeparator+pay.Price.ToString() + separator + DateHelper.GetDate(pay.InsertPayntedDate) + Environment.NewLine;
                 str += s;
             }
             return str;
@@ -42,6 +42,6 @@ namespace IS.DaldeNia.UI.Payment.Infrostructure.CSVFolder
         /// <summary>
         /// Separator between the parts of the service column.
         /// </summary>
-        string TT = ":";
+        string serviceSeparator = ":";
     }
 }
