@@ -152,7 +152,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
         /// <summary>
         /// Вызов окна поиска
         /// </summary>
-        private void dataTextEdit2_ButtonClick(object sender, ButtonPressedEventArgs e)
+        private void tbFIO_ButtonClick(object sender, ButtonPressedEventArgs e)
         {
             if (e.Button.Kind == ButtonPredefines.Ellipsis)
             {
@@ -672,7 +672,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             this.tbFIO.Size = new System.Drawing.Size(539, 20);
             this.tbFIO.StyleController = this.layoutControl1;
             this.tbFIO.TabIndex = 9;
-            this.tbFIO.ButtonClick += new DevExpress.XtraEditors.Controls.ButtonPressedEventHandler(this.dataTextEdit2_ButtonClick);
+            this.tbFIO.ButtonClick += new DevExpress.XtraEditors.Controls.ButtonPressedEventHandler(this.tbFIO_ButtonClick);
             // 
             // tbContractData
             // 
