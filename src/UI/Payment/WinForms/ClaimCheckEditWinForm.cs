@@ -217,7 +217,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
                 WordHelper.SetTemplate(objBook, objApp, "KBK1", this.tbKBK.Text.Trim());
                 WordHelper.SetTemplate(objBook, objApp, "SUMMA1", this.tbSummaRub.Text.Trim());
 
-                WordHelper.SetTemplate(objBook, objApp, "UIN1", UinGenerator.GeneratePersonUin("Ъ00065101" + this.tbPassport.Text.ToString()));
+                WordHelper.SetTemplate(objBook, objApp, "UIN1", UinGenerator.GeneratePersonUin("Ъ00065101" + this.tbPassport.Text));
                 WordHelper.SetTemplate(objBook, objApp, "CONTRACT_NUMBER1", this.tbContractNumber.Text.Trim());
 
                 WordHelper.SetTemplate(objBook, objApp, "UNIC_NUMBER_KV1", this.tbKVUin.Text.Trim());
@@ -243,7 +243,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
                 WordHelper.SetTemplate(objBook, objApp, "KBK2", this.tbKBK.Text.Trim());
                 WordHelper.SetTemplate(objBook, objApp, "SUMMA2", this.tbSummaRub.Text.Trim());
 
-                WordHelper.SetTemplate(objBook, objApp, "UIN2", UinGenerator.GeneratePersonUin("Ъ00065101" + this.tbPassport.Text.ToString()));
+                WordHelper.SetTemplate(objBook, objApp, "UIN2", UinGenerator.GeneratePersonUin("Ъ00065101" + this.tbPassport.Text));
                 WordHelper.SetTemplate(objBook, objApp, "CONTRACT_NUMBER2", this.tbContractNumber.Text);
 
                 WordHelper.SetTemplate(objBook, objApp, "UNIC_NUMBER_KV2", this.tbKVUin.Text);
@@ -251,7 +251,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
                 WordHelper.SetTemplate(objBook, objApp, "REGION_NAME2", Current.Region.Name);
                 WordHelper.SetTemplate(objBook, objApp, "DATETIME_NOW2", DateTime.Now.ToShortDateString());
 
-                var barCod = BarCodeGenerator.GenerateBarKodeNumber(Convert.ToDouble(this.tbSummaRub.Text.ToString()) * 100, Convert.ToInt64(this._viewModel.Model.PaymentNumber),
+                var barCod = BarCodeGenerator.GenerateBarKodeNumber(Convert.ToDouble(this.tbSummaRub.Text) * 100, Convert.ToInt64(this._viewModel.Model.PaymentNumber),
                                                                     this.tbKBK.Text.Trim().PadLeft(20, '0'),
                                                                     this.tbOKTMO.Text.Trim().PadLeft(11, '0'),
                                                                     this.teRayonNumber.Text.Trim(),
