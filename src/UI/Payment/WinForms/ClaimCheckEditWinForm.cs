@@ -192,8 +192,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
                 }
                 
                 objApp = WordHelper.OpenWorkbook();
-                object objBook = null;
-                objBook = WordHelper.GetDoc(PrintTypeConsts.PrintReceiptKVBarCode, ref objApp, null, true);
+                object objBook = WordHelper.GetDoc(PrintTypeConsts.PrintReceiptKVBarCode, ref objApp, null, true);
 
                 if (ClientOptionManager.TemplatesType == "2" && objBook == null)
                 {
