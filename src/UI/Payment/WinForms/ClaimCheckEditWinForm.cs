@@ -121,8 +121,6 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             
         }
 
-        #region Overrides of AbstractClaimCheckEditWinForm
-
         protected override IAbstractEditViewModel<ClaimCheck> CreateEditViewModel(ExecuteType executeType, ClaimCheck item, params object[] properties)
         {
             ClaimCheckEditViewModel model = new ClaimCheckEditViewModel(executeType, item, this);
@@ -268,8 +266,6 @@ namespace IS.DaldeNia.UI.Payment.WinForms
                 MdiManager.ShowMessage("Ошибка печати." + e.Message);
             }
         }
-
-        #endregion
 
         #region Выбор КБК и ОКТМО
 
