@@ -198,39 +198,39 @@ namespace IS.DaldeNia.UI.Payment.WinForms
 
             cbPaymentGroup.EditValue = paymentGroups[0];
 
-            var dsInpspectorate = (new Platform.DAL.Common.InspectorateDAO(new DaldeNia.DAL.Common.UnitOfWork(false))).GetAll();
+            var dsInspectorate = (new Platform.DAL.Common.InspectorateDAO(new DaldeNia.DAL.Common.UnitOfWork(false))).GetAll();
 
             switch (_reportType)
             {
                 case ReportType.Statistics:
-                    dsInpspectorate = RemoveRegionalInstectorate(dsInpspectorate);
+                    dsInspectorate = RemoveRegionalInstectorate(dsInspectorate);
                     break;
                 case ReportType.Inspectorate:
-                    dsInpspectorate = RemoveRegionalInstectorate(dsInpspectorate);
+                    dsInspectorate = RemoveRegionalInstectorate(dsInspectorate);
                     break;
                 case ReportType.BKUMonth:
-                    dsInpspectorate = RemoveRegionalInstectorate(dsInpspectorate);
+                    dsInspectorate = RemoveRegionalInstectorate(dsInspectorate);
                     break;
                 case ReportType.EconomyTaxOrgKind:
-                    dsInpspectorate = RemoveRegionalInstectorate(dsInpspectorate);
+                    dsInspectorate = RemoveRegionalInstectorate(dsInspectorate);
                     break;
                 case ReportType.JGRMonth:
                     break;
                 default:
                     break;
             }
-            this.InspectorateBindingSource.DataSource = dsInpspectorate;
-            seInspectorate.Properties.Items.AddRange(dsInpspectorate.ToArray());
+            this.InspectorateBindingSource.DataSource = dsInspectorate;
+            seInspectorate.Properties.Items.AddRange(dsInspectorate.ToArray());
 
-            SelectedInspectorate = dsInpspectorate.Where(x => x.Id == DaldeNia.Platform.DAL.Common.Current.Inspectorate_Id).FirstOrDefault();
+            SelectedInspectorate = dsInspectorate.Where(x => x.Id == DaldeNia.Platform.DAL.Common.Current.Inspectorate_Id).FirstOrDefault();
             
           
 
-            seInspectorate.EditValue = dsInpspectorate.Where(x => x.Id == DaldeNia.Platform.DAL.Common.Current.Inspectorate_Id).FirstOrDefault();
+            seInspectorate.EditValue = dsInspectorate.Where(x => x.Id == DaldeNia.Platform.DAL.Common.Current.Inspectorate_Id).FirstOrDefault();
             if (seInspectorate.EditValue == null)
             {
-                SelectedInspectorate = dsInpspectorate.FirstOrDefault();
-                seInspectorate.EditValue = dsInpspectorate.FirstOrDefault();
+                SelectedInspectorate = dsInspectorate.FirstOrDefault();
+                seInspectorate.EditValue = dsInspectorate.FirstOrDefault();
             }
             seInspectorate.Properties.ReadOnly = !DaldeNia.Platform.DAL.Common.Current.IsMain;
         
