@@ -203,16 +203,16 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             switch (_reportType)
             {
                 case ReportType.Statistics:
-                    dsInspectorate = RemoveRegionalInstectorate(dsInspectorate);
+                    dsInspectorate = RemoveRegionalInspectorate(dsInspectorate);
                     break;
                 case ReportType.Inspectorate:
-                    dsInspectorate = RemoveRegionalInstectorate(dsInspectorate);
+                    dsInspectorate = RemoveRegionalInspectorate(dsInspectorate);
                     break;
                 case ReportType.BKUMonth:
-                    dsInspectorate = RemoveRegionalInstectorate(dsInspectorate);
+                    dsInspectorate = RemoveRegionalInspectorate(dsInspectorate);
                     break;
                 case ReportType.EconomyTaxOrgKind:
-                    dsInspectorate = RemoveRegionalInstectorate(dsInspectorate);
+                    dsInspectorate = RemoveRegionalInspectorate(dsInspectorate);
                     break;
                 case ReportType.JGRMonth:
                     break;
@@ -243,7 +243,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             
         }
 
-        private List<Inspectorate> RemoveRegionalInstectorate(List<Inspectorate> inspectorates)
+        private List<Inspectorate> RemoveRegionalInspectorate(List<Inspectorate> inspectorates)
         {
             var reg = inspectorates.Where(x => x.Code==0).FirstOrDefault();
             if (reg != null)
