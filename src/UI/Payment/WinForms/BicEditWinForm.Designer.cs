@@ -16,12 +16,12 @@ namespace IS.DaldeNia.UI.Payment.WinForms
         private DevExpress.XtraLayout.LayoutControlItem lcAdres;
         private Common.WinControls.DataTextEdit teParentBic;
         private Common.WinControls.DataTextEdit teIndex;
-        private Common.WinControls.DataTextEdit teRigion;
+        private Common.WinControls.DataTextEdit teRegion;
         private DevExpress.XtraLayout.LayoutControlItem lcParentBic;
-        private DevExpress.XtraLayout.LayoutControlItem lcRegoin;
+        private DevExpress.XtraLayout.LayoutControlItem lcRegion;
         private DevExpress.XtraLayout.LayoutControlItem lcIndex;
         private Common.WinControls.DataTextEdit teCountry;
-        private DevExpress.XtraLayout.LayoutControlItem lcContry;
+        private DevExpress.XtraLayout.LayoutControlItem lcCountry;
         private Common.WinControls.DataTextEdit teType;
         private DevExpress.XtraLayout.LayoutControlItem lcType;
 
@@ -66,7 +66,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             teParentBic = new Common.WinControls.DataTextEdit();
             modelBindingSource = new System.Windows.Forms.BindingSource(components);
             teIndex = new Common.WinControls.DataTextEdit();
-            teRigion = new Common.WinControls.DataTextEdit();
+            teRegion = new Common.WinControls.DataTextEdit();
             teAdres = new Common.WinControls.DataTextEdit();
             teName = new Common.WinControls.DataTextEdit();
             teCode = new Common.WinControls.DataTextEdit();
@@ -75,11 +75,11 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             lcParentBic = new DevExpress.XtraLayout.LayoutControlItem();
             lcName = new DevExpress.XtraLayout.LayoutControlItem();
             lcAdres = new DevExpress.XtraLayout.LayoutControlItem();
-            lcRegoin = new DevExpress.XtraLayout.LayoutControlItem();
+            lcRegion = new DevExpress.XtraLayout.LayoutControlItem();
             lcIndex = new DevExpress.XtraLayout.LayoutControlItem();
             editFormButtonsControl1 = new Common.WinControls.EditFormButtonsControl();
             teCountry = new Common.WinControls.DataTextEdit();
-            lcContry = new DevExpress.XtraLayout.LayoutControlItem();
+            lcCountry = new DevExpress.XtraLayout.LayoutControlItem();
             teType = new Common.WinControls.DataTextEdit();
             lcType = new DevExpress.XtraLayout.LayoutControlItem();
             ((System.ComponentModel.ISupportInitialize)layoutControl1).BeginInit();
@@ -87,7 +87,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             ((System.ComponentModel.ISupportInitialize)teParentBic.Properties).BeginInit();
             ((System.ComponentModel.ISupportInitialize)modelBindingSource).BeginInit();
             ((System.ComponentModel.ISupportInitialize)teIndex.Properties).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)teRigion.Properties).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)teRegion.Properties).BeginInit();
             ((System.ComponentModel.ISupportInitialize)teAdres.Properties).BeginInit();
             ((System.ComponentModel.ISupportInitialize)teName.Properties).BeginInit();
             ((System.ComponentModel.ISupportInitialize)teCode.Properties).BeginInit();
@@ -96,10 +96,10 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             ((System.ComponentModel.ISupportInitialize)lcParentBic).BeginInit();
             ((System.ComponentModel.ISupportInitialize)lcName).BeginInit();
             ((System.ComponentModel.ISupportInitialize)lcAdres).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)lcRegoin).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)lcRegion).BeginInit();
             ((System.ComponentModel.ISupportInitialize)lcIndex).BeginInit();
             ((System.ComponentModel.ISupportInitialize)teCountry.Properties).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)lcContry).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)lcCountry).BeginInit();
             ((System.ComponentModel.ISupportInitialize)teType.Properties).BeginInit();
             ((System.ComponentModel.ISupportInitialize)lcType).BeginInit();
             SuspendLayout();
@@ -110,7 +110,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             layoutControl1.Controls.Add(teCountry);
             layoutControl1.Controls.Add(teParentBic);
             layoutControl1.Controls.Add(teIndex);
-            layoutControl1.Controls.Add(teRigion);
+            layoutControl1.Controls.Add(teRegion);
             layoutControl1.Controls.Add(teAdres);
             layoutControl1.Controls.Add(teName);
             layoutControl1.Controls.Add(teCode);
@@ -144,14 +144,14 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             teIndex.StyleController = layoutControl1;
             teIndex.TabIndex = 7;
             // 
-            // teRigion
+            // teRegion
             // 
-            teRigion.DataBindings.Add(new System.Windows.Forms.Binding("EditValue", modelBindingSource, "Region", true));
-            teRigion.Location = new System.Drawing.Point(560, 84);
-            teRigion.Name = "teRigion";
-            teRigion.Size = new System.Drawing.Size(95, 20);
-            teRigion.StyleController = layoutControl1;
-            teRigion.TabIndex = 6;
+            teRegion.DataBindings.Add(new System.Windows.Forms.Binding("EditValue", modelBindingSource, "Region", true));
+            teRegion.Location = new System.Drawing.Point(560, 84);
+            teRegion.Name = "teRegion";
+            teRegion.Size = new System.Drawing.Size(95, 20);
+            teRegion.StyleController = layoutControl1;
+            teRegion.TabIndex = 6;
             // 
             // teAdres
             // 
@@ -185,7 +185,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             layoutControlGroup1.CustomizationFormText = "layoutControlGroup1";
             layoutControlGroup1.EnableIndentsWithoutBorders = DevExpress.Utils.DefaultBoolean.True;
             layoutControlGroup1.GroupBordersVisible = false;
-            layoutControlGroup1.Items.AddRange(new DevExpress.XtraLayout.BaseLayoutItem[] { lcCode, lcName, lcAdres, lcRegoin, lcIndex, lcContry, lcType, lcParentBic });
+            layoutControlGroup1.Items.AddRange(new DevExpress.XtraLayout.BaseLayoutItem[] { lcCode, lcName, lcAdres, lcRegion, lcIndex, lcCountry, lcType, lcParentBic });
             layoutControlGroup1.Location = new System.Drawing.Point(0, 0);
             layoutControlGroup1.Name = "Root";
             layoutControlGroup1.Size = new System.Drawing.Size(667, 121);
@@ -238,17 +238,17 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             lcAdres.TextSize = new System.Drawing.Size(85, 13);
             lcAdres.TextToControlDistance = 0;
             // 
-            // lcRegoin
+            // lcRegion
             // 
-            lcRegoin.Control = teRigion;
-            lcRegoin.CustomizationFormText = "layoutControlItem1";
-            lcRegoin.Location = new System.Drawing.Point(453, 72);
-            lcRegoin.Name = "lcRegoin";
-            lcRegoin.Size = new System.Drawing.Size(194, 29);
-            lcRegoin.Text = "Код территории";
-            lcRegoin.TextAlignMode = DevExpress.XtraLayout.TextAlignModeItem.CustomSize;
-            lcRegoin.TextSize = new System.Drawing.Size(90, 13);
-            lcRegoin.TextToControlDistance = 5;
+            lcRegion.Control = teRegion;
+            lcRegion.CustomizationFormText = "layoutControlItem1";
+            lcRegion.Location = new System.Drawing.Point(453, 72);
+            lcRegion.Name = "lcRegion";
+            lcRegion.Size = new System.Drawing.Size(194, 29);
+            lcRegion.Text = "Код территории";
+            lcRegion.TextAlignMode = DevExpress.XtraLayout.TextAlignModeItem.CustomSize;
+            lcRegion.TextSize = new System.Drawing.Size(90, 13);
+            lcRegion.TextToControlDistance = 5;
             // 
             // lcIndex
             // 
@@ -281,17 +281,17 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             teCountry.StyleController = layoutControl1;
             teCountry.TabIndex = 7;
             // 
-            // lcContry
+            // lcCountry
             // 
-            lcContry.Control = teCountry;
-            lcContry.CustomizationFormText = "Код страны";
-            lcContry.Location = new System.Drawing.Point(259, 72);
-            lcContry.Name = "lcContry";
-            lcContry.Size = new System.Drawing.Size(194, 29);
-            lcContry.Text = "Код страны";
-            lcContry.TextAlignMode = DevExpress.XtraLayout.TextAlignModeItem.CustomSize;
-            lcContry.TextSize = new System.Drawing.Size(70, 20);
-            lcContry.TextToControlDistance = 5;
+            lcCountry.Control = teCountry;
+            lcCountry.CustomizationFormText = "Код страны";
+            lcCountry.Location = new System.Drawing.Point(259, 72);
+            lcCountry.Name = "lcCountry";
+            lcCountry.Size = new System.Drawing.Size(194, 29);
+            lcCountry.Text = "Код страны";
+            lcCountry.TextAlignMode = DevExpress.XtraLayout.TextAlignModeItem.CustomSize;
+            lcCountry.TextSize = new System.Drawing.Size(70, 20);
+            lcCountry.TextToControlDistance = 5;
             // 
             // teType
             // 
@@ -328,7 +328,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             ((System.ComponentModel.ISupportInitialize)teParentBic.Properties).EndInit();
             ((System.ComponentModel.ISupportInitialize)modelBindingSource).EndInit();
             ((System.ComponentModel.ISupportInitialize)teIndex.Properties).EndInit();
-            ((System.ComponentModel.ISupportInitialize)teRigion.Properties).EndInit();
+            ((System.ComponentModel.ISupportInitialize)teRegion.Properties).EndInit();
             ((System.ComponentModel.ISupportInitialize)teAdres.Properties).EndInit();
             ((System.ComponentModel.ISupportInitialize)teName.Properties).EndInit();
             ((System.ComponentModel.ISupportInitialize)teCode.Properties).EndInit();
@@ -337,10 +337,10 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             ((System.ComponentModel.ISupportInitialize)lcParentBic).EndInit();
             ((System.ComponentModel.ISupportInitialize)lcName).EndInit();
             ((System.ComponentModel.ISupportInitialize)lcAdres).EndInit();
-            ((System.ComponentModel.ISupportInitialize)lcRegoin).EndInit();
+            ((System.ComponentModel.ISupportInitialize)lcRegion).EndInit();
             ((System.ComponentModel.ISupportInitialize)lcIndex).EndInit();
             ((System.ComponentModel.ISupportInitialize)teCountry.Properties).EndInit();
-            ((System.ComponentModel.ISupportInitialize)lcContry).EndInit();
+            ((System.ComponentModel.ISupportInitialize)lcCountry).EndInit();
             ((System.ComponentModel.ISupportInitialize)teType.Properties).EndInit();
             ((System.ComponentModel.ISupportInitialize)lcType).EndInit();
             ResumeLayout(false);
