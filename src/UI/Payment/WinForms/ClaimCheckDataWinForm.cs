@@ -47,7 +47,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
         private BindingSource dataBindingSource;
         private BindingSource viewModelBindingSource;
         private BindingSource inspectorateBindingSource;
-        private GridColumn colInpecotrateCode;
+        private GridColumn colInspectorateCode;
         private GridColumn colDateOfPayment;
         private GridColumn colSumma;
         private GridColumn colPaymentNumber;
@@ -143,7 +143,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             gcData = new DataGridControl();
             dataBindingSource = new BindingSource();
             gridView1 = new DataGridView();
-            colInpecotrateCode = new GridColumn();
+            colInspectorateCode = new GridColumn();
             colPaymentNumber = new GridColumn();
             colOperationDate = new GridColumn();
             colPersonName = new GridColumn();
@@ -300,7 +300,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             // gridView1
             //
             gridView1.Columns.AddRange(new GridColumn[] {
-                colInpecotrateCode,
+                colInspectorateCode,
                 colPaymentNumber,
                 colOperationDate,
                 colPersonName,
@@ -314,14 +314,14 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             gridView1.OptionsView.ShowAutoFilterRow = true;
             gridView1.OptionsView.ShowGroupPanel = false;
             //
-            // colInpecotrateCode
+            // colInspectorateCode
             //
-            colInpecotrateCode.Caption = "Инспекция";
-            colInpecotrateCode.FieldName = "Code";
-            colInpecotrateCode.Name = "colInpecotrateCode";
-            colInpecotrateCode.OptionsColumn.AllowEdit = false;
-            colInpecotrateCode.Visible = true;
-            colInpecotrateCode.VisibleIndex = 0;
+            colInspectorateCode.Caption = "Инспекция";
+            colInspectorateCode.FieldName = "Code";
+            colInspectorateCode.Name = "colInspectorateCode";
+            colInspectorateCode.OptionsColumn.AllowEdit = false;
+            colInspectorateCode.Visible = true;
+            colInspectorateCode.VisibleIndex = 0;
             //
             // colPaymentNumber
             //
