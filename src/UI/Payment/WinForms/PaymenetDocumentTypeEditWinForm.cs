@@ -8,7 +8,7 @@ using IS.DaldeNia.ViewModel.Payment;
 
 namespace IS.DaldeNia.UI.Payment.WinForms
 {
-    /// <summary>Тип платежного документа (имя класса — как в первой версии, с опечаткой).</summary>
+    /// <summary>Тип платежного документа.</summary>
     public class PaymenetDocumentTypeEditWinForm : FakePaymentDocumentTypeEditWinForm
     {
         private readonly BindingSource modelBindingSource = new BindingSource { DataSource = typeof(PaymentDocumentType) };
