@@ -61,7 +61,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             LayoutEngine.Layout(this, e);
         }
 
-        private void Button_Click(object sender, EventArgs e)
+        private void btnOk_Click(object sender, EventArgs e)
         {
             if (reportTask != null && !reportTask.IsCompleted)
                 return;

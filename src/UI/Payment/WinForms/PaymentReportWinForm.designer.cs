@@ -25,8 +25,8 @@ namespace IS.DaldeNia.UI.Payment.WinForms
 
             List<PaymentGroup> paymentGroups = new List<PaymentGroup>();
 
-            editFormButtonsControl1.btnOk.Click += Button_Click;
-            editFormButtonsControl1.btnCancel.Click += Button_Click_1;
+            editFormButtonsControl1.btnOk.Click += btnOk_Click;
+            editFormButtonsControl1.btnCancel.Click += btnCancel_Click;
 
             //Репозитарии
             if (!DaldeNia.Platform.DAL.Common.Current.IsMain)
@@ -306,7 +306,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
 
         #region eventHandler
 
-        private void Button_Click_1(object sender, EventArgs e)
+        private void btnCancel_Click(object sender, EventArgs e)
         {
             if (reportTask != null && reportTask.Status == System.Threading.Tasks.TaskStatus.Running)
             {
