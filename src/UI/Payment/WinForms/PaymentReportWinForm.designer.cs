@@ -25,8 +25,8 @@ namespace IS.DaldeNia.UI.Payment.WinForms
 
             List<PaymentGroup> paymentGroups = new List<PaymentGroup>();
 
-            editFormButtonsControl1.btnOk.Click += Button_Click;
-            editFormButtonsControl1.btnCancel.Click += Button_Click_1;
+            editFormButtonsControl1.btnOk.Click += btnOk_Click;
+            editFormButtonsControl1.btnCancel.Click += btnCancel_Click;
 
             //Репозитарии
             if (!DaldeNia.Platform.DAL.Common.Current.IsMain)
@@ -198,39 +198,39 @@ namespace IS.DaldeNia.UI.Payment.WinForms
 
             cbPaymentGroup.EditValue = paymentGroups[0];
 
-            var dsInpspectorate = (new Platform.DAL.Common.InspectorateDAO(new DaldeNia.DAL.Common.UnitOfWork(false))).GetAll();
+            var dsInspectorate = (new Platform.DAL.Common.InspectorateDAO(new DaldeNia.DAL.Common.UnitOfWork(false))).GetAll();
 
             switch (_reportType)
             {
                 case ReportType.Statistics:
-                    dsInpspectorate = RemoveRegionalInstectorate(dsInpspectorate);
+                    dsInspectorate = RemoveRegionalInspectorate(dsInspectorate);
                     break;
                 case ReportType.Inspectorate:
-                    dsInpspectorate = RemoveRegionalInstectorate(dsInpspectorate);
+                    dsInspectorate = RemoveRegionalInspectorate(dsInspectorate);
                     break;
                 case ReportType.BKUMonth:
-                    dsInpspectorate = RemoveRegionalInstectorate(dsInpspectorate);
+                    dsInspectorate = RemoveRegionalInspectorate(dsInspectorate);
                     break;
                 case ReportType.EconomyTaxOrgKind:
-                    dsInpspectorate = RemoveRegionalInstectorate(dsInpspectorate);
+                    dsInspectorate = RemoveRegionalInspectorate(dsInspectorate);
                     break;
                 case ReportType.JGRMonth:
                     break;
                 default:
                     break;
             }
-            this.InspectorateBindingSource.DataSource = dsInpspectorate;
-            seInspectorate.Properties.Items.AddRange(dsInpspectorate.ToArray());
+            this.InspectorateBindingSource.DataSource = dsInspectorate;
+            seInspectorate.Properties.Items.AddRange(dsInspectorate.ToArray());
 
-            SelectedInspectorate = dsInpspectorate.Where(x => x.Id == DaldeNia.Platform.DAL.Common.Current.Inspectorate_Id).FirstOrDefault();
+            SelectedInspectorate = dsInspectorate.Where(x => x.Id == DaldeNia.Platform.DAL.Common.Current.Inspectorate_Id).FirstOrDefault();
             
           
 
-            seInspectorate.EditValue = dsInpspectorate.Where(x => x.Id == DaldeNia.Platform.DAL.Common.Current.Inspectorate_Id).FirstOrDefault();
+            seInspectorate.EditValue = dsInspectorate.Where(x => x.Id == DaldeNia.Platform.DAL.Common.Current.Inspectorate_Id).FirstOrDefault();
             if (seInspectorate.EditValue == null)
             {
-                SelectedInspectorate = dsInpspectorate.FirstOrDefault();
-                seInspectorate.EditValue = dsInpspectorate.FirstOrDefault();
+                SelectedInspectorate = dsInspectorate.FirstOrDefault();
+                seInspectorate.EditValue = dsInspectorate.FirstOrDefault();
             }
             seInspectorate.Properties.ReadOnly = !DaldeNia.Platform.DAL.Common.Current.IsMain;
         
@@ -243,7 +243,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             
         }
 
-        private List<Inspectorate> RemoveRegionalInstectorate(List<Inspectorate> inspectorates)
+        private List<Inspectorate> RemoveRegionalInspectorate(List<Inspectorate> inspectorates)
         {
             var reg = inspectorates.Where(x => x.Code==0).FirstOrDefault();
             if (reg != null)
@@ -306,7 +306,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
 
         #region eventHandler
 
-        private void Button_Click_1(object sender, EventArgs e)
+        private void btnCancel_Click(object sender, EventArgs e)
         {
             if (reportTask != null && reportTask.Status == System.Threading.Tasks.TaskStatus.Running)
             {

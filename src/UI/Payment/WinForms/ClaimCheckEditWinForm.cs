@@ -121,8 +121,6 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             
         }
 
-        #region Overrides of AbstractClaimCheckEditWinForm
-
         protected override IAbstractEditViewModel<ClaimCheck> CreateEditViewModel(ExecuteType executeType, ClaimCheck item, params object[] properties)
         {
             ClaimCheckEditViewModel model = new ClaimCheckEditViewModel(executeType, item, this);
@@ -152,7 +150,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
         /// <summary>
         /// Вызов окна поиска
         /// </summary>
-        private void dataTextEdit2_ButtonClick(object sender, ButtonPressedEventArgs e)
+        private void tbFIO_ButtonClick(object sender, ButtonPressedEventArgs e)
         {
             if (e.Button.Kind == ButtonPredefines.Ellipsis)
             {
@@ -192,8 +190,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
                 }
                 
                 objApp = WordHelper.OpenWorkbook();
-                object objBook = null;
-                objBook = WordHelper.GetDoc(PrintTypeConsts.PrintReceiptKVBarCode, ref objApp, null, true);
+                object objBook = WordHelper.GetDoc(PrintTypeConsts.PrintReceiptKVBarCode, ref objApp, null, true);
 
                 if (ClientOptionManager.TemplatesType == "2" && objBook == null)
                 {
@@ -217,7 +214,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
                 WordHelper.SetTemplate(objBook, objApp, "KBK1", this.tbKBK.Text.Trim());
                 WordHelper.SetTemplate(objBook, objApp, "SUMMA1", this.tbSummaRub.Text.Trim());
 
-                WordHelper.SetTemplate(objBook, objApp, "UIN1", UinGenerator.GeneratePersonUin("Ъ00065101" + this.tbPassport.Text.ToString()));
+                WordHelper.SetTemplate(objBook, objApp, "UIN1", UinGenerator.GeneratePersonUin("Ъ00065101" + this.tbPassport.Text));
                 WordHelper.SetTemplate(objBook, objApp, "CONTRACT_NUMBER1", this.tbContractNumber.Text.Trim());
 
                 WordHelper.SetTemplate(objBook, objApp, "UNIC_NUMBER_KV1", this.tbKVUin.Text.Trim());
@@ -243,7 +240,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
                 WordHelper.SetTemplate(objBook, objApp, "KBK2", this.tbKBK.Text.Trim());
                 WordHelper.SetTemplate(objBook, objApp, "SUMMA2", this.tbSummaRub.Text.Trim());
 
-                WordHelper.SetTemplate(objBook, objApp, "UIN2", UinGenerator.GeneratePersonUin("Ъ00065101" + this.tbPassport.Text.ToString()));
+                WordHelper.SetTemplate(objBook, objApp, "UIN2", UinGenerator.GeneratePersonUin("Ъ00065101" + this.tbPassport.Text));
                 WordHelper.SetTemplate(objBook, objApp, "CONTRACT_NUMBER2", this.tbContractNumber.Text);
 
                 WordHelper.SetTemplate(objBook, objApp, "UNIC_NUMBER_KV2", this.tbKVUin.Text);
@@ -251,7 +248,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
                 WordHelper.SetTemplate(objBook, objApp, "REGION_NAME2", Current.Region.Name);
                 WordHelper.SetTemplate(objBook, objApp, "DATETIME_NOW2", DateTime.Now.ToShortDateString());
 
-                var barCod = BarCodeGenerator.GenerateBarKodeNumber(Convert.ToDouble(this.tbSummaRub.Text.ToString()) * 100, Convert.ToInt64(this._viewModel.Model.PaymentNumber),
+                var barCod = BarCodeGenerator.GenerateBarKodeNumber(Convert.ToDouble(this.tbSummaRub.Text) * 100, Convert.ToInt64(this._viewModel.Model.PaymentNumber),
                                                                     this.tbKBK.Text.Trim().PadLeft(20, '0'),
                                                                     this.tbOKTMO.Text.Trim().PadLeft(11, '0'),
                                                                     this.teRayonNumber.Text.Trim(),
@@ -269,8 +266,6 @@ namespace IS.DaldeNia.UI.Payment.WinForms
                 MdiManager.ShowMessage("Ошибка печати." + e.Message);
             }
         }
-
-        #endregion
 
         #region Выбор КБК и ОКТМО
 
@@ -672,7 +667,7 @@ namespace IS.DaldeNia.UI.Payment.WinForms
             this.tbFIO.Size = new System.Drawing.Size(539, 20);
             this.tbFIO.StyleController = this.layoutControl1;
             this.tbFIO.TabIndex = 9;
-            this.tbFIO.ButtonClick += new DevExpress.XtraEditors.Controls.ButtonPressedEventHandler(this.dataTextEdit2_ButtonClick);
+            this.tbFIO.ButtonClick += new DevExpress.XtraEditors.Controls.ButtonPressedEventHandler(this.tbFIO_ButtonClick);
             // 
             // tbContractData
             // 
