@@ -30,18 +30,18 @@ namespace IS.DaldeNia.ViewModel.Payment
              object workbook = null;//книга
              try
              {
-                 Application oldExcelApcitation = null;
+                 Application oldExcelApplication = null;
                  object oldReferenceStyle = null;
 
                  xlApp = ExcelHelper.OpenWorkbook();
 
                  if (xlApp != null)
                  {
-                     oldExcelApcitation = xlApp as Microsoft.Office.Interop.Excel.Application;
+                     oldExcelApplication = xlApp as Microsoft.Office.Interop.Excel.Application;
                      // The reference style is saved before the template opens so it can be put
                      // back after filling; it stays null when no application was returned, and
                      // then nothing is restored.
-                     oldReferenceStyle = oldExcelApcitation.ReferenceStyle;
+                     oldReferenceStyle = oldExcelApplication.ReferenceStyle;
                  }
 
                  // GetXlc takes the application by ref and may replace it, so the value in xlApp
@@ -103,7 +103,7 @@ namespace IS.DaldeNia.ViewModel.Payment
                  // the changed style in place before release.
                  if (oldReferenceStyle != null)
                  {
-                     (oldExcelApcitation as Microsoft.Office.Interop.Excel.Application).ReferenceStyle =
+                     oldExcelApplication.ReferenceStyle =
                          (XlReferenceStyle)oldReferenceStyle;
                  }
              }
@@ -129,15 +129,15 @@ namespace IS.DaldeNia.ViewModel.Payment
              object workbook = null;//книга
              try
              {
-                 Application oldExcelApcitation = null;
+                 Application oldExcelApplication = null;
                  object oldReferenceStyle = null;
 
                  xlApp = ExcelHelper.OpenWorkbook();
 
                  if (xlApp != null)
                  {
-                     oldExcelApcitation = xlApp as Microsoft.Office.Interop.Excel.Application;
-                     oldReferenceStyle = oldExcelApcitation.ReferenceStyle;
+                     oldExcelApplication = xlApp as Microsoft.Office.Interop.Excel.Application;
+                     oldReferenceStyle = oldExcelApplication.ReferenceStyle;
                  }
 
                  workbook = ExcelHelper.GetXlc(templateName, ref xlApp);
@@ -180,7 +180,7 @@ namespace IS.DaldeNia.ViewModel.Payment
 
                  if (oldReferenceStyle != null)
                  {
-                     (oldExcelApcitation as Microsoft.Office.Interop.Excel.Application).ReferenceStyle =
+                     oldExcelApplication.ReferenceStyle =
                          (XlReferenceStyle)oldReferenceStyle;
                  }
              }
@@ -203,15 +203,15 @@ namespace IS.DaldeNia.ViewModel.Payment
              object workbook = null;//книга
              try
              {
-                 Application oldExcelApcitation = null;
+                 Application oldExcelApplication = null;
                  object oldReferenceStyle = null;
 
                  xlApp = ExcelHelper.OpenWorkbook();
 
                  if (xlApp != null)
                  {
-                     oldExcelApcitation = xlApp as Microsoft.Office.Interop.Excel.Application;
-                     oldReferenceStyle = oldExcelApcitation.ReferenceStyle;
+                     oldExcelApplication = xlApp as Microsoft.Office.Interop.Excel.Application;
+                     oldReferenceStyle = oldExcelApplication.ReferenceStyle;
                  }
 
                  workbook = ExcelHelper.GetXlc(templateName, ref xlApp);
@@ -257,7 +257,7 @@ namespace IS.DaldeNia.ViewModel.Payment
 
                  if (oldReferenceStyle != null)
                  {
-                     (oldExcelApcitation as Microsoft.Office.Interop.Excel.Application).ReferenceStyle =
+                     oldExcelApplication.ReferenceStyle =
                          (XlReferenceStyle)oldReferenceStyle;
                  }
              }
@@ -285,8 +285,7 @@ namespace IS.DaldeNia.ViewModel.Payment
 
                  if (xlApp != null)
                  {
-                     var oldExcelApcitation = xlApp as Microsoft.Office.Interop.Excel.Application;
-                     oldReferenceStyle = oldExcelApcitation.ReferenceStyle;
+                     oldReferenceStyle = (xlApp as Microsoft.Office.Interop.Excel.Application).ReferenceStyle;
                  }
 
                  workbook = ExcelHelper.GetXlc(templateName, ref xlApp);
@@ -398,8 +397,7 @@ namespace IS.DaldeNia.ViewModel.Payment
 
                  if (xlApp != null)
                  {
-                     var oldExcelApcitation = xlApp as Microsoft.Office.Interop.Excel.Application;
-                     oldReferenceStyle = oldExcelApcitation.ReferenceStyle;
+                     oldReferenceStyle = (xlApp as Microsoft.Office.Interop.Excel.Application).ReferenceStyle;
                  }
 
                  workbook = ExcelHelper.GetXlc(templateName, ref xlApp);
