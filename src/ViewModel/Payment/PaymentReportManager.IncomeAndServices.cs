@@ -65,7 +65,7 @@ namespace IS.DaldeNia.ViewModel.Payment
 
                  object sheet = ExcelHelper.GetSheet(workbook, 1);//лист
 
-                 ExcelHelper.SetCell(sheet, 3, 1, string.Format("Отчет о невыясненных платежах"));
+                 ExcelHelper.SetCell(sheet, 3, 1, "Отчет о невыясненных платежах");
                  ExcelHelper.SetCell(sheet, 4, 1, string.Format("с {0:dd.MM.yyyy} по {1:dd.MM.yyyy} и нарастающим итогом с начала года", beginDate, endDate));
                  // An explicit short name wins; otherwise the name of the current user's office is
                  // used.
@@ -156,9 +156,9 @@ namespace IS.DaldeNia.ViewModel.Payment
 
                  object sheet = ExcelHelper.GetSheet(workbook, 1);//лист
 
-                 ExcelHelper.SetCell(sheet, 3, 1, string.Format("Отчет о невыясненных платежах"));
+                 ExcelHelper.SetCell(sheet, 3, 1, "Отчет о невыясненных платежах");
                  ExcelHelper.SetCell(sheet, 4, 1, string.Format("с {0:dd.MM.yyyy} по {1:dd.MM.yyyy} и нарастающим итогом с начала года", beginDate, endDate));
-                 ExcelHelper.SetCell(sheet, 5, 1, string.Format("по Управлению государственного технического надзора"));
+                 ExcelHelper.SetCell(sheet, 5, 1, "по Управлению государственного технического надзора");
 
                  var valuesArray = new object[data.Count(), 6];
 
@@ -230,9 +230,9 @@ namespace IS.DaldeNia.ViewModel.Payment
 
                  object sheet = ExcelHelper.GetSheet(workbook, 1);//лист
 
-                 ExcelHelper.SetCell(sheet, 3, 1, string.Format("Сводный отчет о поступлении всех видов доходов"));
+                 ExcelHelper.SetCell(sheet, 3, 1, "Сводный отчет о поступлении всех видов доходов");
                  ExcelHelper.SetCell(sheet, 4, 1, string.Format("с {0:dd.MM.yyyy} по {1:dd.MM.yyyy} и нарастающим итогом с начала года", beginDate, endDate));
-                 ExcelHelper.SetCell(sheet, 5, 1, inspectorate_Id.HasValue ? string.Format("по территориальному отделу {0}", inspectorateShortName ?? Current.Inspectorate.ShortInspectorateName) : string.Format("по Управлению государственного технического надзора"));
+                 ExcelHelper.SetCell(sheet, 5, 1, inspectorate_Id.HasValue ? string.Format("по территориальному отделу {0}", inspectorateShortName ?? Current.Inspectorate.ShortInspectorateName) : "по Управлению государственного технического надзора");
                  // The OKTMO line is written only for a single office; for the whole authority row
                  // 7 keeps its template content.
                  if (inspectorate_Id.HasValue)

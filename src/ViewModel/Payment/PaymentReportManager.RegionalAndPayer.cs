@@ -55,7 +55,7 @@ namespace IS.DaldeNia.ViewModel.Payment
                 // Период формирования отчета
                 ExcelHelper.SetCell(Sheet, 1, 3, string.Format("Отчет об оказании услуг по управлению с {0:dd.MM.yyyy} по {1:dd.MM.yyyy}", beginDate, endDate));
 
-                ExcelHelper.SetCell(Sheet, 2, 3, string.Format("по Управлению государственного технического надзора"));
+                ExcelHelper.SetCell(Sheet, 2, 3, "по Управлению государственного технического надзора");
 
                 using (UnitOfWork uow = new UnitOfWork(false))
                 {
@@ -160,7 +160,7 @@ namespace IS.DaldeNia.ViewModel.Payment
                 // Период формирования отчета
                 ExcelHelper.SetCell(Sheet, 1, 1, string.Format("Отчет об оказании услуг по КБК с {0:dd.MM.yyyy} по {1:dd.MM.yyyy}", beginDate, endDate));
 
-                ExcelHelper.SetCell(Sheet, 2, 1, string.Format("по Управлению государственного технического надзора"));
+                ExcelHelper.SetCell(Sheet, 2, 1, "по Управлению государственного технического надзора");
 
                 using (UnitOfWork uow = new UnitOfWork(false))
                 {
@@ -276,7 +276,7 @@ namespace IS.DaldeNia.ViewModel.Payment
 
                 // The period title is written to column 1, but this line goes to column 3 as in
                 // the full report, so it follows that template's layout.
-                ExcelHelper.SetCell(Sheet, 2, 3, string.Format("по Управлению государственного технического надзора"));
+                ExcelHelper.SetCell(Sheet, 2, 3, "по Управлению государственного технического надзора");
 
                 using (UnitOfWork uow = new UnitOfWork(false))
                 {
