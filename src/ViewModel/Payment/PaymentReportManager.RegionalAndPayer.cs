@@ -59,21 +59,20 @@ namespace IS.DaldeNia.ViewModel.Payment
 
                 using (UnitOfWork uow = new UnitOfWork(false))
                 {
-                    var iSecope = new InspectorateDAO(uow);
+                    var inspectorateDao = new InspectorateDAO(uow);
                     var reportAdapter = new PaymentReportDAO(uow);
-                    var i = iSecope.GetAll((byte)currentRegionCode);
                     // Offices with Code 0 are left out, so only numbered territorial offices get a
                     // row.
-                    List<Inspectorate> tOList = i.Where(x => x.Code != 0).ToList();
+                    List<Inspectorate> tOList = inspectorateDao.GetAll((byte)currentRegionCode).Where(x => x.Code != 0).ToList();
 
                     object[,] datas = new object[tOList.Count, columnCount];
-                    for (int i1 = 0; i1 < tOList.Count; i1++)
+                    for (int i = 0; i < tOList.Count; i++)
                     {
                         // Номер ТО в таблице
-                        datas[i1, 0] = tOList[i1].Code;
+                        datas[i, 0] = tOList[i].Code;
                         // Название территориального отдела
-                        datas[i1, 1] = tOList[i1].Name;
-                        var result = reportAdapter.ReportOperationMain(tOList[i1].Id, beginDate, endDate);
+                        datas[i, 1] = tOList[i].Name;
+                        var result = reportAdapter.ReportOperationMain(tOList[i].Id, beginDate, endDate);
                         var queryResults = result.ToArray();
                         // Columns come in pairs after the four fixed ones: row j of the query
                         // lands in column 4+2j (count) and 4+2j+1 (sum), so row 0 fills indexes 4
@@ -83,16 +82,16 @@ namespace IS.DaldeNia.ViewModel.Payment
                         for (int j = 0; j < queryResultsCount; j++)
                         {
                             ReportOperationView row = queryResults[j];
-                            datas[i1, 4 + j * 2] = row.OperationCount;
-                            datas[i1, 4 + j * 2 + 1] = row.OperationSum;
+                            datas[i, 4 + j * 2] = row.OperationCount;
+                            datas[i, 4 + j * 2 + 1] = row.OperationSum;
                         }
                         // Количество операций по ТО
-                        datas[i1, 2] = result.Where(x => x.RowNumber == 0)
+                        datas[i, 2] = result.Where(x => x.RowNumber == 0)
                                              .Sum(x => x.OperationCount)
                                        + result.FirstOrDefault(x => x.GroupNumber == 1 && x.RowNumber == 5).OperationCount
                                        + result.FirstOrDefault(x => x.GroupNumber == 3 && x.RowNumber == 3).OperationCount;
                         // Сумма по операциям по ТО
-                        datas[i1, 3] = result.Where(x => x.RowNumber == 0)
+                        datas[i, 3] = result.Where(x => x.RowNumber == 0)
                                              .Sum(x => x.OperationSum)
                                        + result.FirstOrDefault(x => x.GroupNumber == 1 && x.RowNumber == 5).OperationSum
                                        + result.FirstOrDefault(x => x.GroupNumber == 3 && x.RowNumber == 3).OperationSum;
@@ -164,7 +163,7 @@ namespace IS.DaldeNia.ViewModel.Payment
 
                 using (UnitOfWork uow = new UnitOfWork(false))
                 {
-                    var iSecope = new InspectorateDAO(uow);
+                    var inspectorateDao = new InspectorateDAO(uow);
                     var reportAdapter = new PaymentReportDAO(uow);
                     var queryResults = reportAdapter.ReportOperationKbk(beginDate, endDate);
 
@@ -182,7 +181,7 @@ namespace IS.DaldeNia.ViewModel.Payment
 
                     // Unlike the other regional reports, Code 0 is not filtered out here, so every
                     // office of the region gets a row.
-                    List<Inspectorate> tOList = iSecope.GetAll(currentRegionCode).ToList();
+                    List<Inspectorate> tOList = inspectorateDao.GetAll(currentRegionCode).ToList();
 
                     object[,] datas = new object[tOList.Count, columnCount];
                     for (int i = 0; i < kbkList.Count(); i++)
@@ -280,35 +279,34 @@ namespace IS.DaldeNia.ViewModel.Payment
 
                 using (UnitOfWork uow = new UnitOfWork(false))
                 {
-                    var iSecope = new InspectorateDAO(uow);
+                    var inspectorateDao = new InspectorateDAO(uow);
                     var reportAdapter = new PaymentReportDAO(uow);
-                    var i = iSecope.GetAll(currentRegionCode);
-                    List<Inspectorate> tOList = i.Where(x => x.Code != 0).ToList();
+                    List<Inspectorate> tOList = inspectorateDao.GetAll(currentRegionCode).Where(x => x.Code != 0).ToList();
 
                     object[,] datas = new object[tOList.Count, columnCount];
-                    for (int i1 = 0; i1 < tOList.Count; i1++)
+                    for (int i = 0; i < tOList.Count; i++)
                     {
                         // Номер ТО в таблице
-                        datas[i1, 0] = tOList[i1].Code;
+                        datas[i, 0] = tOList[i].Code;
                         // Название территориального отдела
-                        datas[i1, 1] = tOList[i1].Name;
-                        var result = reportAdapter.ReportOperationMain(tOList[i1].Id, beginDate, endDate);
+                        datas[i, 1] = tOList[i].Name;
+                        var result = reportAdapter.ReportOperationMain(tOList[i].Id, beginDate, endDate);
                         // Only RowNumber 0 rows go into the pair columns, so the 28-column
                         // template holds at most 12 count/sum pairs after the four fixed columns.
                         var queryResult = result.Where(x => x.RowNumber == 0).ToList();
                         for (int j = 0; j < queryResult.Count; j++)
                         {
                             ReportOperationView row = queryResult[j];
-                            datas[i1, 4 + j * 2] = row.OperationCount;
-                            datas[i1, 4 + j * 2 + 1] = row.OperationSum;
+                            datas[i, 4 + j * 2] = row.OperationCount;
+                            datas[i, 4 + j * 2 + 1] = row.OperationSum;
                         }
                         // Количество операций по ТО
-                        datas[i1, 2] = result.Where(x => x.RowNumber == 0)
+                        datas[i, 2] = result.Where(x => x.RowNumber == 0)
                                              .Sum(x => x.OperationCount)
                                        + result.FirstOrDefault(x => x.GroupNumber == 1 && x.RowNumber == 5).OperationCount
                                        + result.FirstOrDefault(x => x.GroupNumber == 3 && x.RowNumber == 3).OperationCount;
                         // Сумма по операциям по ТО
-                        datas[i1, 3] = result.Where(x => x.RowNumber == 0)
+                        datas[i, 3] = result.Where(x => x.RowNumber == 0)
                                              .Sum(x => x.OperationSum)
                                        + result.FirstOrDefault(x => x.GroupNumber == 1 && x.RowNumber == 5).OperationSum
                                        + result.FirstOrDefault(x => x.GroupNumber == 3 && x.RowNumber == 3).OperationSum;
