@@ -29,7 +29,7 @@ namespace IS.DaldeNia.ViewModel.Payment
                         MessageBoxButton.OK, MessageBoxImage.Warning);
             else
             {
-                Object appWord = null;
+                Object excelApp = null;
                 Object xlc = null;
                 try
                 {
@@ -41,10 +41,10 @@ namespace IS.DaldeNia.ViewModel.Payment
                         Object curReferStyle = null;
                         // The reference style is read before the template is opened and put back
                         // at the end, so the user's Excel setting is left as it was found.
-                        appWord = ExcelHelper.OpenWorkbook();
-                        if (appWord != null)
-                            curReferStyle = ((Microsoft.Office.Interop.Excel.Application)appWord).ReferenceStyle;
-                        xlc = ExcelHelper.GetXlc(ReportTemplateConsts.ReportOperationDER, ref appWord, true);
+                        excelApp = ExcelHelper.OpenWorkbook();
+                        if (excelApp != null)
+                            curReferStyle = ((Microsoft.Office.Interop.Excel.Application)excelApp).ReferenceStyle;
+                        xlc = ExcelHelper.GetXlc(ReportTemplateConsts.ReportOperationDER, ref excelApp, true);
                         // Sheet positions are fixed by the template. Positions 35 to 39 are the
                         // detail sheets and 40 is the summary, so reordering sheets in the
                         // template breaks this mapping.
@@ -386,14 +386,14 @@ namespace IS.DaldeNia.ViewModel.Payment
                         // an exception before this point skips the restore, while the finally
                         // block still releases Excel.
                         if (curReferStyle != null)
-                            ((Microsoft.Office.Interop.Excel.Application)appWord).ReferenceStyle = (Microsoft.Office.Interop.Excel.XlReferenceStyle)curReferStyle;
+                            ((Microsoft.Office.Interop.Excel.Application)excelApp).ReferenceStyle = (Microsoft.Office.Interop.Excel.XlReferenceStyle)curReferStyle;
                     }
                 }
                 finally
                 {
                     // Runs on success and on failure, so the Excel application and workbook
                     // objects are released even if a query or cell write throws.
-                    ExcelHelper.ReleaseExcel(appWord, xlc, null, null);
+                    ExcelHelper.ReleaseExcel(excelApp, xlc, null, null);
                 }
             }
         }
