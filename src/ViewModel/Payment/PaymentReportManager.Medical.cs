@@ -26,8 +26,7 @@ namespace IS.DaldeNia.ViewModel.Payment
             var parameterIniValue = new PaymentReportServer.ConsolidatedReportCheckupDiagram();
 
             // A missing year becomes an empty string in the report parameters.
-            var year = summaryResult.Year != null ? summaryResult.Year.Value.ToString() : string.Empty;
-            parameters.Year = year;
+            parameters.Year = summaryResult.Year != null ? summaryResult.Year.Value.ToString() : string.Empty;
 
             parameters.ParameterRepeat = parameterRepeat;
             // A null district code is looked up as an empty code. A code missing from the
