@@ -722,7 +722,7 @@ namespace IS.DaldeNia.ViewModel.Payment
             var param = new PaymentReportFontRedactionServer.ParameterFundReportDetail();
             var parameterIniValue = new PaymentReportFontRedactionServer.FundReportDetail();
 
-            const string str = "Неизвестный район ";
+            const string unknownRegion = "Неизвестный район ";
 
             var parameterIniValueSh =
                 PaymentReportFontRedactionServer.FundReportDetail_Sh;
@@ -789,7 +789,7 @@ namespace IS.DaldeNia.ViewModel.Payment
                     // 45".
                     if (DictionaryManager.GetDictionaryItem(NsiTables.TF_OKATO, regionList[i].ToString()) == null)
                     {
-                        regionName = str + regionList[i];
+                        regionName = unknownRegion + regionList[i];
                     }
                     DbContextFactory.InvokeInContext(
                         (s, c) =>
