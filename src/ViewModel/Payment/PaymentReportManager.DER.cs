@@ -50,18 +50,18 @@ namespace IS.DaldeNia.ViewModel.Payment
                         // template breaks this mapping.
                         objSheet20_3 = ExcelHelper.GetSheet(xlc, 37);
                         var objSheetWeb = ExcelHelper.GetSheet(xlc, 40);
-                        List<DER20_3View> zal20_3Report = new PaymentReportDAO(uow).ReportOperationDER20_3(year);
-                        for (int i = 0; i < zal20_3Report.Count; i++)
+                        List<DER20_3View> der20_3Report = new PaymentReportDAO(uow).ReportOperationDER20_3(year);
+                        for (int i = 0; i < der20_3Report.Count; i++)
                         {
                             // Data starts at row 6, below the template header. Column 1 holds a
                             // 1-based running number, column 2 the name, and columns 4, 7, 10 and
                             // 13 the four quarters. Column 16 holds the chosen quarter's figure.
                             ExcelHelper.SetCell(objSheet20_3, 6 + i, 1, (i + 1).ToString());
-                            ExcelHelper.SetCell(objSheet20_3, 6 + i, 2, zal20_3Report[i].ShortPrintName);
-                            ExcelHelper.SetCell(objSheet20_3, 6 + i, 4, zal20_3Report[i].NI.ToString());
-                            ExcelHelper.SetCell(objSheet20_3, 6 + i, 7, zal20_3Report[i].NII.ToString());
-                            ExcelHelper.SetCell(objSheet20_3, 6 + i, 10, zal20_3Report[i].NIII.ToString());
-                            ExcelHelper.SetCell(objSheet20_3, 6 + i, 13, zal20_3Report[i].NIV.ToString());
+                            ExcelHelper.SetCell(objSheet20_3, 6 + i, 2, der20_3Report[i].ShortPrintName);
+                            ExcelHelper.SetCell(objSheet20_3, 6 + i, 4, der20_3Report[i].NI.ToString());
+                            ExcelHelper.SetCell(objSheet20_3, 6 + i, 7, der20_3Report[i].NII.ToString());
+                            ExcelHelper.SetCell(objSheet20_3, 6 + i, 10, der20_3Report[i].NIII.ToString());
+                            ExcelHelper.SetCell(objSheet20_3, 6 + i, 13, der20_3Report[i].NIV.ToString());
                             // A quartal outside 1 to 4 matches no case. Column 16 is then left
                             // blank here and in every later switch, and the summary sheet gets no
                             // values.
@@ -69,19 +69,19 @@ namespace IS.DaldeNia.ViewModel.Payment
                             {
                                 case 1:
                                     ExcelHelper.SetCell(objSheet20_3, 6 + i, 16,
-                                        zal20_3Report[i].NI.ToString());
+                                        der20_3Report[i].NI.ToString());
                                     break;
                                 case 2:
                                     ExcelHelper.SetCell(objSheet20_3, 6 + i, 16,
-                                        zal20_3Report[i].NII.ToString());
+                                        der20_3Report[i].NII.ToString());
                                     break;
                                 case 3:
                                     ExcelHelper.SetCell(objSheet20_3, 6 + i, 16,
-                                        zal20_3Report[i].NIII.ToString());
+                                        der20_3Report[i].NIII.ToString());
                                     break;
                                 case 4:
                                     ExcelHelper.SetCell(objSheet20_3, 6 + i, 16,
-                                        zal20_3Report[i].NIV.ToString());
+                                        der20_3Report[i].NIV.ToString());
                                     break;
                             }
                         }
@@ -90,12 +90,12 @@ namespace IS.DaldeNia.ViewModel.Payment
                         // columns 1 to 17. With 10 organisations, rows 6 to 15 hold data and
                         // deletion starts at row 16. The template therefore allows for at most 101
                         // organisations on one sheet.
-                        ExcelHelper.DeleteRows(objSheet20_3, zal20_3Report.Count + 6, 1, 106, 17);
+                        ExcelHelper.DeleteRows(objSheet20_3, der20_3Report.Count + 6, 1, 106, 17);
                         // Frames exactly the filled block, rows 6 to Count + 5 and columns 1 to
                         // 17. With 10 organisations that is rows 6 to 15. With no organisations
                         // the end row is 5, above the start row.
                         ExcelHelper.MakeTableAtRange(objSheet20_3, 6, 1,
-                            zal20_3Report.Count + 6 - 1, 17, false, true);
+                            der20_3Report.Count + 6 - 1, 17, false, true);
 
                         // Summary row 8 is fed by sheet 37. Only quarters up to the chosen one are
                         // written, so later quarters stay as the template has them. Quarter
@@ -103,187 +103,187 @@ namespace IS.DaldeNia.ViewModel.Payment
                         // sheets. Each value is the quarter's sum divided by the number of
                         // organisations, formatted with two decimals. With no organisations there
                         // is no average, so no case matches and the row stays as the template has it.
-                        switch (zal20_3Report.Count > 0 ? quartal : 0)
+                        switch (der20_3Report.Count > 0 ? quartal : 0)
                         {
                             case 1:
-                                ExcelHelper.SetCell(objSheetWeb, 8, 3, String.Format("{0:0.00}", zal20_3Report.Sum(x => x.NI) / zal20_3Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 8, 3, String.Format("{0:0.00}", der20_3Report.Sum(x => x.NI) / der20_3Report.Count));
                                 break;
                             case 2:
-                                ExcelHelper.SetCell(objSheetWeb, 8, 3, String.Format("{0:0.00}", zal20_3Report.Sum(x => x.NI) / zal20_3Report.Count));
-                                ExcelHelper.SetCell(objSheetWeb, 8, 6, String.Format("{0:0.00}", zal20_3Report.Sum(x => x.NII) / zal20_3Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 8, 3, String.Format("{0:0.00}", der20_3Report.Sum(x => x.NI) / der20_3Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 8, 6, String.Format("{0:0.00}", der20_3Report.Sum(x => x.NII) / der20_3Report.Count));
                                 break;
                             case 3:
-                                ExcelHelper.SetCell(objSheetWeb, 8, 3, String.Format("{0:0.00}", zal20_3Report.Sum(x => x.NI) / zal20_3Report.Count));
-                                ExcelHelper.SetCell(objSheetWeb, 8, 6, String.Format("{0:0.00}", zal20_3Report.Sum(x => x.NII) / zal20_3Report.Count));
-                                ExcelHelper.SetCell(objSheetWeb, 8, 9, String.Format("{0:0.00}", zal20_3Report.Sum(x => x.NIII) / zal20_3Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 8, 3, String.Format("{0:0.00}", der20_3Report.Sum(x => x.NI) / der20_3Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 8, 6, String.Format("{0:0.00}", der20_3Report.Sum(x => x.NII) / der20_3Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 8, 9, String.Format("{0:0.00}", der20_3Report.Sum(x => x.NIII) / der20_3Report.Count));
                                 break;
                             case 4:
-                                ExcelHelper.SetCell(objSheetWeb, 8, 3, String.Format("{0:0.00}", zal20_3Report.Sum(x => x.NI) / zal20_3Report.Count));
-                                ExcelHelper.SetCell(objSheetWeb, 8, 6, String.Format("{0:0.00}", zal20_3Report.Sum(x => x.NII) / zal20_3Report.Count));
-                                ExcelHelper.SetCell(objSheetWeb, 8, 9, String.Format("{0:0.00}", zal20_3Report.Sum(x => x.NIII) / zal20_3Report.Count));
-                                ExcelHelper.SetCell(objSheetWeb, 8, 12, String.Format("{0:0.00}", zal20_3Report.Sum(x => x.NIV) / zal20_3Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 8, 3, String.Format("{0:0.00}", der20_3Report.Sum(x => x.NI) / der20_3Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 8, 6, String.Format("{0:0.00}", der20_3Report.Sum(x => x.NII) / der20_3Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 8, 9, String.Format("{0:0.00}", der20_3Report.Sum(x => x.NIII) / der20_3Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 8, 12, String.Format("{0:0.00}", der20_3Report.Sum(x => x.NIV) / der20_3Report.Count));
                                 // The yearly cell is filled only for quartal 4. It is the sum of
                                 // all four quarters over the organisation count, which equals the
                                 // sum of the four quarterly averages, not their mean. For 2
                                 // organisations with quarter sums 8, 6, 10 and 4, it writes 28 / 2
                                 // = 14.00.
-                                ExcelHelper.SetCell(objSheetWeb, 8, 15, String.Format("{0:0.00}", (zal20_3Report.Sum(x => x.NIV) + zal20_3Report.Sum(x => x.NIII) + zal20_3Report.Sum(x => x.NII) + zal20_3Report.Sum(x => x.NI)) / zal20_3Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 8, 15, String.Format("{0:0.00}", (der20_3Report.Sum(x => x.NIV) + der20_3Report.Sum(x => x.NIII) + der20_3Report.Sum(x => x.NII) + der20_3Report.Sum(x => x.NI)) / der20_3Report.Count));
                                 break;
                         }
 
                         var objSheet20_4 = ExcelHelper.GetSheet(xlc, 38);
-                        List<DER20_4View> zal20_4Report = new PaymentReportDAO(uow).ReportOperationDER20_4(year);
-                        for (int i = 0; i < zal20_4Report.Count; i++)
+                        List<DER20_4View> der20_4Report = new PaymentReportDAO(uow).ReportOperationDER20_4(year);
+                        for (int i = 0; i < der20_4Report.Count; i++)
                         {
                             // Same layout as sheet 37, with quarter values taken from the IQuarter
                             // to IVQuarter fields.
                             ExcelHelper.SetCell(objSheet20_4, 6 + i, 1, (i + 1).ToString());
-                            ExcelHelper.SetCell(objSheet20_4, 6 + i, 2, zal20_4Report[i].ShortPrintName);
-                            ExcelHelper.SetCell(objSheet20_4, 6 + i, 4, zal20_4Report[i].IQuarter.ToString());
-                            ExcelHelper.SetCell(objSheet20_4, 6 + i, 7, zal20_4Report[i].IIQuarter.ToString());
-                            ExcelHelper.SetCell(objSheet20_4, 6 + i, 10, zal20_4Report[i].IIIQuarter.ToString());
-                            ExcelHelper.SetCell(objSheet20_4, 6 + i, 13, zal20_4Report[i].IVQuarter.ToString());
+                            ExcelHelper.SetCell(objSheet20_4, 6 + i, 2, der20_4Report[i].ShortPrintName);
+                            ExcelHelper.SetCell(objSheet20_4, 6 + i, 4, der20_4Report[i].IQuarter.ToString());
+                            ExcelHelper.SetCell(objSheet20_4, 6 + i, 7, der20_4Report[i].IIQuarter.ToString());
+                            ExcelHelper.SetCell(objSheet20_4, 6 + i, 10, der20_4Report[i].IIIQuarter.ToString());
+                            ExcelHelper.SetCell(objSheet20_4, 6 + i, 13, der20_4Report[i].IVQuarter.ToString());
                             switch (quartal)
                             {
                                 case 1:
                                     ExcelHelper.SetCell(objSheet20_4, 6 + i, 16,
-                                        zal20_4Report[i].IQuarter.ToString());
+                                        der20_4Report[i].IQuarter.ToString());
                                     break;
                                 case 2:
                                     ExcelHelper.SetCell(objSheet20_4, 6 + i, 16,
-                                        zal20_4Report[i].IIQuarter.ToString());
+                                        der20_4Report[i].IIQuarter.ToString());
                                     break;
                                 case 3:
                                     ExcelHelper.SetCell(objSheet20_4, 6 + i, 16,
-                                        zal20_4Report[i].IIIQuarter.ToString());
+                                        der20_4Report[i].IIIQuarter.ToString());
                                     break;
                                 case 4:
                                     ExcelHelper.SetCell(objSheet20_4, 6 + i, 16,
-                                        zal20_4Report[i].IVQuarter.ToString());
+                                        der20_4Report[i].IVQuarter.ToString());
                                     break;
                             }
                         }
                         // Same trimming and framing as sheet 37, based on this sheet's own row
                         // count.
-                        ExcelHelper.DeleteRows(objSheet20_4, zal20_4Report.Count + 6, 1, 106, 17);
+                        ExcelHelper.DeleteRows(objSheet20_4, der20_4Report.Count + 6, 1, 106, 17);
                         ExcelHelper.MakeTableAtRange(objSheet20_4, 6, 1,
-                            zal20_4Report.Count + 6 - 1, 17, false, true);
+                            der20_4Report.Count + 6 - 1, 17, false, true);
 
 
                         var objSheet20_1 = ExcelHelper.GetSheet(xlc, 35);
-                        List<DER20_1View> zal20_1Report = new PaymentReportDAO(uow).ReportOperationDER20_1(year);
-                        for (int i = 0; i < zal20_1Report.Count; i++)
+                        List<DER20_1View> der20_1Report = new PaymentReportDAO(uow).ReportOperationDER20_1(year);
+                        for (int i = 0; i < der20_1Report.Count; i++)
                         {
                             ExcelHelper.SetCell(objSheet20_1, 6 + i, 1, (i + 1).ToString());
-                            ExcelHelper.SetCell(objSheet20_1, 6 + i, 2, zal20_1Report[i].ShortPrintName);
-                            ExcelHelper.SetCell(objSheet20_1, 6 + i, 4, zal20_1Report[i].NI.ToString());
-                            ExcelHelper.SetCell(objSheet20_1, 6 + i, 7, zal20_1Report[i].NII.ToString());
-                            ExcelHelper.SetCell(objSheet20_1, 6 + i, 10, zal20_1Report[i].NIII.ToString());
-                            ExcelHelper.SetCell(objSheet20_1, 6 + i, 13, zal20_1Report[i].NIV.ToString());
+                            ExcelHelper.SetCell(objSheet20_1, 6 + i, 2, der20_1Report[i].ShortPrintName);
+                            ExcelHelper.SetCell(objSheet20_1, 6 + i, 4, der20_1Report[i].NI.ToString());
+                            ExcelHelper.SetCell(objSheet20_1, 6 + i, 7, der20_1Report[i].NII.ToString());
+                            ExcelHelper.SetCell(objSheet20_1, 6 + i, 10, der20_1Report[i].NIII.ToString());
+                            ExcelHelper.SetCell(objSheet20_1, 6 + i, 13, der20_1Report[i].NIV.ToString());
                             switch (quartal)
                             {
                                 case 1:
                                     ExcelHelper.SetCell(objSheet20_1, 6 + i, 16,
-                                        zal20_1Report[i].NI.ToString());
+                                        der20_1Report[i].NI.ToString());
                                     break;
                                 case 2:
                                     ExcelHelper.SetCell(objSheet20_1, 6 + i, 16,
-                                        zal20_1Report[i].NII.ToString());
+                                        der20_1Report[i].NII.ToString());
                                     break;
                                 case 3:
                                     ExcelHelper.SetCell(objSheet20_1, 6 + i, 16,
-                                        zal20_1Report[i].NIII.ToString());
+                                        der20_1Report[i].NIII.ToString());
                                     break;
                                 case 4:
                                     ExcelHelper.SetCell(objSheet20_1, 6 + i, 16,
-                                        zal20_1Report[i].NIV.ToString());
+                                        der20_1Report[i].NIV.ToString());
                                     break;
                             }
                         }
-                        ExcelHelper.DeleteRows(objSheet20_1, zal20_1Report.Count + 6, 1, 106, 17);
+                        ExcelHelper.DeleteRows(objSheet20_1, der20_1Report.Count + 6, 1, 106, 17);
                         ExcelHelper.MakeTableAtRange(objSheet20_1, 6, 1,
-                            zal20_1Report.Count + 6 - 1, 17, false, true);
+                            der20_1Report.Count + 6 - 1, 17, false, true);
 
                         // Summary row 6 is fed by sheet 35 and follows the same quarter and column
                         // rules as row 8.
-                        switch (zal20_1Report.Count > 0 ? quartal : 0)
+                        switch (der20_1Report.Count > 0 ? quartal : 0)
                         {
                             case 1:
-                                ExcelHelper.SetCell(objSheetWeb, 6, 3, String.Format("{0:0.00}", zal20_1Report.Sum(x => x.NI) / zal20_1Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 6, 3, String.Format("{0:0.00}", der20_1Report.Sum(x => x.NI) / der20_1Report.Count));
                                 break;
                             case 2:
-                                ExcelHelper.SetCell(objSheetWeb, 6, 3, String.Format("{0:0.00}", zal20_1Report.Sum(x => x.NI) / zal20_1Report.Count));
-                                ExcelHelper.SetCell(objSheetWeb, 6, 6, String.Format("{0:0.00}", zal20_1Report.Sum(x => x.NII) / zal20_1Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 6, 3, String.Format("{0:0.00}", der20_1Report.Sum(x => x.NI) / der20_1Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 6, 6, String.Format("{0:0.00}", der20_1Report.Sum(x => x.NII) / der20_1Report.Count));
                                 break;
                             case 3:
-                                ExcelHelper.SetCell(objSheetWeb, 6, 3, String.Format("{0:0.00}", zal20_1Report.Sum(x => x.NI) / zal20_1Report.Count));
-                                ExcelHelper.SetCell(objSheetWeb, 6, 6, String.Format("{0:0.00}", zal20_1Report.Sum(x => x.NII) / zal20_1Report.Count));
-                                ExcelHelper.SetCell(objSheetWeb, 6, 9, String.Format("{0:0.00}", zal20_1Report.Sum(x => x.NIII) / zal20_1Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 6, 3, String.Format("{0:0.00}", der20_1Report.Sum(x => x.NI) / der20_1Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 6, 6, String.Format("{0:0.00}", der20_1Report.Sum(x => x.NII) / der20_1Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 6, 9, String.Format("{0:0.00}", der20_1Report.Sum(x => x.NIII) / der20_1Report.Count));
                                 break;
                             case 4:
-                                ExcelHelper.SetCell(objSheetWeb, 6, 3, String.Format("{0:0.00}", zal20_1Report.Sum(x => x.NI) / zal20_1Report.Count));
-                                ExcelHelper.SetCell(objSheetWeb, 6, 6, String.Format("{0:0.00}", zal20_1Report.Sum(x => x.NII) / zal20_1Report.Count));
-                                ExcelHelper.SetCell(objSheetWeb, 6, 9, String.Format("{0:0.00}", zal20_1Report.Sum(x => x.NIII) / zal20_1Report.Count));
-                                ExcelHelper.SetCell(objSheetWeb, 6, 12, String.Format("{0:0.00}", zal20_1Report.Sum(x => x.NIV) / zal20_1Report.Count));
-                                ExcelHelper.SetCell(objSheetWeb, 6, 15, String.Format("{0:0.00}", (zal20_1Report.Sum(x => x.NIV) + zal20_1Report.Sum(x => x.NIII) + zal20_1Report.Sum(x => x.NII) + zal20_1Report.Sum(x => x.NI)) / zal20_1Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 6, 3, String.Format("{0:0.00}", der20_1Report.Sum(x => x.NI) / der20_1Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 6, 6, String.Format("{0:0.00}", der20_1Report.Sum(x => x.NII) / der20_1Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 6, 9, String.Format("{0:0.00}", der20_1Report.Sum(x => x.NIII) / der20_1Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 6, 12, String.Format("{0:0.00}", der20_1Report.Sum(x => x.NIV) / der20_1Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 6, 15, String.Format("{0:0.00}", (der20_1Report.Sum(x => x.NIV) + der20_1Report.Sum(x => x.NIII) + der20_1Report.Sum(x => x.NII) + der20_1Report.Sum(x => x.NI)) / der20_1Report.Count));
                                 break;
                         }
 
                         var objSheet20_2 = ExcelHelper.GetSheet(xlc, 36);
-                        List<DER20_2View> zal20_2Report = new PaymentReportDAO(uow).ReportOperationDER20_2(year);
-                        for (int i = 0; i < zal20_2Report.Count; i++)
+                        List<DER20_2View> der20_2Report = new PaymentReportDAO(uow).ReportOperationDER20_2(year);
+                        for (int i = 0; i < der20_2Report.Count; i++)
                         {
                             ExcelHelper.SetCell(objSheet20_2, 6 + i, 1, (i + 1).ToString());
-                            ExcelHelper.SetCell(objSheet20_2, 6 + i, 2, zal20_2Report[i].ShortPrintName);
-                            ExcelHelper.SetCell(objSheet20_2, 6 + i, 4, zal20_2Report[i].NI.ToString());
-                            ExcelHelper.SetCell(objSheet20_2, 6 + i, 7, zal20_2Report[i].NII.ToString());
-                            ExcelHelper.SetCell(objSheet20_2, 6 + i, 10, zal20_2Report[i].NIII.ToString());
-                            ExcelHelper.SetCell(objSheet20_2, 6 + i, 13, zal20_2Report[i].NIV.ToString());
+                            ExcelHelper.SetCell(objSheet20_2, 6 + i, 2, der20_2Report[i].ShortPrintName);
+                            ExcelHelper.SetCell(objSheet20_2, 6 + i, 4, der20_2Report[i].NI.ToString());
+                            ExcelHelper.SetCell(objSheet20_2, 6 + i, 7, der20_2Report[i].NII.ToString());
+                            ExcelHelper.SetCell(objSheet20_2, 6 + i, 10, der20_2Report[i].NIII.ToString());
+                            ExcelHelper.SetCell(objSheet20_2, 6 + i, 13, der20_2Report[i].NIV.ToString());
                             switch (quartal)
                             {
                                 case 1:
                                     ExcelHelper.SetCell(objSheet20_2, 6 + i, 16,
-                                        zal20_2Report[i].NI.ToString());
+                                        der20_2Report[i].NI.ToString());
                                     break;
                                 case 2:
                                     ExcelHelper.SetCell(objSheet20_2, 6 + i, 16,
-                                        zal20_2Report[i].NII.ToString());
+                                        der20_2Report[i].NII.ToString());
                                     break;
                                 case 3:
                                     ExcelHelper.SetCell(objSheet20_2, 6 + i, 16,
-                                        zal20_2Report[i].NIII.ToString());
+                                        der20_2Report[i].NIII.ToString());
                                     break;
                                 case 4:
                                     ExcelHelper.SetCell(objSheet20_2, 6 + i, 16,
-                                        zal20_2Report[i].NIV.ToString());
+                                        der20_2Report[i].NIV.ToString());
                                     break;
                             }
                         }
-                        ExcelHelper.DeleteRows(objSheet20_2, zal20_2Report.Count + 6, 1, 106, 17);
+                        ExcelHelper.DeleteRows(objSheet20_2, der20_2Report.Count + 6, 1, 106, 17);
                         ExcelHelper.MakeTableAtRange(objSheet20_2, 6, 1,
-                            zal20_2Report.Count + 6 - 1, 17, false, true);
+                            der20_2Report.Count + 6 - 1, 17, false, true);
 
                         // Summary row 7 is fed by sheet 36, with the same rules as row 8.
-                        switch (zal20_2Report.Count > 0 ? quartal : 0)
+                        switch (der20_2Report.Count > 0 ? quartal : 0)
                         {
                             case 1:
-                                ExcelHelper.SetCell(objSheetWeb, 7, 3, String.Format("{0:0.00}", zal20_2Report.Sum(x => x.NI) / zal20_2Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 7, 3, String.Format("{0:0.00}", der20_2Report.Sum(x => x.NI) / der20_2Report.Count));
                                 break;
                             case 2:
-                                ExcelHelper.SetCell(objSheetWeb, 7, 3, String.Format("{0:0.00}", zal20_2Report.Sum(x => x.NI) / zal20_2Report.Count));
-                                ExcelHelper.SetCell(objSheetWeb, 7, 6, String.Format("{0:0.00}", zal20_2Report.Sum(x => x.NII) / zal20_2Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 7, 3, String.Format("{0:0.00}", der20_2Report.Sum(x => x.NI) / der20_2Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 7, 6, String.Format("{0:0.00}", der20_2Report.Sum(x => x.NII) / der20_2Report.Count));
                                 break;
                             case 3:
-                                ExcelHelper.SetCell(objSheetWeb, 7, 3, String.Format("{0:0.00}", zal20_2Report.Sum(x => x.NI) / zal20_2Report.Count));
-                                ExcelHelper.SetCell(objSheetWeb, 7, 6, String.Format("{0:0.00}", zal20_2Report.Sum(x => x.NII) / zal20_2Report.Count));
-                                ExcelHelper.SetCell(objSheetWeb, 7, 9, String.Format("{0:0.00}", zal20_2Report.Sum(x => x.NIII) / zal20_2Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 7, 3, String.Format("{0:0.00}", der20_2Report.Sum(x => x.NI) / der20_2Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 7, 6, String.Format("{0:0.00}", der20_2Report.Sum(x => x.NII) / der20_2Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 7, 9, String.Format("{0:0.00}", der20_2Report.Sum(x => x.NIII) / der20_2Report.Count));
                                 break;
                             case 4:
-                                ExcelHelper.SetCell(objSheetWeb, 7, 3, String.Format("{0:0.00}", zal20_2Report.Sum(x => x.NI) / zal20_2Report.Count));
-                                ExcelHelper.SetCell(objSheetWeb, 7, 6, String.Format("{0:0.00}", zal20_2Report.Sum(x => x.NII) / zal20_2Report.Count));
-                                ExcelHelper.SetCell(objSheetWeb, 7, 9, String.Format("{0:0.00}", zal20_2Report.Sum(x => x.NIII) / zal20_2Report.Count));
-                                ExcelHelper.SetCell(objSheetWeb, 7, 12, String.Format("{0:0.00}", zal20_2Report.Sum(x => x.NIV) / zal20_2Report.Count));
-                                ExcelHelper.SetCell(objSheetWeb, 7, 15, String.Format("{0:0.00}", (zal20_2Report.Sum(x => x.NIV) + zal20_2Report.Sum(x => x.NIII) + zal20_2Report.Sum(x => x.NII) + zal20_2Report.Sum(x => x.NI)) / zal20_2Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 7, 3, String.Format("{0:0.00}", der20_2Report.Sum(x => x.NI) / der20_2Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 7, 6, String.Format("{0:0.00}", der20_2Report.Sum(x => x.NII) / der20_2Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 7, 9, String.Format("{0:0.00}", der20_2Report.Sum(x => x.NIII) / der20_2Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 7, 12, String.Format("{0:0.00}", der20_2Report.Sum(x => x.NIV) / der20_2Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 7, 15, String.Format("{0:0.00}", (der20_2Report.Sum(x => x.NIV) + der20_2Report.Sum(x => x.NIII) + der20_2Report.Sum(x => x.NII) + der20_2Report.Sum(x => x.NI)) / der20_2Report.Count));
                                 break;
                         }
 
@@ -291,47 +291,47 @@ namespace IS.DaldeNia.ViewModel.Payment
                         // Summary row 9 comes from the sheet-38 data loaded earlier. It is written
                         // here, after rows 6 and 7, because rows are addressed by number and the
                         // order of writes does not matter to the result.
-                        switch (zal20_4Report.Count > 0 ? quartal : 0)
+                        switch (der20_4Report.Count > 0 ? quartal : 0)
                         {
                             case 1:
-                                ExcelHelper.SetCell(objSheetWeb, 9, 3, String.Format("{0:0.00}", zal20_4Report.Sum(x => x.IQuarter) / zal20_4Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 9, 3, String.Format("{0:0.00}", der20_4Report.Sum(x => x.IQuarter) / der20_4Report.Count));
                                 break;
                             case 2:
-                                ExcelHelper.SetCell(objSheetWeb, 9, 3, String.Format("{0:0.00}", zal20_4Report.Sum(x => x.IQuarter) / zal20_4Report.Count));
-                                ExcelHelper.SetCell(objSheetWeb, 9, 6, String.Format("{0:0.00}", zal20_4Report.Sum(x => x.IIQuarter) / zal20_4Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 9, 3, String.Format("{0:0.00}", der20_4Report.Sum(x => x.IQuarter) / der20_4Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 9, 6, String.Format("{0:0.00}", der20_4Report.Sum(x => x.IIQuarter) / der20_4Report.Count));
                                 break;
                             case 3:
-                                ExcelHelper.SetCell(objSheetWeb, 9, 3, String.Format("{0:0.00}", zal20_4Report.Sum(x => x.IQuarter) / zal20_4Report.Count));
-                                ExcelHelper.SetCell(objSheetWeb, 9, 6, String.Format("{0:0.00}", zal20_4Report.Sum(x => x.IIQuarter) / zal20_4Report.Count));
-                                ExcelHelper.SetCell(objSheetWeb, 9, 9, String.Format("{0:0.00}", zal20_4Report.Sum(x => x.IIIQuarter) / zal20_4Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 9, 3, String.Format("{0:0.00}", der20_4Report.Sum(x => x.IQuarter) / der20_4Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 9, 6, String.Format("{0:0.00}", der20_4Report.Sum(x => x.IIQuarter) / der20_4Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 9, 9, String.Format("{0:0.00}", der20_4Report.Sum(x => x.IIIQuarter) / der20_4Report.Count));
                                 break;
                             case 4:
-                                ExcelHelper.SetCell(objSheetWeb, 9, 3, String.Format("{0:0.00}", zal20_4Report.Sum(x => x.IQuarter) / zal20_4Report.Count));
-                                ExcelHelper.SetCell(objSheetWeb, 9, 6, String.Format("{0:0.00}", zal20_4Report.Sum(x => x.IIQuarter) / zal20_4Report.Count));
-                                ExcelHelper.SetCell(objSheetWeb, 9, 9, String.Format("{0:0.00}", zal20_4Report.Sum(x => x.IIIQuarter) / zal20_4Report.Count));
-                                ExcelHelper.SetCell(objSheetWeb, 9, 12, String.Format("{0:0.00}", zal20_4Report.Sum(x => x.IVQuarter) / zal20_4Report.Count));
-                                ExcelHelper.SetCell(objSheetWeb, 9, 15, String.Format("{0:0.00}", (zal20_4Report.Sum(x => x.IVQuarter) + zal20_4Report.Sum(x => x.IIIQuarter) + zal20_4Report.Sum(x => x.IIQuarter) + zal20_4Report.Sum(x => x.IQuarter)) / zal20_4Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 9, 3, String.Format("{0:0.00}", der20_4Report.Sum(x => x.IQuarter) / der20_4Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 9, 6, String.Format("{0:0.00}", der20_4Report.Sum(x => x.IIQuarter) / der20_4Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 9, 9, String.Format("{0:0.00}", der20_4Report.Sum(x => x.IIIQuarter) / der20_4Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 9, 12, String.Format("{0:0.00}", der20_4Report.Sum(x => x.IVQuarter) / der20_4Report.Count));
+                                ExcelHelper.SetCell(objSheetWeb, 9, 15, String.Format("{0:0.00}", (der20_4Report.Sum(x => x.IVQuarter) + der20_4Report.Sum(x => x.IIIQuarter) + der20_4Report.Sum(x => x.IIQuarter) + der20_4Report.Sum(x => x.IQuarter)) / der20_4Report.Count));
                                 break;
                         }
 
 
                         var objSheet20_5 = ExcelHelper.GetSheet(xlc, 39);
-                        List<DER20_5View> zal20_5Report = new PaymentReportDAO(uow).ReportOperationDER20_5(year);
-                        for (int i = 0; i < zal20_5Report.Count; i++)
+                        List<DER20_5View> der20_5Report = new PaymentReportDAO(uow).ReportOperationDER20_5(year);
+                        for (int i = 0; i < der20_5Report.Count; i++)
                         {
                             ExcelHelper.SetCell(objSheet20_5, 6 + i, 1, (i + 1).ToString());
-                            ExcelHelper.SetCell(objSheet20_5, 6 + i, 2, zal20_5Report[i].ShortPrintName);
+                            ExcelHelper.SetCell(objSheet20_5, 6 + i, 2, der20_5Report[i].ShortPrintName);
                             // Sheet 39 uses the Count fields. Columns 4 to 13 still hold each
                             // quarter on its own; only column 16 accumulates.
-                            ExcelHelper.SetCell(objSheet20_5, 6 + i, 4, zal20_5Report[i].CountIQuarter.ToString());
-                            ExcelHelper.SetCell(objSheet20_5, 6 + i, 7, zal20_5Report[i].CountIIQuarter.ToString());
-                            ExcelHelper.SetCell(objSheet20_5, 6 + i, 10, zal20_5Report[i].CountIIIQuarter.ToString());
-                            ExcelHelper.SetCell(objSheet20_5, 6 + i, 13, zal20_5Report[i].CountIVQuarter.ToString());
+                            ExcelHelper.SetCell(objSheet20_5, 6 + i, 4, der20_5Report[i].CountIQuarter.ToString());
+                            ExcelHelper.SetCell(objSheet20_5, 6 + i, 7, der20_5Report[i].CountIIQuarter.ToString());
+                            ExcelHelper.SetCell(objSheet20_5, 6 + i, 10, der20_5Report[i].CountIIIQuarter.ToString());
+                            ExcelHelper.SetCell(objSheet20_5, 6 + i, 13, der20_5Report[i].CountIVQuarter.ToString());
                             switch (quartal)
                             {
                                 case 1:
                                     ExcelHelper.SetCell(objSheet20_5, 6 + i, 16,
-                                        zal20_5Report[i].CountIQuarter.ToString());
+                                        der20_5Report[i].CountIQuarter.ToString());
                                     break;
                                 // Unlike the other four indicators, sheet 39 shows a running total
                                 // in column 16 rather than the chosen quarter alone. With
@@ -339,21 +339,21 @@ namespace IS.DaldeNia.ViewModel.Payment
                                 // writes 14.
                                 case 2:
                                     ExcelHelper.SetCell(objSheet20_5, 6 + i, 16,
-                                        (zal20_5Report[i].CountIQuarter + zal20_5Report[i].CountIIQuarter).ToString());
+                                        (der20_5Report[i].CountIQuarter + der20_5Report[i].CountIIQuarter).ToString());
                                     break;
                                 case 3:
                                     ExcelHelper.SetCell(objSheet20_5, 6 + i, 16,
-                                        (zal20_5Report[i].CountIQuarter + zal20_5Report[i].CountIIQuarter + zal20_5Report[i].CountIIIQuarter).ToString());
+                                        (der20_5Report[i].CountIQuarter + der20_5Report[i].CountIIQuarter + der20_5Report[i].CountIIIQuarter).ToString());
                                     break;
                                 case 4:
                                     ExcelHelper.SetCell(objSheet20_5, 6 + i, 16,
-                                        (zal20_5Report[i].CountIQuarter + zal20_5Report[i].CountIIQuarter + zal20_5Report[i].CountIIIQuarter + zal20_5Report[i].CountIVQuarter).ToString());
+                                        (der20_5Report[i].CountIQuarter + der20_5Report[i].CountIIQuarter + der20_5Report[i].CountIIIQuarter + der20_5Report[i].CountIVQuarter).ToString());
                                     break;
                             }
                         }
-                        ExcelHelper.DeleteRows(objSheet20_5, zal20_5Report.Count + 6, 1, 106, 17);
+                        ExcelHelper.DeleteRows(objSheet20_5, der20_5Report.Count + 6, 1, 106, 17);
                         ExcelHelper.MakeTableAtRange(objSheet20_5, 6, 1,
-                            zal20_5Report.Count + 6 - 1, 17, false, true);
+                            der20_5Report.Count + 6 - 1, 17, false, true);
 
                         // Row 10 holds totals, not averages, so it is written without dividing by
                         // the count and without two-decimal formatting. Column 15 for quartal 4 is
@@ -361,23 +361,23 @@ namespace IS.DaldeNia.ViewModel.Payment
                         switch (quartal)
                         {
                             case 1:
-                                ExcelHelper.SetCell(objSheetWeb, 10, 3, zal20_5Report.Sum(x => x.CountIQuarter).ToString());
+                                ExcelHelper.SetCell(objSheetWeb, 10, 3, der20_5Report.Sum(x => x.CountIQuarter).ToString());
                                 break;
                             case 2:
-                                ExcelHelper.SetCell(objSheetWeb, 10, 3, zal20_5Report.Sum(x => x.CountIQuarter).ToString());
-                                ExcelHelper.SetCell(objSheetWeb, 10, 6, zal20_5Report.Sum(x => x.CountIIQuarter).ToString());
+                                ExcelHelper.SetCell(objSheetWeb, 10, 3, der20_5Report.Sum(x => x.CountIQuarter).ToString());
+                                ExcelHelper.SetCell(objSheetWeb, 10, 6, der20_5Report.Sum(x => x.CountIIQuarter).ToString());
                                 break;
                             case 3:
-                                ExcelHelper.SetCell(objSheetWeb, 10, 3, zal20_5Report.Sum(x => x.CountIQuarter).ToString());
-                                ExcelHelper.SetCell(objSheetWeb, 10, 6, zal20_5Report.Sum(x => x.CountIIQuarter).ToString());
-                                ExcelHelper.SetCell(objSheetWeb, 10, 9, zal20_5Report.Sum(x => x.CountIIIQuarter).ToString());
+                                ExcelHelper.SetCell(objSheetWeb, 10, 3, der20_5Report.Sum(x => x.CountIQuarter).ToString());
+                                ExcelHelper.SetCell(objSheetWeb, 10, 6, der20_5Report.Sum(x => x.CountIIQuarter).ToString());
+                                ExcelHelper.SetCell(objSheetWeb, 10, 9, der20_5Report.Sum(x => x.CountIIIQuarter).ToString());
                                 break;
                             case 4:
-                                ExcelHelper.SetCell(objSheetWeb, 10, 3, zal20_5Report.Sum(x => x.CountIQuarter).ToString());
-                                ExcelHelper.SetCell(objSheetWeb, 10, 6, zal20_5Report.Sum(x => x.CountIIQuarter).ToString());
-                                ExcelHelper.SetCell(objSheetWeb, 10, 9, zal20_5Report.Sum(x => x.CountIIIQuarter).ToString());
-                                ExcelHelper.SetCell(objSheetWeb, 10, 12, zal20_5Report.Sum(x => x.CountIVQuarter).ToString());
-                                ExcelHelper.SetCell(objSheetWeb, 10, 15, (zal20_5Report.Sum(x => x.CountIVQuarter) + zal20_5Report.Sum(x => x.CountIIIQuarter) + zal20_5Report.Sum(x => x.CountIIQuarter) + zal20_5Report.Sum(x => x.CountIQuarter)).ToString());
+                                ExcelHelper.SetCell(objSheetWeb, 10, 3, der20_5Report.Sum(x => x.CountIQuarter).ToString());
+                                ExcelHelper.SetCell(objSheetWeb, 10, 6, der20_5Report.Sum(x => x.CountIIQuarter).ToString());
+                                ExcelHelper.SetCell(objSheetWeb, 10, 9, der20_5Report.Sum(x => x.CountIIIQuarter).ToString());
+                                ExcelHelper.SetCell(objSheetWeb, 10, 12, der20_5Report.Sum(x => x.CountIVQuarter).ToString());
+                                ExcelHelper.SetCell(objSheetWeb, 10, 15, (der20_5Report.Sum(x => x.CountIVQuarter) + der20_5Report.Sum(x => x.CountIIIQuarter) + der20_5Report.Sum(x => x.CountIIQuarter) + der20_5Report.Sum(x => x.CountIQuarter)).ToString());
                                 break;
                         }
 
