@@ -1,5 +1,5 @@
 namespace IS.DaldeNia.ViewModel.Consts
 {
-    /// <summary>PaymentReportManager.3 names the templates as Consts.ReportTemplateConsts.X from IS.DaldeNia.ViewModel.Payment.</summary>
+    /// <summary>PaymentReportManager.RegionalAndPayer.cs names the templates as Consts.ReportTemplateConsts.X from IS.DaldeNia.ViewModel.Payment.</summary>
     public abstract class ReportTemplateConsts : Core.Data.Consts.ReportTemplateConsts { }
 }
