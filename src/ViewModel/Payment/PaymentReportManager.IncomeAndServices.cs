@@ -30,18 +30,18 @@ namespace IS.DaldeNia.ViewModel.Payment
              object workbook = null;//книга
              try
              {
-                 Application oldExcelApcitation = null;
+                 Application oldExcelApplication = null;
                  object oldReferenceStyle = null;
 
                  xlApp = ExcelHelper.OpenWorkbook();
 
                  if (xlApp != null)
                  {
-                     oldExcelApcitation = xlApp as Microsoft.Office.Interop.Excel.Application;
+                     oldExcelApplication = xlApp as Microsoft.Office.Interop.Excel.Application;
                      // The reference style is saved before the template opens so it can be put
                      // back after filling; it stays null when no application was returned, and
                      // then nothing is restored.
-                     oldReferenceStyle = oldExcelApcitation.ReferenceStyle;
+                     oldReferenceStyle = oldExcelApplication.ReferenceStyle;
                  }
 
                  // GetXlc takes the application by ref and may replace it, so the value in xlApp
@@ -65,7 +65,7 @@ namespace IS.DaldeNia.ViewModel.Payment
 
                  object sheet = ExcelHelper.GetSheet(workbook, 1);//лист
 
-                 ExcelHelper.SetCell(sheet, 3, 1, string.Format("Отчет о невыясненных платежах"));
+                 ExcelHelper.SetCell(sheet, 3, 1, "Отчет о невыясненных платежах");
                  ExcelHelper.SetCell(sheet, 4, 1, string.Format("с {0:dd.MM.yyyy} по {1:dd.MM.yyyy} и нарастающим итогом с начала года", beginDate, endDate));
                  // An explicit short name wins; otherwise the name of the current user's office is
                  // used.
@@ -103,7 +103,7 @@ namespace IS.DaldeNia.ViewModel.Payment
                  // the changed style in place before release.
                  if (oldReferenceStyle != null)
                  {
-                     (oldExcelApcitation as Microsoft.Office.Interop.Excel.Application).ReferenceStyle =
+                     oldExcelApplication.ReferenceStyle =
                          (XlReferenceStyle)oldReferenceStyle;
                  }
              }
@@ -129,15 +129,15 @@ namespace IS.DaldeNia.ViewModel.Payment
              object workbook = null;//книга
              try
              {
-                 Application oldExcelApcitation = null;
+                 Application oldExcelApplication = null;
                  object oldReferenceStyle = null;
 
                  xlApp = ExcelHelper.OpenWorkbook();
 
                  if (xlApp != null)
                  {
-                     oldExcelApcitation = xlApp as Microsoft.Office.Interop.Excel.Application;
-                     oldReferenceStyle = oldExcelApcitation.ReferenceStyle;
+                     oldExcelApplication = xlApp as Microsoft.Office.Interop.Excel.Application;
+                     oldReferenceStyle = oldExcelApplication.ReferenceStyle;
                  }
 
                  workbook = ExcelHelper.GetXlc(templateName, ref xlApp);
@@ -156,9 +156,9 @@ namespace IS.DaldeNia.ViewModel.Payment
 
                  object sheet = ExcelHelper.GetSheet(workbook, 1);//лист
 
-                 ExcelHelper.SetCell(sheet, 3, 1, string.Format("Отчет о невыясненных платежах"));
+                 ExcelHelper.SetCell(sheet, 3, 1, "Отчет о невыясненных платежах");
                  ExcelHelper.SetCell(sheet, 4, 1, string.Format("с {0:dd.MM.yyyy} по {1:dd.MM.yyyy} и нарастающим итогом с начала года", beginDate, endDate));
-                 ExcelHelper.SetCell(sheet, 5, 1, string.Format("по Управлению государственного технического надзора"));
+                 ExcelHelper.SetCell(sheet, 5, 1, "по Управлению государственного технического надзора");
 
                  var valuesArray = new object[data.Count(), 6];
 
@@ -180,7 +180,7 @@ namespace IS.DaldeNia.ViewModel.Payment
 
                  if (oldReferenceStyle != null)
                  {
-                     (oldExcelApcitation as Microsoft.Office.Interop.Excel.Application).ReferenceStyle =
+                     oldExcelApplication.ReferenceStyle =
                          (XlReferenceStyle)oldReferenceStyle;
                  }
              }
@@ -203,15 +203,15 @@ namespace IS.DaldeNia.ViewModel.Payment
              object workbook = null;//книга
              try
              {
-                 Application oldExcelApcitation = null;
+                 Application oldExcelApplication = null;
                  object oldReferenceStyle = null;
 
                  xlApp = ExcelHelper.OpenWorkbook();
 
                  if (xlApp != null)
                  {
-                     oldExcelApcitation = xlApp as Microsoft.Office.Interop.Excel.Application;
-                     oldReferenceStyle = oldExcelApcitation.ReferenceStyle;
+                     oldExcelApplication = xlApp as Microsoft.Office.Interop.Excel.Application;
+                     oldReferenceStyle = oldExcelApplication.ReferenceStyle;
                  }
 
                  workbook = ExcelHelper.GetXlc(templateName, ref xlApp);
@@ -230,9 +230,9 @@ namespace IS.DaldeNia.ViewModel.Payment
 
                  object sheet = ExcelHelper.GetSheet(workbook, 1);//лист
 
-                 ExcelHelper.SetCell(sheet, 3, 1, string.Format("Сводный отчет о поступлении всех видов доходов"));
+                 ExcelHelper.SetCell(sheet, 3, 1, "Сводный отчет о поступлении всех видов доходов");
                  ExcelHelper.SetCell(sheet, 4, 1, string.Format("с {0:dd.MM.yyyy} по {1:dd.MM.yyyy} и нарастающим итогом с начала года", beginDate, endDate));
-                 ExcelHelper.SetCell(sheet, 5, 1, inspectorate_Id.HasValue ? string.Format("по территориальному отделу {0}", inspectorateShortName ?? Current.Inspectorate.ShortInspectorateName) : string.Format("по Управлению государственного технического надзора"));
+                 ExcelHelper.SetCell(sheet, 5, 1, inspectorate_Id.HasValue ? string.Format("по территориальному отделу {0}", inspectorateShortName ?? Current.Inspectorate.ShortInspectorateName) : "по Управлению государственного технического надзора");
                  // The OKTMO line is written only for a single office; for the whole authority row
                  // 7 keeps its template content.
                  if (inspectorate_Id.HasValue)
@@ -257,7 +257,7 @@ namespace IS.DaldeNia.ViewModel.Payment
 
                  if (oldReferenceStyle != null)
                  {
-                     (oldExcelApcitation as Microsoft.Office.Interop.Excel.Application).ReferenceStyle =
+                     oldExcelApplication.ReferenceStyle =
                          (XlReferenceStyle)oldReferenceStyle;
                  }
              }
@@ -285,8 +285,7 @@ namespace IS.DaldeNia.ViewModel.Payment
 
                  if (xlApp != null)
                  {
-                     var oldExcelApcitation = xlApp as Microsoft.Office.Interop.Excel.Application;
-                     oldReferenceStyle = oldExcelApcitation.ReferenceStyle;
+                     oldReferenceStyle = (xlApp as Microsoft.Office.Interop.Excel.Application).ReferenceStyle;
                  }
 
                  workbook = ExcelHelper.GetXlc(templateName, ref xlApp);
@@ -398,8 +397,7 @@ namespace IS.DaldeNia.ViewModel.Payment
 
                  if (xlApp != null)
                  {
-                     var oldExcelApcitation = xlApp as Microsoft.Office.Interop.Excel.Application;
-                     oldReferenceStyle = oldExcelApcitation.ReferenceStyle;
+                     oldReferenceStyle = (xlApp as Microsoft.Office.Interop.Excel.Application).ReferenceStyle;
                  }
 
                  workbook = ExcelHelper.GetXlc(templateName, ref xlApp);
