@@ -1,4 +1,4 @@
--- Медицинские реестры оплаты (MEDICAL, PaymentReportManager.Medical.cs): справочники НСИ, реестры, шаблоны отчетов.
+-- Медицинские реестры оплаты (MEDICAL, PaymentReportManager.MedicalReports.cs): справочники НСИ, реестры, шаблоны отчетов.
 
 -- Справочники НСИ (DictionaryManager, NsiTables): элемент ищется по code.
 create table district (id bigserial primary key, code text not null unique, name text not null);

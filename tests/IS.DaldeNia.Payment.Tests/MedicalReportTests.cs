@@ -14,7 +14,7 @@ using Xunit;
 namespace IS.DaldeNia.Payment.Tests
 {
     /// <summary>
-    /// The medical registry calls of PaymentReportManager.Medical.cs on the rows, dictionaries and report templates
+    /// The medical registry calls of PaymentReportManager.MedicalReports.cs on the rows, dictionaries and report templates
     /// of 04_medical.sql: details 1 (Иванов, region 52, physical payer, passport), 2 (Петрова, region 52,
     /// juridical payer, birth certificate, emergency case) and 3 (Сидоров, region 45, foreign passport).
     /// </summary>
